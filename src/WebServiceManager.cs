@@ -1,0 +1,7 @@
+using UnityEngine;
+using IxlaVel.Gaming.Engine;
+
+public class WebServiceManager : _WebServiceManagerBase
+{
+
+}
