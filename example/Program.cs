@@ -1,1 +1,28 @@
-public static class Program { public static void Main(string[] args) { } }
+// Starts the game in the host and reads typed commands from the standard input, one a line.
+using System;
+using System.IO;
+
+namespace Example
+{
+	public static class Program
+	{
+		public static void Main(string[] args)
+		{
+			string dataFolder = args.Length > 0 ? args[0] : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".wordgame");
+			Console.WriteLine("Word game, data in " + dataFolder);
+			ExampleHost.Boot(dataFolder);
+			Console.WriteLine(ExampleHost.Execute("show"));
+			Console.WriteLine(ExampleHost.Help);
+
+			string line;
+			while ((line = Console.ReadLine()) != null)
+			{
+				Console.WriteLine("> " + line);
+				Console.WriteLine(ExampleHost.Execute(line));
+				if (line.Trim().ToLowerInvariant() == "quit" || UnityEngine.UnityHost.QuitCalled)
+					break;
+			}
+			Services.ServicesStandIn.Stop();
+		}
+	}
+}

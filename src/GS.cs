@@ -63,7 +63,7 @@ public class GS : MonoBehaviour
 				shareText = "BEAT MY SCORE "+GetHighScore(_PGS.PlayerProgress.LocalLeaderboards.MyLeaderboards[0].ID)[0]
 				+" AND PROVE WHO IS THE BEST PET RANGER AROUND";
 			}
-			_PGS.SYNONORShare.Share( shareText ,_PGS.ApplicationURL);
+			_PGS.INICShare.Share( shareText ,_PGS.ApplicationURL);
 		}
 		else
 		{

@@ -3,12 +3,10 @@ using UnityEngine;
 using System.Collections;
 using IxlaVel.Gaming.Engine;
 using IxlaVel.Gaming.Engine.Ads;
-using IxlaVel.Gaming.Engine.MTween;
 using System.Collections.Generic;
 using System.Linq;
 using System;
 using System.Diagnostics;
-using ZalraVio.Gaming.Engine.Internal;
 using ZalraVio.Gaming.Engine.Ads;
 #endregion
 

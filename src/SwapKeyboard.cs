@@ -648,6 +648,7 @@ public class SwapKeyboard : MonoBehaviour
 
         GlobalConstant.noOfObjectBlast += 1;
         GetComponent<ScoreSystem>().Score();
+        PowerUps.CorrectAnsCoins();
         GlobalConstant.isGanreateObjectPirahna = false;
         GetComponent<GamePlay>().ReInvokeGenrateObject();
         // A new power-up is considered only when no power-up is active.

@@ -211,6 +211,7 @@ namespace IxlaVel.Gaming.Engine
                 IsLoadGame = true;
             }
 
+            GetDeviceDetails();
             LoadMenu();
         }
 

@@ -105,9 +105,9 @@ namespace IxlaVel.Gaming.Engine
 			EtceteraAndroid.hideProgressDialog();
 			if(_PGS.IsMultilingual)
 			{
-				MLLoginTitle.text = _PGS.MLDorvaTorLoginTitle.Message;
-				MLLoginTitle.font = _PGS.MLDorvaTorLoginTitle.LanguageFont;
-				MLLoginTitle.renderer.material = _PGS.MLDorvaTorLoginTitle.FontMaterial;
+				MLLoginTitle.text = _PGS.MLGameAanxLoginTitle.Message;
+				MLLoginTitle.font = _PGS.MLGameAanxLoginTitle.LanguageFont;
+				MLLoginTitle.renderer.material = _PGS.MLGameAanxLoginTitle.FontMaterial;
 				
 				MLEMailLIHeading.text = _PGS.MLEMailHeading.Message;
 				MLEMailLIHeading.font = _PGS.MLEMailHeading.LanguageFont;

@@ -241,19 +241,19 @@ namespace IxlaVel.Gaming.Engine.Leaderboard
         /// <summary>
         /// Leaderboard Identifier, It can be short code or guid of it.
         /// </summary>
-        [XmlAttribute("ID", typeof(String))]
+        [XmlAttribute("ID")]
         public String ID;
 
         /// <summary>
         /// Actual name to define leaderboard instance
         /// </summary>
-        [XmlAttribute("Name", typeof(String))]
+        [XmlAttribute("Name")]
         public String Name;
 
         /// <summary>
         /// Max no of scores to store
         /// </summary>
-        [XmlAttribute("MaxScores", typeof(int))]
+        [XmlAttribute("MaxScores")]
         public int MaxScoresToStore;
 
         /// <summary>

@@ -16,49 +16,49 @@ namespace IxlaVel.Gaming.Engine.Leaderboard
         /// <summary>
         /// Sequence of mission
         /// </summary>
-        [XmlAttribute("Sequence", typeof(int))]
+        [XmlAttribute("Sequence")]
         public int Sequence;
 
         /// <summary>
         /// Unique identifier to define a mission
         /// </summary>
-        [XmlAttribute("ID", typeof(String))]
+        [XmlAttribute("ID")]
         public String ID;
 
         /// <summary>
         /// name of mission as desire
         /// </summary>
-        [XmlAttribute("Name", typeof(String))]
+        [XmlAttribute("Name")]
         public String Name;
 
         /// <summary>
         /// Descriptive progress on the target value
         /// </summary>
-        [XmlAttribute("Progress", typeof(float))]
+        [XmlAttribute("Progress")]
         public float Progress;
 
         /// <summary>
         /// Value of 100% progress
         /// </summary>
-        [XmlAttribute("Target", typeof(float))]
+        [XmlAttribute("Target")]
         public float TargetValue;
 
         /// <summary>
         /// Flag mission is compeleted
         /// </summary>
-        [XmlAttribute("Completed", typeof(bool))]
+        [XmlAttribute("Completed")]
         public bool IsCompleted;
 
         /// <summary>
         /// Flag mission is locked
         /// </summary>
-        [XmlAttribute("Locked", typeof(bool))]
+        [XmlAttribute("Locked")]
         public bool IsLocked;
         
         /// <summary>
         /// Master mission name
         /// </summary>
-        [XmlAttribute("MasterMission", typeof(string))]
+        [XmlAttribute("MasterMission")]
         public string MasterMission;
 
         #endregion

@@ -68,6 +68,8 @@ namespace ZalraVio.Gaming.Engine.Ads
 	#region Call_Function
 		private void Start()
 		{
+			if (!PlayerPrefs.HasKey("StartTime"))
+				PlayerPrefs.SetString("StartTime", DateTime.Now.ToString());
 			adsRunStatus = AdServiceStatus;
 			MyDebug.Log("ads status::" + adsRunStatus);
 			

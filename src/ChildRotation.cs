@@ -1,0 +1,6 @@
+using UnityEngine;
+using IxlaVel.Gaming.Engine;
+
+public class ChildRotation : _ChildRotation
+{
+}

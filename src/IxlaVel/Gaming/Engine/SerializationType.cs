@@ -1,0 +1,10 @@
+namespace IxlaVel.Gaming.Engine
+{
+    /// <summary>
+    /// The forms GameEngine.Serialize and GameEngine.Deserialize write and read.
+    /// </summary>
+    public enum SerializationType
+    {
+        XML
+    }
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+using IxlaVel.Gaming.Engine;
+
+/// <summary>
+/// MainMenu's Profile button: opens the profile screen to change the profile.
+/// </summary>
+public class ProfileMainMenu : MonoBehaviour
+{
+	#region Class Methods
+	public void OnProfile()
+	{
+		// A profile change keeps the profile screen from entering the game by itself and shows
+		// its login form.
+		_PGS.IsProfileChangeCall = true;
+		_PGS.IsLoginForScreen = false;
+		_PGS.IsProfileOn = true;
+		MyDebug.Log("Profile change: loading " + _PGS.SceneName);
+		Application.LoadLevel(_PGS.SceneName);
+	}
+	#endregion
+}
