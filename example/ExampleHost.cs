@@ -288,9 +288,16 @@ namespace Example
 			state["scene"] = Application.loadedLevelName;
 			state["layer"] = GameEngine.CurrentLayer;
 			state["coins"] = _PGS.PlayerProgress.Coins.ToString();
+			state["sound"] = _PGS.PlayerProgress.IsSFX ? "on" : "off";
+			if (GoogleLeaderBoard.Calls.Count > 0)
+				state["play games"] = GoogleLeaderBoard.Calls.Count + " calls, last: " + GoogleLeaderBoard.Calls.Last();
+			if (AdMobAndroid.Calls.Count + ChartboostAndroid.Calls.Count > 0)
+				state["ads"] = AdMobAndroid.Calls.Count + " AdMob calls, " + ChartboostAndroid.Calls.Count + " Chartboost calls";
 			if (Application.loadedLevelName == "GamePlay" || Application.loadedLevelName == "Tutorial")
 			{
 				state["score"] = GlobalConstant.score.ToString();
+				if (GamePlay.blastObject)
+					state["falling"] = GamePlay.blastObject.name + " at y " + GamePlay.blastObject.transform.position.y.ToString("0.0");
 				WaterLevel water = UnityHost.Objects.Select(o => o.GetComponent<WaterLevel>()).FirstOrDefault(w => w != null);
 				if (water != null && water.Water != null)
 					state["water"] = WaterLevel.noOfObject + " objects in, level y " + water.Water.transform.position.y.ToString("0.00");
@@ -298,7 +305,7 @@ namespace Example
 			for (int i = 0; i < EtceteraAndroid.Alerts.Count; i++)
 			{
 				EtceteraAndroid.Alert alert = EtceteraAndroid.Alerts[i];
-				state["alert " + (i + 1)] = alert.Title + " | " + alert.Message + " [" + string.Join("] [", alert.Buttons) + "]";
+				state["alert " + (i + 1)] = (alert.Title + " | " + alert.Message).Replace("\n", " / ") + " [" + string.Join("] [", alert.Buttons) + "]";
 			}
 			if (!string.IsNullOrEmpty(EtceteraAndroid.LastWebViewUrl))
 				state["web view"] = EtceteraAndroid.LastWebViewUrl;
@@ -309,6 +316,9 @@ namespace Example
 			if (UnityHost.QuitCalled)
 				state["quit"] = "Application.Quit called";
 
+			List<GameObject> icons = UnityHost.Objects.Where(o => o.name.EndsWith("_icon") && o.renderer != null && IsShown(o)).ToList();
+			if (icons.Count > 0)
+				state["achievement icons"] = icons.Count + " shown, unlocked: " + string.Join(" ", icons.Where(o => o.renderer.material.GetFloat("_EffectAmount") == 0).Select(o => o.name.Split('_')[0]));
 			foreach (GameObject go in UnityHost.Objects)
 			{
 				TextMesh mesh = go.GetComponent<TextMesh>();

@@ -129,6 +129,7 @@ public class WaterLevel : MonoBehaviour
 								if (GlobalConstant.isGameOver == false && GlobalConstant.isWaterFreez == false) {
 										noOfObject++;
 										GlobalConstant.underWaterObjectsDis.Add (col.gameObject);
+										GlobalConstant.underWaterObjects.Add (col.gameObject);
 										GlobalConstant.isGanreateObjectPirahna = false;
 										script.GetComponent<GamePlay> ().ReInvokeGenrateObject ();
 										GamePlay.genratePos.Remove (col.transform.position.x);

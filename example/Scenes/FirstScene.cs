@@ -72,10 +72,12 @@ namespace Example
 			share.ShareWindow = window;
 			Font("ShareTitle", window, 1000, -146, "Share");
 
-			GameObject fb = Box("FacebookButton", window, 997, -150, 2, 2, 30, "facebook");
-			GameObject tw = Box("TwitterButton", window, 1000, -150, 2, 2, 30, "twitter");
-			Box("MailButton", window, 1003, -150, 2, 2, 30, "mail");
-			Box("BackButton", window, 1000, -154, 2, 2, 30, "back");
+			GameObject fb = Box("ShareFacebook", window, 997, -150, 2, 2, 30, "facebook");
+			GameObject tw = Box("ShareTwitter", window, 1000, -150, 2, 2, 30, "twitter");
+			Box("ShareMail", window, 1003, -150, 2, 2, 30, "mail");
+			Box("ShareBack", window, 1000, -154, 2, 2, 30, "back");
+			foreach (GameObject button in new[] { fb, tw, GameObject.Find("ShareMail"), GameObject.Find("ShareBack") })
+				button.AddComponent<TextMesh>().text = button.tag;
 			share.FBBut = fb.GetComponent<BoxCollider>();
 			share.TweetBut = tw.GetComponent<BoxCollider>();
 			share.FBTint = Make("FBTint", fb, 997, -150);

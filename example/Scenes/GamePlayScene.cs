@@ -156,7 +156,6 @@ namespace Example
 			{
 				Button item = Btn(productNames[i], store, i % 2 == 0 ? -3 : 3, 3 - 3 * (i / 2), 0, "PurchaseItem", "Store", storeCoins);
 				item.Data = products[i];
-				Label("Label", item.gameObject, 0, -1.2f, productNames[i]);
 			}
 			Btn("Restore", store, 3, -3, 0, "RestorePurchase", "Store");
 			Btn("StoreBack", store, 0, -6, 0, "StorePlusBack", "Store", store);
@@ -198,7 +197,7 @@ namespace Example
 			return go;
 		}
 
-		/// <summary>A 2 x 2 tappable Button, placed relative to its parent.</summary>
+		/// <summary>A 2 x 2 tappable Button labelled with its name, placed relative to its parent.</summary>
 		internal static Button Btn(string name, GameObject parent, float x, float y, float z, string notification, string layer, GameObject extra = null, params GameObject[] extras)
 		{
 			Button button = At(SceneKit.Box(name, parent, 0, 0, 2, 2), x, y, z).AddComponent<Button>();
@@ -206,6 +205,7 @@ namespace Example
 			button.Layer = new string[] { layer };
 			button.ExtraGameObject = extra;
 			button.ExtraGameObjects = new List<GameObject>(extras);
+			Label("Label", button.gameObject, 0, 0, name);
 			return button;
 		}
 

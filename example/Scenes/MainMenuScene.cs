@@ -21,19 +21,19 @@ namespace Example
 			menu.changeProfile = root.AddComponent<ProfileMainMenu>();
 			Font("Title", null, 0, 7, "Word Shooter");
 
-			GameObject play = Tap("Play", null, 0, 1, 3.5f, 3.5f, "Play", "play", "Base");
+			GameObject play = Tap("Play", null, 0, 1, 3.5f, 3.5f, "Play", "play", "Base", "Play");
 			GameObject bar = Tap("Menu", null, 0, -3.5f, 5.299348f, 1.712717f, "HideMenu", "menu", "Base");
 			exSpriteFont barText = Font("MenuText", bar, 0, -3.5f, "Menu");
-			GameObject highScore = Tap("HighScore", null, 0, -3.5f, 3, 3, "HighScore", "highscore", "Base");
-			GameObject store = Tap("Store", null, 0, -3.5f, 3, 3, "Store", "store", "Base");
-			GameObject share = Tap("Share", null, 0, -3.5f, 3, 3, "Share", "share", "Base");
-			GameObject help = Tap("Help", null, 0, -3.5f, 3, 3, "Help", "help", "Base");
+			GameObject highScore = Tap("HighScore", null, 0, -3.5f, 3, 3, "HighScore", "highscore", "Base", "High Scores");
+			GameObject store = Tap("Store", null, 0, -3.5f, 3, 3, "Store", "store", "Base", "Store");
+			GameObject share = Tap("Share", null, 0, -3.5f, 3, 3, "Share", "share", "Base", "Share");
+			GameObject help = Tap("Help", null, 0, -3.5f, 3, 3, "Help", "help", "Base", "Help");
 			List<GameObject> four = new List<GameObject> { highScore, store, share, help };
 			foreach (GameObject button in four)
 				button.transform.localPosition = new Vector3(0, -3.5f, 0.5f);
-			GameObject sound = Tap("Sound", null, -4.5f, 8.5f, 3, 3, "Sound", "sound", "Base");
-			GameObject more = Tap("MoreGames", null, 4.5f, 8.5f, 3, 3, "MoreGames", "moregames", "Base");
-			GameObject profile = Tap("Profile", null, 4.5f, -9, 3, 3, "Profile", "profile", "Base");
+			GameObject sound = Tap("Sound", null, -4.5f, 8.5f, 3, 3, "Sound", "sound", "Base", "Sound");
+			GameObject more = Tap("MoreGames", null, 4.5f, 8.5f, 3, 3, "MoreGames", "moregames", "Base", "More Games");
+			GameObject profile = Tap("Profile", null, 4.5f, -9, 3, 3, "Profile", "profile", "Base", "Profile");
 
 			Button barButton = bar.GetComponent<Button>();
 			barButton.ExtraGameObjects = four;
@@ -70,9 +70,9 @@ namespace Example
 			highScore.scoreAch = Icons("ScoreAchievements", achievements, -4, GlobalConstant.ScoreAchievements.Keys);
 			achievements.SetActive(false);
 
-			GameObject scoresTab = Tap("HighScoreTab", popUp, -2.5f, 7.5f, 1, 1, "HighScoreTab", "tab", "HighScore");
-			GameObject achievementsTab = Tap("AchievementTab", popUp, 2.5f, 7.5f, 1, 1, "AchievementTab", "tab", "HighScore");
-			scoresTab.GetComponent<BoxCollider>().size = achievementsTab.GetComponent<BoxCollider>().size = new Vector3(4, 1.2f, 1);
+			GameObject scoresTab = Tap("HighScoreTab", popUp, -2.5f, 7.5f, 3, 3, "HighScoreTab", "tab", "HighScore");
+			GameObject achievementsTab = Tap("AchievementTab", popUp, 2.5f, 7.5f, 3, 3, "AchievementTab", "tab", "HighScore");
+			scoresTab.GetComponent<BoxCollider>().size = achievementsTab.GetComponent<BoxCollider>().size = new Vector3(1.3f, 0.4f, 1);
 			Font("HighScoreTabText", scoresTab, -2.5f, 7.5f, "Scores");
 			Font("AchievementTabText", achievementsTab, 2.5f, 7.5f, "Achievements");
 			Button tab = scoresTab.GetComponent<Button>();
@@ -82,9 +82,9 @@ namespace Example
 			tab.ExtraGameObject = achievements;
 			tab.ExtraGameObjects = new List<GameObject> { scores, scoresTab };
 
-			Tap("GameCenter", popUp, -3, -7, 0.55f, 0.55f, "GameCenter", "GameCenter", "HighScore").GetComponent<BoxCollider>().size = new Vector3(4, 4, 1);
-			Tap("ChallengeFriend", popUp, 0, -7, 2.5f, 2.5f, "ChallengeFriend", "challenge", "HighScore");
-			Button back = Tap("HighScoreBack", popUp, 3, -7, 2.5f, 2.5f, "HighScoreBack", "back", "HighScore").GetComponent<Button>();
+			Tap("GameCenter", popUp, -3.5f, -7, 0.55f, 0.55f, "GameCenter", "GameCenter", "HighScore", "Play Games").GetComponent<BoxCollider>().size = new Vector3(4, 4, 1);
+			Tap("ChallengeFriend", popUp, 0, -7, 3, 3, "ChallengeFriend", "challenge", "HighScore", "Challenge a friend");
+			Button back = Tap("HighScoreBack", popUp, 3.5f, -7, 3, 3, "HighScoreBack", "back", "HighScore", "Back").GetComponent<Button>();
 			back.ExtraGameObject = popUp;
 			back.ExtraGameObjects = new List<GameObject> { scoresTab, achievementsTab, scores, achievements };
 
@@ -122,12 +122,13 @@ namespace Example
 			string[] names = { "Buy500", "Buy1250", "Buy3000", "Buy8000", "RemoveAds" };
 			for (int i = 0; i < products.Length; i++)
 			{
-				Button buy = Tap(names[i], popUp, 0, 5 - i * 2.5f, 2, 2, "PurchaseItem", products[i], "Store").GetComponent<Button>();
+				Button buy = Tap(names[i], popUp, 0, 5 - i * 2.5f, 3, 3, "PurchaseItem", products[i], "Store").GetComponent<Button>();
+				buy.GetComponent<BoxCollider>().size = new Vector3(1, 0.7f, 1);
 				buy.ExtraGameObject = coins.gameObject;
 				Font(names[i] + "Text", buy.gameObject, 0, 5 - i * 2.5f, products[i]);
 			}
-			Tap("RestorePurchase", popUp, -3, -8, 2, 2, "RestorePurchase", "restore", "Store");
-			Tap("StoreBack", popUp, 3, -8, 2, 2, "StoreBack", "back", "Store").GetComponent<Button>().ExtraGameObject = popUp;
+			Tap("RestorePurchase", popUp, -3, -8, 3, 3, "RestorePurchase", "restore", "Store", "Restore");
+			Tap("StoreBack", popUp, 3, -8, 3, 3, "StoreBack", "back", "Store", "Back").GetComponent<Button>().ExtraGameObject = popUp;
 
 			popUp.transform.position = new Vector3(-20, 0, -15);
 			return popUp;
@@ -139,7 +140,7 @@ namespace Example
 		/// A Button of the game: a box collider scaled like the scripts' scaleUp sizes, posting the
 		/// notification while GameEngine.CurrentLayer is the given layer.
 		/// </summary>
-		public static GameObject Tap(string name, GameObject parent, float x, float y, float scaleX, float scaleY, string notification, string data, string layer)
+		public static GameObject Tap(string name, GameObject parent, float x, float y, float scaleX, float scaleY, string notification, string data, string layer, string label = null)
 		{
 			GameObject go = Box(name, parent, x, y, 1, 1);
 			if (parent != null)
@@ -149,6 +150,8 @@ namespace Example
 			button.NotificationName = notification;
 			button.Data = data;
 			button.Layer = new[] { layer };
+			if (label != null)
+				Font(name + "Label", go, x, y, label);
 			return go;
 		}
 

@@ -165,8 +165,7 @@ namespace Example
 			GameObject next = GamePlayScene.Popup("NextTutPopup", 0, "");
 			tutorial.exTutorialText1 = GamePlayScene.Label("TutorialText1", next, 0, 4, "");
 			tutorial.exTutorialText2 = GamePlayScene.Label("TutorialText2", next, 0, 1.5f, "");
-			Button okay = GamePlayScene.Btn("NextTutorial", next, 0, -3, 0, "NextTutorial", "TutorialNext");
-			tutorial.tutorialEndText = GamePlayScene.Label("TutorialEndText", okay.gameObject, 0, 0, "Okay");
+			tutorial.tutorialEndText = GamePlayScene.Btn("NextTutorial", next, 0, -3, 0, "NextTutorial", "TutorialNext").transform.Find("Label").GetComponent<exSpriteFont>();
 			tutorial.NextTutPopup = next;
 
 			// The intro panel shown before the first play's lessons.

@@ -321,6 +321,7 @@ namespace IxlaVel.Gaming.Engine
 
         public static void AskForReview(string message)
         {
+            IsInReview = true;
             EtceteraAndroid.askForReviewNow(ApplicationName, message, false);
         }
 

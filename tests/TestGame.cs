@@ -1,0 +1,61 @@
+// Shared by the job tests: starts the game through the example host on a fresh data folder and drives it.
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using Example;
+using IxlaVel.Gaming.Engine;
+using UnityEngine;
+
+namespace Tests
+{
+	public static class TestGame
+	{
+		/// <summary>The data folder of the last Boot.</summary>
+		public static string DataFolder { get; private set; }
+
+		/// <summary>
+		/// Starts the game on a fresh temp data folder (or on the given one, to start again on saved data) and
+		/// runs frames until the main menu or the profile screen is up.
+		/// </summary>
+		public static void Boot(string dataFolder = null)
+		{
+			DataFolder = dataFolder ?? Path.Combine(Path.GetTempPath(), "wordgame-test-" + Guid.NewGuid().ToString("N"));
+			UnityHost.Log = null;
+			ResetGameStatics();
+			ExampleHost.Boot(DataFolder);
+			RunUntil(() => Application.loadedLevelName == "MainMenu" || Application.loadedLevelName.StartsWith("ProfileUI"), 20);
+		}
+
+		/// <summary>
+		/// A fresh process would start the game's classes anew: every static field of the game's assembly goes
+		/// back to its default, then its static initializer runs again.
+		/// </summary>
+		static void ResetGameStatics()
+		{
+			foreach (Type type in typeof(_PGS).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters && !t.IsDefined(typeof(CompilerGeneratedAttribute), false)))
+			{
+				foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (!field.IsLiteral && !field.IsInitOnly)
+						field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+				if (type.TypeInitializer != null)
+					type.TypeInitializer.Invoke(null, null);
+			}
+		}
+
+		/// <summary>One typed command of the example host; answers what changed.</summary>
+		public static string Do(string command)
+		{
+			return ExampleHost.Execute(command);
+		}
+
+		/// <summary>Runs frames until the condition holds or the seconds pass; answers the condition.</summary>
+		public static bool RunUntil(Func<bool> condition, float seconds = 10)
+		{
+			for (float t = 0; t < seconds && !condition(); t += 0.1f)
+				UnityHost.Run(0.1f);
+			return condition();
+		}
+	}
+}
