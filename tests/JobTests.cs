@@ -1,4 +1,3 @@
-// One test a job of shared/JOBS.md (J1-J14), each run through the example host's scenes and the stand-ins.
 using System.Linq;
 using IxlaVel.Gaming.Engine;
 using UnityEngine;
@@ -11,8 +10,11 @@ namespace Tests
 		[Fact]
 		public void J1_Start()
 		{
-			TestGame.Boot();
-			Assert.Equal("", TestGame.Do("show"));
+			var log = new System.Collections.Generic.List<string>();
+			UnityHost.Log = s => log.Add(s);
+			TestGame.ResetGameStatics(); Example.ExampleHost.Boot("/tmp/t2data-" + System.Guid.NewGuid());
+			UnityHost.Run(5);
+			Assert.Equal("", TestGame.Do("show") + string.Join("\n", log.Take(30)));
 		}
 	}
 }

@@ -32,7 +32,7 @@ namespace Tests
 		/// A fresh process would start the game's classes anew: every static field of the game's assembly goes
 		/// back to its default, then its static initializer runs again.
 		/// </summary>
-		static void ResetGameStatics()
+		public static void ResetGameStatics()
 		{
 			foreach (Type type in typeof(_PGS).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters && !t.IsDefined(typeof(CompilerGeneratedAttribute), false)))
 			{
