@@ -1,5 +1,6 @@
 // Shared by the job tests: starts the game through the example host on a fresh data folder and drives it.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -29,18 +30,36 @@ namespace Tests
 		}
 
 		/// <summary>
-		/// A fresh process would start the game's classes anew: every static field of the game's assembly goes
-		/// back to its default, then its static initializer runs again.
+		/// The game's static fields as a fresh process holds them, taken when the tests load, before any game code runs.
 		/// </summary>
-		public static void ResetGameStatics()
+		static readonly List<KeyValuePair<FieldInfo, object>> firstStatics = new List<KeyValuePair<FieldInfo, object>>();
+
+		[ModuleInitializer]
+		internal static void TakeFirstStatics()
 		{
 			foreach (Type type in typeof(_PGS).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters && !t.IsDefined(typeof(CompilerGeneratedAttribute), false)))
 			{
+				RuntimeHelpers.RunClassConstructor(type.TypeHandle);
 				foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					if (!field.IsLiteral && !field.IsInitOnly)
-						field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
-				if (type.TypeInitializer != null)
-					type.TypeInitializer.Invoke(null, null);
+						firstStatics.Add(new KeyValuePair<FieldInfo, object>(field, field.GetValue(null)));
+			}
+		}
+
+		/// <summary>
+		/// Puts every static field of the game back as a fresh process has it: values copied, the objects its
+		/// initializers made (all made with no arguments) made anew.
+		/// </summary>
+		static void ResetGameStatics()
+		{
+			foreach (KeyValuePair<FieldInfo, object> first in firstStatics)
+			{
+				object value = first.Value;
+				if (value is Array)
+					value = ((Array)value).Clone();
+				else if (value != null && !value.GetType().IsValueType && !(value is string) && value.GetType().GetConstructor(Type.EmptyTypes) != null)
+					value = Activator.CreateInstance(value.GetType());
+				first.Key.SetValue(null, value);
 			}
 		}
 

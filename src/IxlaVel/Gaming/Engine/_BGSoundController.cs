@@ -80,7 +80,7 @@ public abstract class _BGSoundController : MonoBehaviour {
 	
 		public static void ChangeBGSound()
 		{
-			if (_PGS.PlayerProgress.IsMusic) return;
+			if (!_PGS.PlayerProgress.IsMusic) return;
 			switch(Application.loadedLevelName.ToLower())
 			{
 				case "0_scene":

@@ -219,6 +219,8 @@ namespace ZalraVio.Gaming.Engine.Ads
 					{
 						AdsXML = (App) GameEngine.Deserialize(typeof(App), tempAdString, SerializationType.XML);
 						
+						InitAdEngines();
+						
 						SetAdsSettings(AdsXML);
 					}
 					else if (ServiceReturn == AdServiceType.JSonBasedXMLString)
