@@ -39,8 +39,8 @@ public class GS : MonoBehaviour
 			_PGS.PlayerProgress.IsFirstTimeLogin =false;
 			_PGS.PlayerProgress.Coins += 300.0f;
 			_PGS.SavePlayerPreferences();
-			GlobalConstant.earnCoins = _PGS.PlayerProgress.Coins;
 		}
+		GlobalConstant.earnCoins = _PGS.PlayerProgress.Coins;
 	}
 	
 	private void UpdateVersion()

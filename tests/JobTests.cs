@@ -577,10 +577,10 @@ namespace Tests
 			Assert.All(new[] { "glowguide", "piranha", "ice", "timestopper" }, p => Assert.Equal(0f, Grey(p)));
 			Assert.True(TestGame.RunUntil(() => WaterLevel.noOfObject == 1, 60));
 			GameObject sunk = GlobalConstant.underWaterObjects.Single();
-			float level = Find("Water").transform.position.y;
 
 			// Ice: 60; the water and what is in it hold 10 s; nothing else while it runs.
 			Use("ice");
+			float level = Find("Water").transform.position.y;
 			Assert.Equal(640, Progress.Coins);
 			Assert.True(GlobalConstant.isWaterFreez);
 			Assert.True(Find("WaterFreezeIce").activeSelf);
@@ -607,10 +607,11 @@ namespace Tests
 			// Guide: 150, the word shown 10 s.
 			Use("glowguide");
 			Assert.Equal(470, Progress.Coins);
-			exSpriteFont guide = GamePlay.blastObject.transform.GetChild(1).GetComponent<exSpriteFont>();
-			Assert.Equal(GamePlay.blastObject.name, guide.text);
+			Assert.True(GlobalConstant.isGlow);
+			Assert.Equal(GamePlay.blastObject.name, GamePlay.blastObject.transform.GetChild(1).GetComponent<exSpriteFont>().text);
 			TestGame.Do("wait 10");
-			Assert.Equal("", guide.text);
+			Assert.False(GlobalConstant.isGlow);
+			Assert.Equal("", GamePlay.blastObject.transform.GetChild(1).GetComponent<exSpriteFont>().text);
 
 			// Piranha: 90, clears the water and lowers it; five uses unlock its achievement (+10).
 			Assert.True(TestGame.RunUntil(() => WaterLevel.noOfObject >= 2, 60));
@@ -635,6 +636,148 @@ namespace Tests
 			Use("ice");
 			Assert.False(GlobalConstant.isWaterFreez);
 			Assert.Equal(30, Progress.Coins);
+		}
+
+		[Fact]
+		public void J13_Share()
+		{
+			TestGame.Boot();
+			GameObject window = Find("ShareWindow");
+			TestGame.Do("tap Menu");
+			TestGame.Do("tap Share");
+			TestGame.Do("wait 1");
+			Assert.Equal(0f, window.transform.localPosition.y, 1);
+			Assert.Equal("Social", GameEngine.CurrentLayer);
+
+			// A Facebook post pays 3 coins; a Twitter post the same day pays nothing more.
+			TestGame.Do("tap ShareFacebook");
+			Assert.True(FacebookAndroid.ShareDialogShown);
+			Assert.Contains("Word Shooter", (string)FacebookAndroid.LastShareDialog["description"]);
+			TestGame.Do("fbshare post");
+			Assert.Contains(EtceteraAndroid.Alerts, a => a.Message == "Message successfully posted");
+			Assert.Equal(3, Progress.Coins);
+			Assert.Contains("<Coins>3</Coins>", SavedProgress());
+			Alert();
+
+			TestGame.Do("twitter");
+			TestGame.Do("tap ShareTwitter");
+			Assert.True(TwitterAndroid.isLoggedIn());
+			Assert.Empty(TwitterAndroid.Posts);
+			TestGame.Do("tap ShareTwitter");
+			Assert.Contains("Word Shooter", TwitterAndroid.Posts.Single());
+			Assert.Equal("Message successfully posted", Alert());
+			Assert.Equal(3, Progress.Coins);
+
+			TestGame.Do("tap ShareMail");
+			Assert.Equal(_PGS.ApplicationName, EtceteraAndroid.LastEmail.Subject);
+			Assert.Contains("Word Shooter", EtceteraAndroid.LastEmail.Body);
+			Assert.Equal(3, Progress.Coins);
+
+			TestGame.Do("offline");
+			TestGame.Do("tap ShareFacebook");
+			Assert.Equal("Internet connection not available", Alert());
+			TestGame.Do("online");
+
+			TestGame.Do("tap ShareBack");
+			Assert.Equal(-150f, window.transform.localPosition.y, 1);
+			Assert.Equal("Base", GameEngine.CurrentLayer);
+		}
+
+		[Fact]
+		public void J14_ChallengeAFriend()
+		{
+			TestGame.Boot();
+			TestGame.Do("tap Menu");
+			TestGame.Do("tap HighScore");
+			TestGame.Do("tap ChallengeFriend");
+			Assert.Equal("Nothing to share", EtceteraAndroid.Alerts.Single().Title);
+			Assert.False(FacebookAndroid.ShareDialogShown);
+			Alert();
+
+			Progress.LocalLeaderboards.Report("ws.leaderboard.score", "Ann", 42);
+			Progress.LocalLeaderboards.Report("ws.leaderboard.score", "Bob", 17);
+			TestGame.Do("tap ChallengeFriend");
+			Assert.True(FacebookAndroid.ShareDialogShown);
+			Assert.Equal("BEAT MY SCORE 42 AND PROVE WHO IS THE BEST PET RANGER AROUND", FacebookAndroid.LastShareDialog["description"]);
+			Assert.Equal(_PGS.ApplicationURL, FacebookAndroid.LastShareDialog["link"]);
+			TestGame.Do("fbshare post");
+			Assert.Contains(EtceteraAndroid.Alerts, a => a.Message == "Message successfully posted");
+		}
+
+		static string Text(string name)
+		{
+			return Find(name).GetComponent<exSpriteFont>().text;
+		}
+
+		/// <summary>Waits for a lesson's end popup; answers its title and button, and presses the button.</summary>
+		static string LessonEnd()
+		{
+			Assert.True(TestGame.RunUntil(() => GameEngine.CurrentLayer == "TutorialNext" && Find("NextTutPopup").activeSelf, 30));
+			string end = Text("TutorialText1") + " " + Find("NextTutorial").transform.Find("Label").GetComponent<exSpriteFont>().text;
+			TestGame.Do("tap NextTutorial");
+			return end;
+		}
+
+		/// <summary>A power lesson: open the power bar, use the power, spell the word (if any).</summary>
+		static string PowerLesson(string power, string word)
+		{
+			Assert.True(TestGame.RunUntil(() => !Find("ShowPowers").GetComponent<Button>().IsDisabled, 10));
+			TestGame.Do("tap ShowPowers");
+			TestGame.Do("tap " + power);
+			if (word != null)
+			{
+				TestGame.Do("wait 1");
+				Assert.StartsWith("swiped", TestGame.Do("swipe " + word));
+			}
+			return LessonEnd();
+		}
+
+		/// <summary>The six lessons, the timer lesson failed once; answers the last popup's button.</summary>
+		static string PlayLessons()
+		{
+			TestGame.Do("wait 3");
+			Assert.StartsWith("swiped", TestGame.Do("swipe fish"));
+			Assert.Equal("Well Done! Okay", LessonEnd());
+			Assert.Equal("Relaaaxxx!!! Try Again", PowerLesson("timestopper", null));
+			Assert.Equal("Well Done! Okay", PowerLesson("timestopper", "cake"));
+			Assert.Equal("Well Done! Okay", PowerLesson("ice", "cat"));
+			Assert.Equal("Well Done! Okay", PowerLesson("piranha", null));
+			Assert.True(TestGame.RunUntil(() => !Find("ShowPowers").GetComponent<Button>().IsDisabled, 10));
+			TestGame.Do("tap ShowPowers");
+			TestGame.Do("tap glowguide");
+			Assert.Equal("HOUSE", UnityHost.Objects.Single(o => o.name == "Guide" && o.activeInHierarchy).GetComponent<exSpriteFont>().text);
+			Assert.StartsWith("swiped", TestGame.Do("swipe house"));
+			Assert.Equal("Well Done! Okay", LessonEnd());
+			string last = LessonEnd();
+			Assert.StartsWith("Well Done champ!", last);
+			return last.Substring("Well Done champ! ".Length);
+		}
+
+		[Fact]
+		public void J12_Tutorial()
+		{
+			// From Help: pause and resume, the six lessons, then back to the main menu.
+			TestGame.Boot();
+			TestGame.Do("tap Menu");
+			TestGame.Do("tap Help");
+			Assert.True(SceneIs("Tutorial"));
+			TestGame.Do("tap Pause");
+			Assert.Equal(0f, Time.timeScale);
+			Assert.Equal("PauseMenu", GameEngine.CurrentLayer);
+			TestGame.Do("tap Resume");
+			Assert.Equal(1f, Time.timeScale);
+			Assert.Equal("Main Menu", PlayLessons());
+			Assert.True(SceneIs("MainMenu"));
+			Assert.False(Progress.IsFirstTimePlay);
+
+			// A first play: the intro, the lessons, then GamePlay with the first play saved.
+			TestGame.Do("tap Play");
+			Assert.True(SceneIs("Tutorial"));
+			TestGame.Do("tap StartTutorial");
+			Assert.Equal("Play", PlayLessons());
+			Assert.True(SceneIs("GamePlay"));
+			Assert.True(Progress.IsFirstTimePlay);
+			Assert.Contains("<IsFirstTimePlay>true</IsFirstTimePlay>", SavedProgress());
 		}
 	}
 }

@@ -15,7 +15,7 @@ using Cfg = IxlaVel.Gaming.Engine.Config;
 namespace Tests
 {
 	/// <summary>Every test starts from a clean engine, a fresh data folder and fresh progress.</summary>
-	public abstract class RuleTestBase
+	public abstract class RuleTestBase : IDisposable
 	{
 		protected readonly string DataDir;
 
@@ -37,6 +37,12 @@ namespace Tests
 			_PGS.SecurityKey = "rule-test-key";
 			_PGS.IsInReview = false;
 			GlobalConstant.earnCoins = 0f;
+		}
+
+		public void Dispose()
+		{
+			if (Directory.Exists(DataDir))
+				Directory.Delete(DataDir, true);
 		}
 
 		/// <summary>Saves progress, runs the change, then loads what was saved.</summary>
@@ -431,6 +437,7 @@ namespace Tests
 			Assert.True(_PGS.PlayerProgress.IsShowAds);
 		}
 
+		// earnCoins in step with Coins, as PowerUps sets it in GamePlay (see report: at the main menu it is not).
 		[Theory]
 		[InlineData("ws.coins.500", 600f, true)]
 		[InlineData("ws.removeads", 100f, false)]
@@ -488,7 +495,7 @@ namespace Tests
 		[Fact]
 		public void Wait_EndsInRealTimeWhileTimeScaleIsZero()
 		{
-			GameEngine.PauseGame(false);
+			Time.timeScale = 0f;
 			IEnumerator wait = GameEngine.Wait(0.5f);
 
 			Assert.True(wait.MoveNext());
