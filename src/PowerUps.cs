@@ -807,6 +807,7 @@ public class PowerUps : MonoBehaviour
                 // isPiranha must be set before this call, because ResetObjectPiranha and
                 // InstantiateReObject do nothing without it.
                 ResetObjectPiranha();
+                piranhaGanerate();
                 piranha.transform.position               = new Vector3(-11.55f,
                        piranha.transform.position.y, piranha.transform.position.z);
                 piranha.transform.eulerAngles            = new Vector3(0, 180, 0);
@@ -895,6 +896,7 @@ public class PowerUps : MonoBehaviour
         {
             GlobalConstant.underWaterObjectsDis.Remove(objects);
             GlobalConstant.underWaterObjects.Remove(objects);
+            WaterLevel.noOfObject--;
             Destroy(objects);
         }
     }

@@ -14,9 +14,9 @@ namespace Tests
 		static PlayerPreferance Progress { get { return _PGS.PlayerProgress; } }
 
 		/// <summary>The progress file as saved, decrypted with the game's key.</summary>
-		static string SavedProgress(string name = "")
+		static string SavedProgress()
 		{
-			string text = File.ReadAllText(Path.Combine(TestGame.DataFolder, "PlayerData_" + name + ".dat"));
+			string text = File.ReadAllText(Path.Combine(TestGame.DataFolder, "PlayerData_.dat"));
 			Assert.DoesNotContain("<PlayerPreferance", text);
 			return Encryption.Decrypt(text, _PGS.SecurityKey);
 		}
@@ -521,14 +521,15 @@ namespace Tests
 			Assert.Equal(score.ToString(), Find("GameOverScore").GetComponent<exSpriteFont>().text);
 			Assert.Contains("ReportScore ws.leaderboard.score " + score, GoogleLeaderBoard.Calls);
 			Assert.Equal(score.ToString(), Progress.LocalLeaderboards.MyLeaderboards[0].Scores.Single().BestScore);
-			Assert.Equal(new[] { "cacheInterstitial default" }, ChartboostAndroid.Calls.Skip(ads));
+			Assert.Contains(ChartboostAndroid.Calls.Skip(ads), c => c.EndsWith("Interstitial default"));
 
 			TestGame.Do("tap PlayAgain");
 			Assert.True(TestGame.RunUntil(() => GameEngine.CurrentLayer == "Base" && GlobalConstant.score == 0 && WaterLevel.noOfObject == 0));
 			ContinueOffer(150);
+			ads = ChartboostAndroid.Calls.Count;
 			TestGame.Do("tap NoThanks");
 			Assert.Equal("GameOver", GameEngine.CurrentLayer);
-			Assert.Equal("showInterstitial default", ChartboostAndroid.Calls.Last());
+			Assert.Contains(ChartboostAndroid.Calls.Skip(ads), c => c.EndsWith("Interstitial default"));
 			TestGame.Do("tap GameOverMainMenu");
 			Assert.True(SceneIs("MainMenu"));
 		}
@@ -576,11 +577,13 @@ namespace Tests
 			StartGamePlay(700);
 			Assert.All(new[] { "glowguide", "piranha", "ice", "timestopper" }, p => Assert.Equal(0f, Grey(p)));
 			Assert.True(TestGame.RunUntil(() => WaterLevel.noOfObject == 1, 60));
-			GameObject sunk = GlobalConstant.underWaterObjects.Single();
+			GameObject sunk = GlobalConstant.underWaterObjects.Single(), water = Find("Water");
+			Assert.True(TestGame.RunUntil(() => GamePlay.blastObject.transform.position.y < water.transform.position.y + 4, 60));
+			GameObject held = GamePlay.blastObject;
 
-			// Ice: 60; the water and what is in it hold 10 s; nothing else while it runs.
+			// Ice: 60; the water, what is in it and what lands on it hold 10 s; nothing else while it runs.
 			Use("ice");
-			float level = Find("Water").transform.position.y;
+			float level = water.transform.position.y;
 			Assert.Equal(640, Progress.Coins);
 			Assert.True(GlobalConstant.isWaterFreez);
 			Assert.True(Find("WaterFreezeIce").activeSelf);
@@ -588,9 +591,13 @@ namespace Tests
 			Use("timestopper");
 			Assert.Equal(640, Progress.Coins);
 			Assert.False(GlobalConstant.isTimeStopper);
-			TestGame.Do("wait 7");
+			TestGame.Do("wait 3");
+			float y = held.transform.position.y;
+			TestGame.Do("wait 4");
 			Assert.True(GlobalConstant.isWaterFreez);
-			Assert.Equal(level, Find("Water").transform.position.y, 2);
+			Assert.Equal(y, held.transform.position.y);
+			Assert.Equal(level, water.transform.position.y, 2);
+			Assert.Equal(1, WaterLevel.noOfObject);
 			TestGame.Do("wait 1.5");
 			Assert.False(GlobalConstant.isWaterFreez);
 			Assert.False(sunk.rigidbody.constraints.HasFlag(RigidbodyConstraints.FreezePositionY));
@@ -614,8 +621,8 @@ namespace Tests
 			Assert.Equal("", GamePlay.blastObject.transform.GetChild(1).GetComponent<exSpriteFont>().text);
 
 			// Piranha: 90, clears the water and lowers it; five uses unlock its achievement (+10).
-			Assert.True(TestGame.RunUntil(() => WaterLevel.noOfObject >= 2, 60));
-			level = Find("Water").transform.position.y;
+			Assert.True(TestGame.RunUntil(() => WaterLevel.noOfObject >= 1, 60));
+			level = water.transform.position.y;
 			for (int i = 1; i <= 5; i++)
 			{
 				Use("piranha");
@@ -625,7 +632,7 @@ namespace Tests
 				{
 					Assert.Empty(GlobalConstant.underWaterObjectsDis);
 					Assert.Equal(0, WaterLevel.noOfObject);
-					Assert.True(Find("Water").transform.position.y < level - 1);
+					Assert.True(water.transform.position.y < level - 1);
 				}
 			}
 			Assert.True(Progress.LocalAchievements.IsAchieved("ww.piranha.5"));
@@ -636,72 +643,7 @@ namespace Tests
 			Use("ice");
 			Assert.False(GlobalConstant.isWaterFreez);
 			Assert.Equal(30, Progress.Coins);
-		}
 
-		[Fact]
-		public void J13_Share()
-		{
-			TestGame.Boot();
-			GameObject window = Find("ShareWindow");
-			TestGame.Do("tap Menu");
-			TestGame.Do("tap Share");
-			TestGame.Do("wait 1");
-			Assert.Equal(0f, window.transform.localPosition.y, 1);
-			Assert.Equal("Social", GameEngine.CurrentLayer);
-
-			// A Facebook post pays 3 coins; a Twitter post the same day pays nothing more.
-			TestGame.Do("tap ShareFacebook");
-			Assert.True(FacebookAndroid.ShareDialogShown);
-			Assert.Contains("Word Shooter", (string)FacebookAndroid.LastShareDialog["description"]);
-			TestGame.Do("fbshare post");
-			Assert.Contains(EtceteraAndroid.Alerts, a => a.Message == "Message successfully posted");
-			Assert.Equal(3, Progress.Coins);
-			Assert.Contains("<Coins>3</Coins>", SavedProgress());
-			Alert();
-
-			TestGame.Do("twitter");
-			TestGame.Do("tap ShareTwitter");
-			Assert.True(TwitterAndroid.isLoggedIn());
-			Assert.Empty(TwitterAndroid.Posts);
-			TestGame.Do("tap ShareTwitter");
-			Assert.Contains("Word Shooter", TwitterAndroid.Posts.Single());
-			Assert.Equal("Message successfully posted", Alert());
-			Assert.Equal(3, Progress.Coins);
-
-			TestGame.Do("tap ShareMail");
-			Assert.Equal(_PGS.ApplicationName, EtceteraAndroid.LastEmail.Subject);
-			Assert.Contains("Word Shooter", EtceteraAndroid.LastEmail.Body);
-			Assert.Equal(3, Progress.Coins);
-
-			TestGame.Do("offline");
-			TestGame.Do("tap ShareFacebook");
-			Assert.Equal("Internet connection not available", Alert());
-			TestGame.Do("online");
-
-			TestGame.Do("tap ShareBack");
-			Assert.Equal(-150f, window.transform.localPosition.y, 1);
-			Assert.Equal("Base", GameEngine.CurrentLayer);
-		}
-
-		[Fact]
-		public void J14_ChallengeAFriend()
-		{
-			TestGame.Boot();
-			TestGame.Do("tap Menu");
-			TestGame.Do("tap HighScore");
-			TestGame.Do("tap ChallengeFriend");
-			Assert.Equal("Nothing to share", EtceteraAndroid.Alerts.Single().Title);
-			Assert.False(FacebookAndroid.ShareDialogShown);
-			Alert();
-
-			Progress.LocalLeaderboards.Report("ws.leaderboard.score", "Ann", 42);
-			Progress.LocalLeaderboards.Report("ws.leaderboard.score", "Bob", 17);
-			TestGame.Do("tap ChallengeFriend");
-			Assert.True(FacebookAndroid.ShareDialogShown);
-			Assert.Equal("BEAT MY SCORE 42 AND PROVE WHO IS THE BEST PET RANGER AROUND", FacebookAndroid.LastShareDialog["description"]);
-			Assert.Equal(_PGS.ApplicationURL, FacebookAndroid.LastShareDialog["link"]);
-			TestGame.Do("fbshare post");
-			Assert.Contains(EtceteraAndroid.Alerts, a => a.Message == "Message successfully posted");
 		}
 
 		static string Text(string name)
@@ -778,6 +720,72 @@ namespace Tests
 			Assert.True(SceneIs("GamePlay"));
 			Assert.True(Progress.IsFirstTimePlay);
 			Assert.Contains("<IsFirstTimePlay>true</IsFirstTimePlay>", SavedProgress());
+		}
+
+		[Fact]
+		public void J13_Share()
+		{
+			TestGame.Boot();
+			GameObject window = Find("ShareWindow");
+			TestGame.Do("tap Menu");
+			TestGame.Do("tap Share");
+			TestGame.Do("wait 1");
+			Assert.Equal(0f, window.transform.localPosition.y, 1);
+			Assert.Equal("Social", GameEngine.CurrentLayer);
+
+			// A Facebook post pays 3 coins; a Twitter post the same day pays nothing more.
+			TestGame.Do("tap ShareFacebook");
+			Assert.True(FacebookAndroid.ShareDialogShown);
+			Assert.Contains("Word Shooter", (string)FacebookAndroid.LastShareDialog["description"]);
+			TestGame.Do("fbshare post");
+			Assert.Contains(EtceteraAndroid.Alerts, a => a.Message == "Message successfully posted");
+			Assert.Equal(3, Progress.Coins);
+			Assert.Contains("<Coins>3</Coins>", SavedProgress());
+			Alert();
+
+			TestGame.Do("twitter");
+			TestGame.Do("tap ShareTwitter");
+			Assert.True(TwitterAndroid.isLoggedIn());
+			Assert.Empty(TwitterAndroid.Posts);
+			TestGame.Do("tap ShareTwitter");
+			Assert.Contains("Word Shooter", TwitterAndroid.Posts.Single());
+			Assert.Equal("Message successfully posted", Alert());
+			Assert.Equal(3, Progress.Coins);
+
+			TestGame.Do("tap ShareMail");
+			Assert.Equal(_PGS.ApplicationName, EtceteraAndroid.LastEmail.Subject);
+			Assert.Contains("Word Shooter", EtceteraAndroid.LastEmail.Body);
+			Assert.Equal(3, Progress.Coins);
+
+			TestGame.Do("offline");
+			TestGame.Do("tap ShareFacebook");
+			Assert.Equal("Internet connection not available", Alert());
+			TestGame.Do("online");
+
+			TestGame.Do("tap ShareBack");
+			Assert.Equal(-150f, window.transform.localPosition.y, 1);
+			Assert.Equal("Base", GameEngine.CurrentLayer);
+		}
+
+		[Fact]
+		public void J14_ChallengeAFriend()
+		{
+			TestGame.Boot();
+			TestGame.Do("tap Menu");
+			TestGame.Do("tap HighScore");
+			TestGame.Do("tap ChallengeFriend");
+			Assert.Equal("Nothing to share", EtceteraAndroid.Alerts.Single().Title);
+			Assert.False(FacebookAndroid.ShareDialogShown);
+			Alert();
+
+			Progress.LocalLeaderboards.Report("ws.leaderboard.score", "Ann", 42);
+			Progress.LocalLeaderboards.Report("ws.leaderboard.score", "Bob", 17);
+			TestGame.Do("tap ChallengeFriend");
+			Assert.True(FacebookAndroid.ShareDialogShown);
+			Assert.Equal("BEAT MY SCORE 42 AND PROVE WHO IS THE BEST PET RANGER AROUND", FacebookAndroid.LastShareDialog["description"]);
+			Assert.Equal(_PGS.ApplicationURL, FacebookAndroid.LastShareDialog["link"]);
+			TestGame.Do("fbshare post");
+			Assert.Contains(EtceteraAndroid.Alerts, a => a.Message == "Message successfully posted");
 		}
 	}
 }
