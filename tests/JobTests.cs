@@ -736,7 +736,7 @@ namespace Tests
 			// A Facebook post pays 3 coins; a Twitter post the same day pays nothing more.
 			TestGame.Do("tap ShareFacebook");
 			Assert.True(FacebookAndroid.ShareDialogShown);
-			Assert.Contains("Word Shooter", (string)FacebookAndroid.LastShareDialog["description"]);
+			Assert.Contains("adorable dog", (string)FacebookAndroid.LastShareDialog["description"]);
 			TestGame.Do("fbshare post");
 			Assert.Contains(EtceteraAndroid.Alerts, a => a.Message == "Message successfully posted");
 			Assert.Equal(3, Progress.Coins);
@@ -748,13 +748,13 @@ namespace Tests
 			Assert.True(TwitterAndroid.isLoggedIn());
 			Assert.Empty(TwitterAndroid.Posts);
 			TestGame.Do("tap ShareTwitter");
-			Assert.Contains("Word Shooter", TwitterAndroid.Posts.Single());
+			Assert.Contains("adorable dog", TwitterAndroid.Posts.Single());
 			Assert.Equal("Message successfully posted", Alert());
 			Assert.Equal(3, Progress.Coins);
 
 			TestGame.Do("tap ShareMail");
 			Assert.Equal(_PGS.ApplicationName, EtceteraAndroid.LastEmail.Subject);
-			Assert.Contains("Word Shooter", EtceteraAndroid.LastEmail.Body);
+			Assert.Contains("adorable dog", EtceteraAndroid.LastEmail.Body);
 			Assert.Equal(3, Progress.Coins);
 
 			TestGame.Do("offline");

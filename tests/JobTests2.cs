@@ -159,14 +159,14 @@ namespace Tests
 		{
 			TestGame.Boot();
 			float coins = _PGS.PlayerProgress.Coins;
-			_PGS.AskForReview("Enjoying Word Shooter? Rate it!");
+			_PGS.AskForReview("Enjoying the game? Rate it!");
 			EtceteraAndroid.Alert review = Assert.Single(EtceteraAndroid.Alerts);
-			Assert.Equal("Enjoying Word Shooter? Rate it!", review.Message);
+			Assert.Equal("Enjoying the game? Rate it!", review.Message);
 			TestGame.Do("alert OK");
 			Assert.Equal(coins + 200, _PGS.PlayerProgress.Coins);
 			Assert.True(_PGS.PlayerProgress.IsAleradyRated);
 			// Another OK, outside a review, pays nothing.
-			EtceteraAndroid.showAlert("Word Shooter", "Other", "OK");
+			EtceteraAndroid.showAlert("Word Game", "Other", "OK");
 			TestGame.Do("alert OK");
 			Assert.Equal(coins + 200, _PGS.PlayerProgress.Coins);
 
@@ -333,7 +333,7 @@ namespace Tests
 			Assert.DoesNotContain("PlayerPreferance", saved);
 			Assert.Contains("<PlayerPreferance", Encryption.Decrypt(saved, _PGS.SecurityKey));
 
-			string plain = "Hogie's score: 120 – über 9000 ✓";
+			string plain = "The dog's score: 120 – über 9000 ✓";
 			string secret = Encryption.Encrypt(plain, _PGS.SecurityKey);
 			Assert.NotEqual(plain, secret);
 			Assert.Equal(plain, Encryption.Decrypt(secret, _PGS.SecurityKey));

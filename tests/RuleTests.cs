@@ -377,7 +377,7 @@ namespace Tests
 		public void GameQuit_QuitsOnlyOnAYesButton(string button, bool quits)
 		{
 			new GameObject("GameQuit").AddComponent<GameQuit>();
-			EtceteraAndroid.showAlert("Word Shooter", "Do you want to quit the game?", "Yes", "No");
+			EtceteraAndroid.showAlert("Word Game", "Do you want to quit the game?", "Yes", "No");
 
 			EtceteraAndroid.PressAlertButton(button);
 

@@ -22,12 +22,15 @@ namespace Tests
 		/// </summary>
 		public static void Boot(string dataFolder = null)
 		{
-			DataFolder = dataFolder ?? Path.Combine(Path.GetTempPath(), "wordgame-test-" + Guid.NewGuid().ToString("N"));
+			DataFolder = dataFolder ?? Path.Combine(TempRoot, Guid.NewGuid().ToString("N"));
 			UnityHost.Log = null;
 			ResetGameStatics();
 			ExampleHost.Boot(DataFolder);
 			RunUntil(() => Application.loadedLevelName == "MainMenu" || Application.loadedLevelName.StartsWith("ProfileUI"), 20);
 		}
+
+		/// <summary>The fresh data folders of this run, removed when it ends.</summary>
+		static readonly string TempRoot = Path.Combine(Path.GetTempPath(), "wordgame-tests-" + Environment.ProcessId);
 
 		/// <summary>
 		/// The game's static fields as a fresh process holds them, taken when the tests load, before any game code runs.
@@ -37,6 +40,7 @@ namespace Tests
 		[ModuleInitializer]
 		internal static void TakeFirstStatics()
 		{
+			AppDomain.CurrentDomain.ProcessExit += (sender, args) => { if (Directory.Exists(TempRoot)) Directory.Delete(TempRoot, true); };
 			foreach (Type type in typeof(_PGS).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters && !t.IsDefined(typeof(CompilerGeneratedAttribute), false)))
 			{
 				RuntimeHelpers.RunClassConstructor(type.TypeHandle);

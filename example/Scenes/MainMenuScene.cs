@@ -19,7 +19,7 @@ namespace Example
 			GameObject root = Make("MainMenu");
 			MainMenu menu = root.AddComponent<MainMenu>();
 			menu.changeProfile = root.AddComponent<ProfileMainMenu>();
-			Font("Title", null, 0, 7, "Word Shooter");
+			Font("Title", null, 0, 7, "Word Game");
 
 			GameObject play = Tap("Play", null, 0, 1, 3.5f, 3.5f, "Play", "play", "Base", "Play");
 			GameObject bar = Tap("Menu", null, 0, -3.5f, 5.299348f, 1.712717f, "HideMenu", "menu", "Base");

@@ -170,7 +170,7 @@ namespace Example
 
 			// The intro panel shown before the first play's lessons.
 			GameObject intro = SceneKit.Make("TutZoomIn", null, 0, 0, -15);
-			GamePlayScene.Label("Title", intro, 0, 4, "Help Hogie! Learn to spell the objects");
+			GamePlayScene.Label("Title", intro, 0, 4, "Help the dog! Learn to spell the objects");
 			GamePlayScene.Btn("StartTutorial", intro, 0, -3, 0, "StartTutorial", "Base");
 			tutorial.TutZoomIn = intro;
 			#endregion
