@@ -48,6 +48,17 @@ namespace Tests
 			UnityHost.Frame();
 		}
 
+		/// <summary>A horizontal swipe at y 100 in one move, then a second for the page to settle.</summary>
+		static void Swipe(float x0, float x1)
+		{
+			UnityHost.MouseDown(x0, 100);
+			UnityHost.Frame();
+			UnityHost.MouseMove(x1, 100);
+			UnityHost.MouseUp();
+			UnityHost.Frame();
+			UnityHost.Run(1);
+		}
+
 		static void Drag(float x, float y0, float y1, int steps, int holdFrames = 0)
 		{
 			UnityHost.MouseDown(x, y0);
@@ -493,26 +504,11 @@ namespace Tests
 			Assert.Equal(-5, list.transform.position.y);
 
 			// A swipe left turns to the second page, a swipe right back; a short one stays.
-			UnityHost.MouseDown(400, 100);
-			UnityHost.Frame();
-			UnityHost.MouseMove(200, 100);
-			UnityHost.MouseUp();
-			UnityHost.Frame();
-			UnityHost.Run(1);
+			Swipe(400, 200);
 			Assert.Equal(5.4f, pages.transform.localPosition.x, 2);
-			UnityHost.MouseDown(200, 100);
-			UnityHost.Frame();
-			UnityHost.MouseMove(205, 100);
-			UnityHost.MouseUp();
-			UnityHost.Frame();
-			UnityHost.Run(1);
+			Swipe(200, 205);
 			Assert.Equal(5.4f, pages.transform.localPosition.x, 2);
-			UnityHost.MouseDown(200, 100);
-			UnityHost.Frame();
-			UnityHost.MouseMove(400, 100);
-			UnityHost.MouseUp();
-			UnityHost.Frame();
-			UnityHost.Run(1);
+			Swipe(200, 400);
 			Assert.Equal(0, pages.transform.localPosition.x, 2);
 		}
 
