@@ -1,4 +1,5 @@
 // Shared helpers for the scene builders: what Unity's editor would place in a scene, made in code.
+using System.Linq;
 using UnityEngine;
 
 namespace Example
@@ -47,6 +48,45 @@ namespace Example
 			cam.orthographic = true;
 			cam.orthographicSize = orthographicSize;
 			return cam;
+		}
+		#endregion
+
+		#region Sound
+		/// <summary>
+		/// Sound clips as the editor would assign them (the stand-in's clips are named placeholders).
+		/// </summary>
+		public static AudioClip[] Clips(string name, int count)
+		{
+			return Enumerable.Range(0, count).Select(i => new AudioClip { name = name + i }).ToArray();
+		}
+
+		/// <summary>
+		/// SoundController with a source of its own for each sound and the clips it plays by number, as a scene using it holds it.
+		/// </summary>
+		public static void Sounds()
+		{
+			GameObject go = Make("SoundController");
+			go.AddComponent<AudioSource>();
+			SoundController sound = go.AddComponent<SoundController>();
+			sound.pitchTimeRemaining = Source("TimeRemaining", go);
+			sound.pitchWaterLevel = Source("WaterLevelSound", go);
+			sound.pitchSwipeLetter = Source("SwipeLetter", go);
+			sound.Water = Source("WaterSound", go);
+			sound.dog = Source("DogSound", go);
+			sound.BackgroundSound = Source("BackgroundSound", go);
+			sound.CorrectAns = Source("CorrectAns", go);
+			sound.FallOn = Source("FallOn", go);
+			sound.GameOver = Source("GameOverSound", go);
+			sound.FishEating = Source("FishEating", go);
+			sound.Powers = Source("Powers", go);
+			sound.SFXSoundsSecond = Clips("Effect", 16);
+			sound.acDog = Clips("Dog", 6);
+			sound.BGSound = Clips("Background", 1);
+		}
+
+		static AudioSource Source(string name, GameObject parent)
+		{
+			return Make(name, parent).AddComponent<AudioSource>();
 		}
 		#endregion
 	}

@@ -51,7 +51,6 @@ public class CreateProfile : MonoBehaviour
 			{
 				editField = this;
 				OSKeyboard = TouchScreenKeyboard.Open(GetValue());
-				IsMoveScreen = true;
 			}
 			isPressed = false;
 		}
@@ -67,7 +66,6 @@ public class CreateProfile : MonoBehaviour
 			if (!OSKeyboard.active)
 			{
 				editField = null;
-				IsMoveScreen = false;
 				isEditing = false;
 			}
 		}

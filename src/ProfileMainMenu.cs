@@ -9,11 +9,8 @@ public class ProfileMainMenu : MonoBehaviour
 	#region Class Methods
 	public void OnProfile()
 	{
-		// A profile change keeps the profile screen from entering the game by itself and shows
-		// its login form.
+		// A profile change keeps the profile screen from entering the game by itself.
 		_PGS.IsProfileChangeCall = true;
-		_PGS.IsLoginForScreen = false;
-		_PGS.IsProfileOn = true;
 		MyDebug.Log("Profile change: loading " + _PGS.SceneName);
 		Application.LoadLevel(_PGS.SceneName);
 	}

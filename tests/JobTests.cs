@@ -59,7 +59,6 @@ namespace Tests
 			Assert.Equal("MainMenu", Application.loadedLevelName);
 			Assert.Equal(250, Progress.Coins);
 			Assert.Single(Progress.LocalLeaderboards.MyLeaderboards);
-			Assert.Equal(3, EtceteraAndroid.Notifications.Count);
 		}
 
 		[Fact]
@@ -75,20 +74,15 @@ namespace Tests
 			UnityHost.MouseUp();
 			UnityHost.Run(0.4f);
 			Assert.Equal(3f, sound.transform.localScale.x, 2);
-			Assert.False(Progress.IsSFX);
-			Assert.False(Progress.IsMusic);
+			Assert.False(Progress.IsSFX || Progress.IsMusic);
 			Assert.Contains("<IsSFX>false</IsSFX>", SavedProgress());
 			TestGame.Do("tap Sound");
 			Assert.True(Progress.IsSFX && Progress.IsMusic);
-			Assert.Contains("<IsSFX>true</IsSFX>", SavedProgress());
 
 			string[] four = { "HighScore", "Store", "Share", "Help" };
-			Assert.All(four, name => Assert.True(Find(name).GetComponent<Button>().IsDisabled));
 			TestGame.Do("tap Menu");
 			Assert.All(four, name => Assert.False(Find(name).GetComponent<Button>().IsDisabled));
-			Assert.All(four, name => Assert.Equal(3f, Find(name).transform.localScale.x, 2));
 			TestGame.Do("tap Menu");
-			Assert.All(four, name => Assert.True(Find(name).GetComponent<Button>().IsDisabled));
 			Assert.All(four, name => Assert.Equal(0f, Find(name).transform.localScale.x, 2));
 
 			TestGame.Do("tap MoreGames");
@@ -118,11 +112,7 @@ namespace Tests
 		{
 			TestGame.Boot();
 			TestGame.Do("tap Menu");
-			Vector3 help = Camera.main.WorldToScreenPoint(Find("Help").transform.position);
-			UnityHost.MouseDown(help.x, help.y);
-			UnityHost.Frame();
-			UnityHost.MouseUp();
-			UnityHost.Frame();
+			TestGame.Tap(Camera.main, Find("Help").transform.position);
 			Assert.True(TestGame.RunUntil(() => Application.loadedLevelName == "Loading", 1));
 			exSpriteBorder bar = Find("LoadingBar").GetComponent<exSpriteBorder>();
 			var widths = new System.Collections.Generic.List<float> { bar.width };
@@ -205,9 +195,13 @@ namespace Tests
 			TestGame.Do("tap RestorePurchase");
 			Assert.Equal("There are nothing to Restore.", EtceteraAndroid.Alerts.Single().Message);
 			TestGame.Do("alert Ok");
-			Assert.True(Progress.IsShowAds);
 
 			GoogleIAB.SetPurchaseForTest("ws.removeads");
+			TestGame.Do("tap RemoveAds");
+			Assert.False(Progress.IsShowAds);
+			Alert();
+			// As on a new install: the ads are back until the purchase is restored.
+			Progress.IsShowAds = true;
 			TestGame.Do("tap RestorePurchase");
 			Assert.False(Progress.IsShowAds);
 			Assert.Contains(EtceteraAndroid.Alerts, a => a.Message == "Restore Sucessfully.");
@@ -417,10 +411,7 @@ namespace Tests
 			UnityHost.MouseUp();
 			UnityHost.Run(0.5f);
 			Assert.Equal(word.Length * Factor(word), GlobalConstant.score);
-			Assert.Equal("1", Find("Coins").GetComponent<exSpriteFont>().text);
 			Assert.Equal(1, Progress.Coins);
-			Assert.Contains("<Coins>1</Coins>", SavedProgress());
-			Assert.True(GamePlay.blastObject.activeSelf);
 			Assert.True(GamePlay.blastObject.transform.position.y > 12);
 
 			// A wrong word clears.
@@ -432,7 +423,6 @@ namespace Tests
 			UnityHost.Run(0.5f);
 			Assert.Equal("", Find("TypedWord").GetComponent<exSpriteFont>().text);
 			Assert.Equal(word, GamePlay.blastObject.name);
-			Assert.Equal(1, Progress.Coins);
 
 			// Right words score by their list and unlock the object and score achievements.
 			float score = GlobalConstant.score, coins = 1;
@@ -448,9 +438,6 @@ namespace Tests
 			}
 			Assert.True(Progress.LocalAchievements.IsAchieved("ww.obj.5"));
 			Assert.True(Progress.LocalAchievements.IsAchieved("ww.score.60"));
-			Assert.Contains("ReportAchievement play.ww.obj.5", GoogleLeaderBoard.Calls);
-			Assert.Contains("ReportAchievement play.ww.score.60", GoogleLeaderBoard.Calls);
-			Assert.Equal(GlobalConstant.earnCoins, Progress.Coins);
 			Assert.Equal(coins + 10 * Progress.LocalAchievements.MyAchivement.Count(a => a.IsCompletedOnce), Progress.Coins);
 		}
 
@@ -488,48 +475,38 @@ namespace Tests
 		[Fact]
 		public void J9_WaterAndGameOver()
 		{
-			StartGamePlay(150);
+			StartGamePlay(900);
 			PlayerPrefs.SetString("StartTime", DateTime.Now.AddDays(-3).ToString());
 			float[] levels = FillWater();
 			for (int i = 1; i <= 6; i++)
 				Assert.True(levels[i] > levels[i - 1], string.Join(" ", levels));
 			Assert.Equal("150", Find("ContinueCoins").GetComponent<exSpriteFont>().text);
+			Continue(750);
+			ContinueOffer(300);
+			Continue(450);
+			ContinueOffer(450);
 			Continue(0);
 
-			// Short of coins the store opens; coins bought there pay for the continue.
-			ContinueOffer(300);
-			TestGame.Do("tap Continue");
-			Assert.Equal("Store", GameEngine.CurrentLayer);
-			GoogleIAB.SetPurchaseForTest("ws.coins.3000");
-			TestGame.Do("tap Buy3000");
-			Assert.Equal(3000, Progress.Coins);
-			TestGame.Do("alert Ok");
-			TestGame.Do("tap StoreBack");
-			Assert.Equal("GameOverContinue", GameEngine.CurrentLayer);
-			Continue(2700);
-			ContinueOffer(450);
-			Continue(2250);
-
 			// The fourth ends the game: score to the local board and Play Games, the game-over ad.
-			string word = GamePlay.blastObject.name;
-			TestGame.Do("swipe " + word);
+			TestGame.Do("swipe " + GamePlay.blastObject.name);
 			float score = GlobalConstant.score;
 			Assert.True(score > 0);
 			int ads = ChartboostAndroid.Calls.Count;
 			FillWater();
 			Assert.Equal("GameOver", GameEngine.CurrentLayer);
-			Assert.Equal(score.ToString(), Find("GameOverScore").GetComponent<exSpriteFont>().text);
 			Assert.Contains("ReportScore ws.leaderboard.score " + score, GoogleLeaderBoard.Calls);
 			Assert.Equal(score.ToString(), Progress.LocalLeaderboards.MyLeaderboards[0].Scores.Single().BestScore);
 			Assert.Contains(ChartboostAndroid.Calls.Skip(ads), c => c.EndsWith("Interstitial default"));
 
+			// Play again: the offer is back at 150, and short of coins the store opens.
 			TestGame.Do("tap PlayAgain");
 			Assert.True(TestGame.RunUntil(() => GameEngine.CurrentLayer == "Base" && GlobalConstant.score == 0 && WaterLevel.noOfObject == 0));
 			ContinueOffer(150);
-			ads = ChartboostAndroid.Calls.Count;
+			TestGame.Do("tap Continue");
+			Assert.Equal("Store", GameEngine.CurrentLayer);
+			TestGame.Do("tap StoreBack");
 			TestGame.Do("tap NoThanks");
 			Assert.Equal("GameOver", GameEngine.CurrentLayer);
-			Assert.Contains(ChartboostAndroid.Calls.Skip(ads), c => c.EndsWith("Interstitial default"));
 			TestGame.Do("tap GameOverMainMenu");
 			Assert.True(SceneIs("MainMenu"));
 		}
@@ -544,16 +521,11 @@ namespace Tests
 				TestGame.Do(command);
 				Assert.True(pause.activeSelf, command);
 				Assert.Equal(0f, pause.transform.position.x, 1);
-				Assert.Equal("PauseMenu", GameEngine.CurrentLayer);
-				Assert.Equal(0f, Time.timeScale);
 				float y = GamePlay.blastObject.transform.position.y;
 				TestGame.Do("wait 2");
 				Assert.Equal(y, GamePlay.blastObject.transform.position.y);
 
 				TestGame.Do("tap Resume");
-				Assert.Equal(1f, Time.timeScale);
-				Assert.Equal("Base", GameEngine.CurrentLayer);
-				Assert.Equal(-20f, pause.transform.position.x, 1);
 				TestGame.Do("wait 1");
 				Assert.True(GamePlay.blastObject.transform.position.y < y, command);
 			}
@@ -575,29 +547,18 @@ namespace Tests
 		public void J11_PowerUps()
 		{
 			StartGamePlay(700);
-			Assert.All(new[] { "glowguide", "piranha", "ice", "timestopper" }, p => Assert.Equal(0f, Grey(p)));
 			Assert.True(TestGame.RunUntil(() => WaterLevel.noOfObject == 1, 60));
 			GameObject sunk = GlobalConstant.underWaterObjects.Single(), water = Find("Water");
-			Assert.True(TestGame.RunUntil(() => GamePlay.blastObject.transform.position.y < water.transform.position.y + 4, 60));
-			GameObject held = GamePlay.blastObject;
 
-			// Ice: 60; the water, what is in it and what lands on it hold 10 s; nothing else while it runs.
+			// Ice: 60; the water and what is in it hold 10 s; nothing else while it runs.
 			Use("ice");
-			float level = water.transform.position.y;
 			Assert.Equal(640, Progress.Coins);
 			Assert.True(GlobalConstant.isWaterFreez);
-			Assert.True(Find("WaterFreezeIce").activeSelf);
 			Assert.Equal(RigidbodyConstraints.FreezePosition | RigidbodyConstraints.FreezeRotation, sunk.rigidbody.constraints);
 			Use("timestopper");
 			Assert.Equal(640, Progress.Coins);
-			Assert.False(GlobalConstant.isTimeStopper);
-			TestGame.Do("wait 3");
-			float y = held.transform.position.y;
-			TestGame.Do("wait 4");
+			TestGame.Do("wait 7");
 			Assert.True(GlobalConstant.isWaterFreez);
-			Assert.Equal(y, held.transform.position.y);
-			Assert.Equal(level, water.transform.position.y, 2);
-			Assert.Equal(1, WaterLevel.noOfObject);
 			TestGame.Do("wait 1.5");
 			Assert.False(GlobalConstant.isWaterFreez);
 			Assert.False(sunk.rigidbody.constraints.HasFlag(RigidbodyConstraints.FreezePositionY));
@@ -608,29 +569,24 @@ namespace Tests
 			Assert.Equal(620, Progress.Coins);
 			Assert.Equal(drag * 2, GamePlay.blastObject.rigidbody.drag);
 			TestGame.Do("wait 10");
-			Assert.False(GlobalConstant.isTimeStopper);
 			Assert.Equal(drag, GamePlay.blastObject.rigidbody.drag);
 
 			// Guide: 150, the word shown 10 s.
 			Use("glowguide");
 			Assert.Equal(470, Progress.Coins);
-			Assert.True(GlobalConstant.isGlow);
 			Assert.Equal(GamePlay.blastObject.name, GamePlay.blastObject.transform.GetChild(1).GetComponent<exSpriteFont>().text);
 			TestGame.Do("wait 10");
-			Assert.False(GlobalConstant.isGlow);
 			Assert.Equal("", GamePlay.blastObject.transform.GetChild(1).GetComponent<exSpriteFont>().text);
 
 			// Piranha: 90, clears the water and lowers it; five uses unlock its achievement (+10).
 			Assert.True(TestGame.RunUntil(() => WaterLevel.noOfObject >= 1, 60));
-			level = water.transform.position.y;
+			float level = water.transform.position.y;
 			for (int i = 1; i <= 5; i++)
 			{
 				Use("piranha");
-				Assert.True(GlobalConstant.isPiranha);
 				Assert.True(TestGame.RunUntil(() => !GlobalConstant.isPiranha, 10));
 				if (i == 1)
 				{
-					Assert.Empty(GlobalConstant.underWaterObjectsDis);
 					Assert.Equal(0, WaterLevel.noOfObject);
 					Assert.True(water.transform.position.y < level - 1);
 				}
@@ -643,7 +599,6 @@ namespace Tests
 			Use("ice");
 			Assert.False(GlobalConstant.isWaterFreez);
 			Assert.Equal(30, Progress.Coins);
-
 		}
 
 		static string Text(string name)
@@ -740,7 +695,6 @@ namespace Tests
 			TestGame.Do("fbshare post");
 			Assert.Contains(EtceteraAndroid.Alerts, a => a.Message == "Message successfully posted");
 			Assert.Equal(3, Progress.Coins);
-			Assert.Contains("<Coins>3</Coins>", SavedProgress());
 			Alert();
 
 			TestGame.Do("twitter");

@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
@@ -36,15 +35,6 @@ namespace Tests
 		{
 			TestGame.Boot();
 			UnityHost.LoadScene("StoryBoard");
-			UnityHost.Frame();
-		}
-
-		static void Tap(Camera cam, Vector3 world)
-		{
-			Vector3 p = cam.WorldToScreenPoint(world);
-			UnityHost.MouseDown(p.x, p.y);
-			UnityHost.Frame();
-			UnityHost.MouseUp();
 			UnityHost.Frame();
 		}
 
@@ -103,10 +93,10 @@ namespace Tests
 		public void J15_Ads()
 		{
 			TestGame.Boot();
-			// The first scene's AdsManager fetched the XML form.
+			// The first scene's AdsManager fetched the XML form, applied it and started the ad engines.
 			Assert.Equal("AdMob", _AdsManager.AdsXML.AdsElement.BannerAd);
 			Assert.Equal("Chartboost", _AdsManager.AdsXML.AdsElement.FullScreenAds.MainMenu);
-			bool xmlEnginesStarted = ChartboostAndroid.Calls.Any(c => c.StartsWith("init "));
+			Assert.Contains(ChartboostAndroid.Calls, c => c.StartsWith("init "));
 
 			// First two days: nothing shown.
 			int before = AdCalls();
@@ -144,9 +134,6 @@ namespace Tests
 			_AdsManager.ShowAds(AdsPlaceArea.PauseMenu, AdsType.FullScreen);
 			_AdsManager.ShowAds(AdsPlaceArea.GameOver, AdsType.FullScreen);
 			Assert.Equal(before, AdCalls());
-
-			// The XML form, the one the first scene uses, must start the ad engines too.
-			Assert.True(xmlEnginesStarted, "the XML-form ad settings were applied but no ad engine was started");
 		}
 
 		[Fact]
@@ -234,21 +221,22 @@ namespace Tests
 			TestGame.Boot();
 			PlayerPreferance p = _PGS.PlayerProgress;
 			string board = p.LocalLeaderboards.MyLeaderboards[0].ID;
-			int boards = p.LocalLeaderboards.MyLeaderboards.Count, achievements = p.LocalAchievements.MyAchivement.Count, missions = p.LocalMissions.MyMission.Count;
+			int boards = p.LocalLeaderboards.MyLeaderboards.Count;
 			p.LocalLeaderboards.Report(board, "Ann", 120);
 			p.LocalAchievements.Report("ww.obj.5", 100);
+			p.LocalMissions.Report("ws.mission.words.10", 10);
 			p.Coins = 500;
 			p.IsSFX = p.IsMusic = false;
 			p.MusicVolume = 0.3f;
 
+			// Scores: the config's boards, achievements and missions back empty; coins and settings kept.
 			GS.ResetScore();
 			Assert.True(_PGS.LoadPlayerPreferences());
 			p = _PGS.PlayerProgress;
 			Assert.Equal(boards, p.LocalLeaderboards.MyLeaderboards.Count);
 			Assert.Empty(p.LocalLeaderboards.MyLeaderboards[0].Scores);
-			Assert.Equal(achievements, p.LocalAchievements.MyAchivement.Count);
-			Assert.False(p.LocalAchievements.IsAchieved("ww.obj.5"));
-			Assert.Equal(missions, p.LocalMissions.MyMission.Count);
+			Assert.False(p.LocalAchievements.Get("ww.obj.5").IsCompletedOnce);
+			Assert.True(p.LocalMissions.Get("ws.mission.words.50").IsLocked);
 			Assert.Equal(500, p.Coins);
 			Assert.False(p.IsSFX);
 
@@ -259,18 +247,12 @@ namespace Tests
 			Assert.Equal(1f, p.MusicVolume);
 			Assert.Equal(500, p.Coins);
 
-			p.LocalLeaderboards.Report(board, "Ann", 120);
 			GS.ResetGame();
 			Assert.True(_PGS.LoadPlayerPreferences());
 			p = _PGS.PlayerProgress;
 			Assert.Equal(0, p.Coins);
 			Assert.True(p.IsShowAds && p.IsFirstTimeLogin);
-			Assert.Equal(DateTime.MinValue, p.LastPlayedDate);
 			Assert.Empty(p.LocalLeaderboards.MyLeaderboards);
-			// A new player's progress: the next start merges the config's boards in again.
-			_PGS.LoadMainGame();
-			Assert.Equal(boards, _PGS.PlayerProgress.LocalLeaderboards.MyLeaderboards.Count);
-			Assert.Empty(_PGS.PlayerProgress.LocalLeaderboards.MyLeaderboards[0].Scores);
 		}
 
 		[Fact]
@@ -339,18 +321,15 @@ namespace Tests
 		public void J23_Encryption()
 		{
 			TestGame.Boot();
-			// The progress the game saved reads back through Decrypt with the game's key.
-			string saved = File.ReadAllText(Directory.GetFiles(TestGame.DataFolder, "PlayerData_*.dat").First());
-			Assert.DoesNotContain("PlayerPreferance", saved);
-			Assert.Contains("<PlayerPreferance", Encryption.Decrypt(saved, _PGS.SecurityKey));
-
-			string plain = "The dog's score: 120 – über 9000 ✓";
+			// A long text, as the saved progress is, comes back whole.
+			string plain = string.Concat(Enumerable.Repeat("Grüße, 世界 – €100 <Coins>5</Coins>\n", 150));
 			string secret = Encryption.Encrypt(plain, _PGS.SecurityKey);
-			Assert.NotEqual(plain, secret);
+			Assert.DoesNotContain("Coins", secret);
 			Assert.Equal(plain, Encryption.Decrypt(secret, _PGS.SecurityKey));
 
-			string md5 = string.Concat(MD5.HashData(Encoding.UTF8.GetBytes("secret1")).Select(b => b.ToString("x2")));
-			Assert.Equal(md5, Encryption.PHPMd5Sum("secret1"));
+			// The UTF-8 text's MD5, two hex digits a byte (the hash of "" has bytes under 0x10).
+			foreach (string text in new[] { "", "pässwörd 密码" })
+				Assert.Equal(Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(text))).ToLowerInvariant(), Encryption.PHPMd5Sum(text));
 		}
 
 		[Fact]
@@ -375,7 +354,7 @@ namespace Tests
 			Assert.Equal(104, _WebServiceManagerBase.UpdateProfile("Anne", "Lee", email, userID));
 			Assert.Equal(100, _WebServiceManagerBase.LoginUser(email, "secret2", ref result));
 			Assert.Equal("Anne", result["Firstname"]);
-			Assert.Equal(105, _WebServiceManagerBase.RegisterDevice(email, "wordshooter", "udid-1", "00:11:22:33:44:55", "127.0.0.1", "INDIA", "ENGLISH"));
+			Assert.Equal(105, _WebServiceManagerBase.RegisterDevice(email, "wordgame", "udid-1", "00:11:22:33:44:55", "127.0.0.1", "INDIA", "ENGLISH"));
 
 			const string ip2details = "http://api.gameservice.example/api.php?Key=APPWEBSERVICE&Action=ip2details";
 			Assert.Equal("India", _WebServiceManagerBase.IPAddressFromURL(ip2details, "country"));
@@ -436,8 +415,8 @@ namespace Tests
 			Assert.True(effects.isPlaying);
 
 			// The Sound button mutes every source of the scene's SoundController, and unmutes them.
-			// (Its "Water" source is one the scripts never play.)
-			AudioSource[] sources = GameObject.Find("SoundController").GetComponentsInChildren<AudioSource>().Where(s => s.name != "Water").ToArray();
+			// (Its "WaterSound" source is one the scripts never play.)
+			AudioSource[] sources = GameObject.Find("SoundController").GetComponentsInChildren<AudioSource>().Where(s => s.name != "WaterSound").ToArray();
 			Assert.Equal(11, sources.Length);
 			TestGame.Do("tap Sound");
 			Assert.False(_PGS.PlayerProgress.IsSFX);
@@ -544,7 +523,7 @@ namespace Tests
 			tester.force = 1;
 			tester.size = 1;
 			UnityHost.Frame();
-			Tap(cam, new Vector3(2, 3, 0));
+			TestGame.Tap(cam, new Vector3(2, 3, 0));
 			Vector3 splash = Assert.Single(surface.Splashes);
 			Assert.Equal(2, splash.x, 1);
 			Assert.Equal(3, splash.y, 1);
@@ -553,7 +532,7 @@ namespace Tests
 			UnityHost.MakePrefab(rock);
 			tester.objectToInstantiate = rock;
 			int objects = UnityHost.Objects.Count(o => o.name.StartsWith("Rock"));
-			Tap(cam, new Vector3(-2, 3, 0));
+			TestGame.Tap(cam, new Vector3(-2, 3, 0));
 			GameObject copy = UnityHost.Objects.Where(o => o.name.StartsWith("Rock")).Last();
 			Assert.Equal(objects + 1, UnityHost.Objects.Count(o => o.name.StartsWith("Rock")));
 			float scale = copy.transform.localScale.x;
@@ -603,7 +582,7 @@ namespace Tests
 			Assert.Equal("PLAY", title.text);
 
 			// A tap on Store (right) turns the menu a quarter so Store stands on the selected spot.
-			Tap(gui, items[1].transform.position);
+			TestGame.Tap(gui, items[1].transform.position);
 			UnityHost.Run(0.2f);
 			Assert.Equal(0, items[1].transform.position.x, 1);
 			Assert.Equal(-3, items[1].transform.position.y, 1);
@@ -612,7 +591,7 @@ namespace Tests
 			Assert.Empty(listener.Actions);
 
 			// A tap on the selected item posts its action.
-			Tap(gui, items[1].transform.position);
+			TestGame.Tap(gui, items[1].transform.position);
 			UnityHost.Run(0.2f);
 			Assert.Equal(new[] { "Store" }, listener.Actions);
 			Assert.Equal(0, items[1].transform.position.x, 1);

@@ -73,6 +73,16 @@ namespace Tests
 			return ExampleHost.Execute(command);
 		}
 
+		/// <summary>A click at a point of the world as the camera sees it: press, a frame, release, a frame.</summary>
+		public static void Tap(Camera cam, Vector3 world)
+		{
+			Vector3 p = cam.WorldToScreenPoint(world);
+			UnityHost.MouseDown(p.x, p.y);
+			UnityHost.Frame();
+			UnityHost.MouseUp();
+			UnityHost.Frame();
+		}
+
 		/// <summary>Runs frames until the condition holds or the seconds pass; answers the condition.</summary>
 		public static bool RunUntil(Func<bool> condition, float seconds = 10)
 		{

@@ -74,28 +74,12 @@ namespace Example
 
 			GameObject fb = Box("ShareFacebook", window, 997, -150, 2, 2, 30, "facebook");
 			GameObject tw = Box("ShareTwitter", window, 1000, -150, 2, 2, 30, "twitter");
-			Box("ShareMail", window, 1003, -150, 2, 2, 30, "mail");
-			Box("ShareBack", window, 1000, -154, 2, 2, 30, "back");
-			foreach (GameObject button in new[] { fb, tw, GameObject.Find("ShareMail"), GameObject.Find("ShareBack") })
+			foreach (GameObject button in new[] { fb, tw, Box("ShareMail", window, 1003, -150, 2, 2, 30, "mail"), Box("ShareBack", window, 1000, -154, 2, 2, 30, "back") })
 				button.AddComponent<TextMesh>().text = button.tag;
 			share.FBBut = fb.GetComponent<BoxCollider>();
 			share.TweetBut = tw.GetComponent<BoxCollider>();
 			share.FBTint = Make("FBTint", fb, 997, -150);
 			share.TweetTint = Make("TweetTint", tw, 1000, -150);
-		}
-
-		/// <summary>
-		/// Sound clips as the editor would assign them (the stand-in's clips are named placeholders).
-		/// </summary>
-		public static AudioClip[] Clips(string name, int count)
-		{
-			AudioClip[] clips = new AudioClip[count];
-			for (int i = 0; i < count; i++)
-			{
-				clips[i] = new AudioClip();
-				clips[i].name = name + i;
-			}
-			return clips;
 		}
 		#endregion
 	}

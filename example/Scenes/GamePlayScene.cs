@@ -32,7 +32,7 @@ namespace Example
 			ScoreSystem scoreSystem = game.AddComponent<ScoreSystem>();
 			PowerUps powerUps = game.AddComponent<PowerUps>();
 
-			Sound();
+			SceneKit.Sounds();
 			Animator tail;
 			GameObject blink;
 			Animator dog = Dog(out tail, out blink);
@@ -119,17 +119,10 @@ namespace Example
 				powerUps.PowerList.Add(power.gameObject);
 			}
 
-			powerUps.PowerRemaining = SceneKit.Make("PowerRemaining", null, 0, 11, -3);
-			powerUps.PowerInUsedIcon = SceneKit.Make("PowerInUsedIcon", powerUps.PowerRemaining, 0, 11, -3);
-			powerUps.PowerInUsedIcon.AddComponent<MeshRenderer>();
-			powerUps.PowerProgressMask = At(SceneKit.Make("PowerProgressMask", powerUps.PowerRemaining), 0, 2.42f, 0);
-			powerUps.PowerRemaining.SetActive(false);
+			powerUps.PowerRemaining = PowerRemaining(out powerUps.PowerInUsedIcon, out powerUps.PowerProgressMask);
 			powerUps.powerUpLeftEffect = Effect("PowerUpLeftEffect", -8);
 			powerUps.powerUpRightEffect = Effect("PowerUpRightEffect", 8);
-			powerUps.timerEffectColor = new Color(1, 0.9f, 0.2f, 1);
-			powerUps.freezEffectColor = new Color(0.6f, 0.9f, 1, 1);
-			powerUps.pirahnaEffectColor = new Color(1, 0.4f, 0.3f, 1);
-			powerUps.glowGuideEffectColor = new Color(0.5f, 1, 0.5f, 1);
+			EffectColors(out powerUps.timerEffectColor, out powerUps.freezEffectColor, out powerUps.pirahnaEffectColor, out powerUps.glowGuideEffectColor);
 
 			powerUps.piranha = SceneKit.Make("Piranha", null, -11.55f, -9, -1);
 			powerUps.piranha.AddComponent<SpriteRenderer>();
@@ -242,6 +235,26 @@ namespace Example
 			return emitter;
 		}
 
+		/// <summary>The bar of a running power: its icon and the mask the scripts slide as its time runs out; hidden until a power runs.</summary>
+		internal static GameObject PowerRemaining(out GameObject icon, out GameObject mask)
+		{
+			GameObject bar = SceneKit.Make("PowerRemaining", null, 0, 11, -3);
+			icon = SceneKit.Make("PowerInUsedIcon", bar, 0, 11, -3);
+			icon.AddComponent<MeshRenderer>();
+			mask = At(SceneKit.Make("PowerProgressMask", bar), 0, 2.42f, 0);
+			bar.SetActive(false);
+			return bar;
+		}
+
+		/// <summary>The glow colour of each power's effect.</summary>
+		internal static void EffectColors(out Color timer, out Color freeze, out Color piranha, out Color guide)
+		{
+			timer = new Color(1, 0.9f, 0.2f, 1);
+			freeze = new Color(0.6f, 0.9f, 1, 1);
+			piranha = new Color(1, 0.4f, 0.3f, 1);
+			guide = new Color(0.5f, 1, 0.5f, 1);
+		}
+
 		/// <summary>A side glow of the power-up effect; the scripts turn it on.</summary>
 		internal static GameObject Effect(string name, float x)
 		{
@@ -291,38 +304,6 @@ namespace Example
 			blink.AddComponent<SpriteRenderer>();
 			blink.SetActive(false);
 			return dog.AddComponent<Animator>();
-		}
-
-		/// <summary>SoundController with a source of its own for each sound and the clips it plays by number.</summary>
-		internal static void Sound()
-		{
-			GameObject sound = SceneKit.Make("SoundController");
-			sound.AddComponent<AudioSource>();
-			SoundController controller = sound.AddComponent<SoundController>();
-			controller.pitchTimeRemaining = Source("TimeRemaining", sound);
-			controller.pitchWaterLevel = Source("WaterLevelSound", sound);
-			controller.pitchSwipeLetter = Source("SwipeLetter", sound);
-			controller.Water = Source("WaterSound", sound);
-			controller.dog = Source("DogSound", sound);
-			controller.BackgroundSound = Source("BackgroundSound", sound);
-			controller.CorrectAns = Source("CorrectAns", sound);
-			controller.FallOn = Source("FallOn", sound);
-			controller.GameOver = Source("GameOverSound", sound);
-			controller.FishEating = Source("FishEating", sound);
-			controller.Powers = Source("Powers", sound);
-			controller.SFXSoundsSecond = Clips("sfx", 16);
-			controller.acDog = Clips("dog", 6);
-			controller.BGSound = Clips("bg", 1);
-		}
-
-		static AudioSource Source(string name, GameObject parent)
-		{
-			return SceneKit.Make(name, parent).AddComponent<AudioSource>();
-		}
-
-		static AudioClip[] Clips(string prefix, int count)
-		{
-			return Enumerable.Range(0, count).Select(i => new AudioClip { name = prefix + i }).ToArray();
 		}
 		#endregion
 	}

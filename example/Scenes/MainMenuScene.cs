@@ -154,36 +154,6 @@ namespace Example
 				Font(name + "Label", go, x, y, label);
 			return go;
 		}
-
-		/// <summary>
-		/// SoundController with its audio sources and clips, as a scene using it holds it.
-		/// </summary>
-		public static SoundController Sounds()
-		{
-			GameObject go = Make("SoundController");
-			go.AddComponent<AudioSource>();
-			SoundController sound = go.AddComponent<SoundController>();
-			sound.pitchTimeRemaining = Source("TimeRemaining", go);
-			sound.pitchWaterLevel = Source("WaterLevel", go);
-			sound.pitchSwipeLetter = Source("SwipeLetter", go);
-			sound.Water = Source("Water", go);
-			sound.dog = Source("Dog", go);
-			sound.BackgroundSound = Source("BackgroundSound", go);
-			sound.CorrectAns = Source("CorrectAns", go);
-			sound.FallOn = Source("FallOn", go);
-			sound.GameOver = Source("GameOver", go);
-			sound.FishEating = Source("FishEating", go);
-			sound.Powers = Source("Powers", go);
-			sound.SFXSoundsSecond = FirstScene.Clips("Effect", 16);
-			sound.BGSound = FirstScene.Clips("Background", 2);
-			sound.acDog = FirstScene.Clips("Dog", 6);
-			return sound;
-		}
-
-		static AudioSource Source(string name, GameObject parent)
-		{
-			return Make(name, parent).AddComponent<AudioSource>();
-		}
 		#endregion
 	}
 }

@@ -22,10 +22,8 @@ namespace Example
 			settings.LoginParent = login;
 			settings.MLLoginTitle = Text("01_Title", login, 0, 8.5f, "Log In");
 			settings.CloseLogin = Link("10_CloseButton", login, 4.5f, 8.5f, 1, "X");
-			settings.MLEMailLIHeading = Text("03_EMailHeading", login, 0, 6.5f, "E-Mail");
-			Field("EMailField", login, 5.5f, "EMailID", cam);
-			settings.MLPasswordLIHeading = Text("04_PasswordHeading", login, 0, 4.5f, "Password");
-			Field("PasswordField", login, 3.5f, "Password", cam);
+			settings.MLEMailLIHeading = Field(login, "03_EMailHeading", "E-Mail", 6.5f, "EMailField", "EMailID", cam);
+			settings.MLPasswordLIHeading = Field(login, "04_PasswordHeading", "Password", 4.5f, "PasswordField", "Password", cam);
 			settings.MLForgetLink = Link("05_ForgetPassword", login, 0, 2.2f, 6, "Forgot password?").GetComponent<TextMesh>();
 			settings.MLLoginButton = Link("06_Log In", login, 0, 0.8f, 6, "Log In").GetComponent<TextMesh>();
 			settings.MLORText = Text("07_OR", login, 0, -0.5f, "OR");
@@ -40,16 +38,11 @@ namespace Example
 			settings.SignUpParent = signUp;
 			settings.MLSignupTitle = Text("01_Title", signUp, 0, 8.5f, "Create Profile");
 			settings.CloseCreateProfile = Link("15_CloseButton", signUp, 4.5f, 8.5f, 1, "X");
-			settings.MLFirstNameHeading = Text("FirstNameHeading", signUp, 0, 7, "First name");
-			Field("FirstNameField", signUp, 6.2f, "FirstName", cam);
-			settings.MLLastNameHeading = Text("LastNameHeading", signUp, 0, 5.2f, "Last name");
-			Field("LastNameField", signUp, 4.4f, "LastName", cam);
-			settings.MLEMailSUHeading = Text("EMailHeading", signUp, 0, 3.4f, "E-Mail");
-			Field("EMailField", signUp, 2.6f, "EMailID", cam);
-			settings.MLPasswordSUHeading = Text("PasswordHeading", signUp, 0, 1.6f, "Password");
-			Field("PasswordField", signUp, 0.8f, "Password", cam);
-			settings.MLRetypePasswordSUHeading = Text("RetypePasswordHeading", signUp, 0, -0.2f, "Retype password");
-			Field("RetypePasswordField", signUp, -1, "RetypePassword", cam);
+			settings.MLFirstNameHeading = Field(signUp, "FirstNameHeading", "First name", 7, "FirstNameField", "FirstName", cam);
+			settings.MLLastNameHeading = Field(signUp, "LastNameHeading", "Last name", 5.2f, "LastNameField", "LastName", cam);
+			settings.MLEMailSUHeading = Field(signUp, "EMailHeading", "E-Mail", 3.4f, "EMailField", "EMailID", cam);
+			settings.MLPasswordSUHeading = Field(signUp, "PasswordHeading", "Password", 1.6f, "PasswordField", "Password", cam);
+			settings.MLRetypePasswordSUHeading = Field(signUp, "RetypePasswordHeading", "Retype password", -0.2f, "RetypePasswordField", "RetypePassword", cam);
 			settings.MLBackButton = Link("08_Back", signUp, -2.5f, -3, 4, "Back").GetComponent<TextMesh>();
 			settings.MLSubmitButton = Link("09_Submit", signUp, 2.5f, -3, 4, "Submit").GetComponent<TextMesh>();
 		}
@@ -64,13 +57,18 @@ namespace Example
 			return go;
 		}
 
-		static void Field(string name, GameObject parent, float y, string fieldName, Camera cam)
+		/// <summary>
+		/// A form field (CreateProfile) under its heading; answers the heading.
+		/// </summary>
+		static TextMesh Field(GameObject parent, string headingName, string heading, float y, string name, string fieldName, Camera cam)
 		{
-			GameObject go = Box(name, parent, 0, y, 8, 0.8f);
+			TextMesh text = Text(headingName, parent, 0, y, heading);
+			GameObject go = Box(name, parent, 0, y - 0.9f, 8, 0.8f);
 			go.AddComponent<TextMesh>();
 			CreateProfile field = go.AddComponent<CreateProfile>();
 			field.FieldName = fieldName;
 			field.ProfileCam = cam;
+			return text;
 		}
 		#endregion
 	}

@@ -41,7 +41,7 @@ namespace Example
 			cam.transform.position = new Vector3(0, 0, -50);
 
 			Tutorial tutorial = SceneKit.Make("Tutorial").AddComponent<Tutorial>();
-			GamePlayScene.Sound();
+			SceneKit.Sounds();
 			tutorial.dog = GamePlayScene.Dog(out tutorial.dogTail, out tutorial.dogEyeBlink);
 
 			#region Letter grid, hand and answer
@@ -74,17 +74,10 @@ namespace Example
 				power.gameObject.AddComponent<MeshRenderer>();
 				tutorial.PowerList.Add(power.gameObject);
 			}
-			tutorial.PowerRemaining = SceneKit.Make("PowerRemaining", null, 0, 11, -3);
-			tutorial.PowerInUsedIcon = SceneKit.Make("PowerInUsedIcon", tutorial.PowerRemaining, 0, 11, -3);
-			tutorial.PowerInUsedIcon.AddComponent<MeshRenderer>();
-			tutorial.PowerProgressMask = GamePlayScene.At(SceneKit.Make("PowerProgressMask", tutorial.PowerRemaining), 0, 2.42f, 0);
-			tutorial.PowerRemaining.SetActive(false);
+			tutorial.PowerRemaining = GamePlayScene.PowerRemaining(out tutorial.PowerInUsedIcon, out tutorial.PowerProgressMask);
 			tutorial.powerUpLeftEffect = GamePlayScene.Effect("PowerUpLeftEffect", -8);
 			tutorial.powerUpRightEffect = GamePlayScene.Effect("PowerUpRightEffect", 8);
-			tutorial.timerEffectColor = new Color(1, 0.9f, 0.2f, 1);
-			tutorial.freezEffectColor = new Color(0.6f, 0.9f, 1, 1);
-			tutorial.pirahnaEffectColor = new Color(1, 0.4f, 0.3f, 1);
-			tutorial.glowGuideEffectColor = new Color(0.5f, 1, 0.5f, 1);
+			GamePlayScene.EffectColors(out tutorial.timerEffectColor, out tutorial.freezEffectColor, out tutorial.pirahnaEffectColor, out tutorial.glowGuideEffectColor);
 			#endregion
 
 			#region Water, piranha and objects

@@ -9,23 +9,13 @@ namespace IxlaVelMiniJSON
 	{
 		#region Methods (Public)
 		/// <summary>
-		/// Returns the value the text holds, or null when the text is null or not JSON.
+		/// Returns the value the text holds.
 		/// </summary>
 		public static object Deserialize(string json)
 		{
-			if (json == null)
-				return null;
-			
-			try
+			using (JsonDocument document = JsonDocument.Parse(json))
 			{
-				using (JsonDocument document = JsonDocument.Parse(json))
-				{
-					return ToValue(document.RootElement);
-				}
-			}
-			catch (JsonException)
-			{
-				return null;
+				return ToValue(document.RootElement);
 			}
 		}
 		#endregion

@@ -12,23 +12,13 @@ namespace JsonServiceParser
 	{
 		#region Methods (Public)
 		/// <summary>
-		/// Downloads url and returns the answer's JSON object. A failed download gives an empty
-		/// dictionary, so callers keep their own "no code" value.
+		/// Downloads url and returns the answer's JSON object.
 		/// </summary>
 		public static IDictionary<string, string> GetData(string url)
 		{
 			Dictionary<string, string> result = new Dictionary<string, string>();
-			string data;
-			try
-			{
-				WebClient client = new WebClient();
-				data = client.DownloadString(url);
-			}
-			catch (WebException ex)
-			{
-				MyDebug.LogError("ServiceResult::GetData ==> " + ex.Message);
-				return result;
-			}
+			WebClient client = new WebClient();
+			string data = client.DownloadString(url);
 			MyDebug.Log("ServiceResult::GetData ==> " + data);
 			
 			using (JsonDocument document = JsonDocument.Parse(data))

@@ -3,8 +3,6 @@
 using System;
 using System.Collections.Generic;
 
-#pragma warning disable 0414 // events the callers listen to that this stand-in never raises
-
 public class AdMobAndroid
 {
 	public static List<string> Calls = new List<string>();
@@ -67,9 +65,5 @@ public class AdMobAndroidManager
 		interstitialReceivedAdEvent = null;
 	}
 
-	internal static void RaiseInterstitialReceivedAd()
-	{
-		if (interstitialReceivedAdEvent != null)
-			interstitialReceivedAdEvent();
-	}
+	internal static void RaiseInterstitialReceivedAd() { interstitialReceivedAdEvent?.Invoke(); }
 }

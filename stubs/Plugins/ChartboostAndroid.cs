@@ -3,8 +3,6 @@
 using System;
 using System.Collections.Generic;
 
-#pragma warning disable 0414 // events the callers listen to that this stand-in never raises
-
 public class ChartboostAndroid
 {
 	public static List<string> Calls = new List<string>();
@@ -70,9 +68,5 @@ public class ChartboostAndroidManager
 		didCacheMoreAppsEvent = null;
 	}
 
-	internal static void RaiseDidCacheInterstitial(string location)
-	{
-		if (didCacheInterstitialEvent != null)
-			didCacheInterstitialEvent(location);
-	}
+	internal static void RaiseDidCacheInterstitial(string location) { didCacheInterstitialEvent?.Invoke(location); }
 }

@@ -18,7 +18,6 @@ public class EtceteraAndroid
 		public string To;
 		public string Subject;
 		public string Body;
-		public bool IsHTML;
 	}
 
 	public static List<Alert> Alerts = new List<Alert>();
@@ -81,7 +80,7 @@ public class EtceteraAndroid
 
 	public static void showEmailComposer(string toAddress, string subject, string text, bool isHTML)
 	{
-		LastEmail = new Email { To = toAddress, Subject = subject, Body = text, IsHTML = isHTML };
+		LastEmail = new Email { To = toAddress, Subject = subject, Body = text };
 	}
 
 	public static void showWebView(string url)
@@ -119,15 +118,6 @@ public class EtceteraAndroidManager
 		notificationReceivedEvent = null;
 	}
 
-	internal static void RaiseAlertButtonClicked(string text)
-	{
-		if (alertButtonClickedEvent != null)
-			alertButtonClickedEvent(text);
-	}
-
-	internal static void RaiseNotificationReceived(string data)
-	{
-		if (notificationReceivedEvent != null)
-			notificationReceivedEvent(data);
-	}
+	internal static void RaiseAlertButtonClicked(string text) { alertButtonClickedEvent?.Invoke(text); }
+	internal static void RaiseNotificationReceived(string data) { notificationReceivedEvent?.Invoke(data); }
 }

@@ -4,8 +4,6 @@ using System;
 using System.Collections.Generic;
 using Prime31;
 
-#pragma warning disable 0414 // events the callers listen to that this stand-in never raises
-
 public class FacebookAndroid
 {
 	#region Host-facing state
@@ -19,29 +17,24 @@ public class FacebookAndroid
 	}
 
 	public static Account HostAccount;
-	public static bool SessionOpen;
 	public static bool ShareDialogShown;
 	public static Dictionary<string, object> LastShareDialog;
+	internal static bool sessionOpen;
 
 	public static void Reset()
 	{
 		HostAccount = null;
-		SessionOpen = false;
+		sessionOpen = false;
 		ShareDialogShown = false;
 		LastShareDialog = null;
 	}
 
-	// The host answers the open share dialog; the result goes to shareDialogSucceededEvent as the device reports it.
-	public static void AnswerShareDialog(Dictionary<string, object> result)
-	{
-		ShareDialogShown = false;
-		FacebookManager.RaiseShareDialogSucceeded(result);
-	}
-
-	// The feed dialog's answer for a gesture ("post" or "cancel").
+	// The host answers the open feed dialog with a gesture ("post" or "cancel"); shareDialogSucceededEvent reports it as
+	// the device does.
 	public static void AnswerShareDialog(string gesture)
 	{
-		AnswerShareDialog(new Dictionary<string, object>
+		ShareDialogShown = false;
+		FacebookManager.RaiseShareDialogSucceeded(new Dictionary<string, object>
 		{
 			{ "com.facebook.platform.extra.DID_COMPLETE", true },
 			{ "com.facebook.platform.extra.COMPLETION_GESTURE", gesture },
@@ -57,7 +50,7 @@ public class FacebookAndroid
 
 	public static void logout()
 	{
-		SessionOpen = false;
+		sessionOpen = false;
 	}
 
 	public static void loginWithReadPermissions(string[] permissions)
@@ -67,7 +60,7 @@ public class FacebookAndroid
 			FacebookManager.RaiseLoginFailed(new P31Error { message = "login cancelled" });
 			return;
 		}
-		SessionOpen = true;
+		sessionOpen = true;
 		FacebookManager.RaiseSessionOpened();
 	}
 
@@ -94,23 +87,9 @@ public class FacebookManager
 		shareDialogFailedEvent = null;
 	}
 
-	internal static void RaiseSessionOpened()
-	{
-		if (sessionOpenedEvent != null)
-			sessionOpenedEvent();
-	}
-
-	internal static void RaiseLoginFailed(P31Error error)
-	{
-		if (loginFailedEvent != null)
-			loginFailedEvent(error);
-	}
-
-	internal static void RaiseShareDialogSucceeded(Dictionary<string, object> result)
-	{
-		if (shareDialogSucceededEvent != null)
-			shareDialogSucceededEvent(result);
-	}
+	internal static void RaiseSessionOpened() { sessionOpenedEvent?.Invoke(); }
+	internal static void RaiseLoginFailed(P31Error error) { loginFailedEvent?.Invoke(error); }
+	internal static void RaiseShareDialogSucceeded(Dictionary<string, object> result) { shareDialogSucceededEvent?.Invoke(result); }
 }
 
 namespace Prime31
@@ -128,7 +107,7 @@ namespace Prime31
 		public void graphRequest(string graphPath, HTTPVerb httpMethod, Action<string, object> completionHandler)
 		{
 			FacebookAndroid.Account account = FacebookAndroid.HostAccount;
-			if (!FacebookAndroid.SessionOpen || account == null || !graphPath.StartsWith("me"))
+			if (!FacebookAndroid.sessionOpen || account == null || !graphPath.StartsWith("me"))
 			{
 				completionHandler("no open session", null);
 				return;

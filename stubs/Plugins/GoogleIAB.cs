@@ -3,8 +3,6 @@
 using System;
 using System.Collections.Generic;
 
-#pragma warning disable 0414 // events the callers listen to that this stand-in never raises
-
 public class GooglePurchase
 {
 	public string productId;
@@ -90,33 +88,9 @@ public class GoogleIABManager
 		consumePurchaseFailedEvent = null;
 	}
 
-	internal static void RaiseBillingSupported()
-	{
-		if (billingSupportedEvent != null)
-			billingSupportedEvent();
-	}
-
-	internal static void RaiseQueryInventorySucceeded(List<GooglePurchase> purchases, List<GoogleSkuInfo> skus)
-	{
-		if (queryInventorySucceededEvent != null)
-			queryInventorySucceededEvent(purchases, skus);
-	}
-
-	internal static void RaisePurchaseSucceeded(GooglePurchase purchase)
-	{
-		if (purchaseSucceededEvent != null)
-			purchaseSucceededEvent(purchase);
-	}
-
-	internal static void RaisePurchaseFailed(string error, int response)
-	{
-		if (purchaseFailedEvent != null)
-			purchaseFailedEvent(error, response);
-	}
-
-	internal static void RaiseConsumePurchaseSucceeded(GooglePurchase purchase)
-	{
-		if (consumePurchaseSucceededEvent != null)
-			consumePurchaseSucceededEvent(purchase);
-	}
+	internal static void RaiseBillingSupported() { billingSupportedEvent?.Invoke(); }
+	internal static void RaiseQueryInventorySucceeded(List<GooglePurchase> purchases, List<GoogleSkuInfo> skus) { queryInventorySucceededEvent?.Invoke(purchases, skus); }
+	internal static void RaisePurchaseSucceeded(GooglePurchase purchase) { purchaseSucceededEvent?.Invoke(purchase); }
+	internal static void RaisePurchaseFailed(string error, int response) { purchaseFailedEvent?.Invoke(error, response); }
+	internal static void RaiseConsumePurchaseSucceeded(GooglePurchase purchase) { consumePurchaseSucceededEvent?.Invoke(purchase); }
 }

@@ -3,8 +3,6 @@
 using System;
 using System.Collections.Generic;
 
-#pragma warning disable 0414 // events the callers listen to that this stand-in never raises
-
 public class TwitterAndroid
 {
 	#region Host-facing state
@@ -54,9 +52,5 @@ public class TwitterManager
 		requestDidFailEvent = null;
 	}
 
-	internal static void RaiseRequestDidFinish(object result)
-	{
-		if (requestDidFinishEvent != null)
-			requestDidFinishEvent(result);
-	}
+	internal static void RaiseRequestDidFinish(object result) { requestDidFinishEvent?.Invoke(result); }
 }

@@ -18,7 +18,6 @@ public class iTween : MonoBehaviour
 
 	public enum LoopType
 	{
-		none,
 		pingPong
 	}
 
@@ -185,7 +184,8 @@ public class iTween : MonoBehaviour
 				v = transform.localScale;
 				break;
 			case Kind.Rotate:
-				v = isLocal ? transform.localEulerAngles : transform.eulerAngles;
+				// The engine stand-in keeps one rotation: local and world angles are the same.
+				v = transform.localEulerAngles;
 				break;
 			case Kind.Color:
 				Color c = GetComponent<Renderer>().material.color;
@@ -216,10 +216,7 @@ public class iTween : MonoBehaviour
 				transform.localScale = new Vector3(v[0], v[1], v[2]);
 				break;
 			case Kind.Rotate:
-				if (isLocal)
-					transform.localEulerAngles = new Vector3(v[0], v[1], v[2]);
-				else
-					transform.eulerAngles = new Vector3(v[0], v[1], v[2]);
+				transform.localEulerAngles = new Vector3(v[0], v[1], v[2]);
 				break;
 			case Kind.Color:
 				GetComponent<Renderer>().material.color = new Color(v[0], v[1], v[2], v[3]);

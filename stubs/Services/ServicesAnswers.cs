@@ -43,12 +43,9 @@ namespace Services
 		/// <summary>Forgets every account and sets VerificationGrace back to 7 days.</summary>
 		public static void Reset()
 		{
-			lock (accounts)
-			{
-				accounts.Clear();
-				lastUserID = 0;
-				VerificationGrace = TimeSpan.FromDays(7);
-			}
+			accounts.Clear();
+			lastUserID = 0;
+			VerificationGrace = TimeSpan.FromDays(7);
 		}
 		#endregion
 
@@ -60,10 +57,7 @@ namespace Services
 			if (path.EndsWith("/api.php"))
 			{
 				type = "application/json";
-				lock (accounts)
-				{
-					return Api(values, caller);
-				}
+				return Api(values, caller);
 			}
 			if ((host == "icanhazip.com" && path == "/") || (host == "ifconfig.me" && path == "/ip"))
 			{

@@ -14,9 +14,7 @@ namespace Services
 	public static partial class ServicesStandIn
 	{
 		#region Members (Private)
-		static readonly object gate = new object();
 		static TcpListener listener;
-		static int port;
 		static IWebProxy oldWebProxy;
 		static IWebProxy oldHttpProxy;
 		#endregion
@@ -24,49 +22,41 @@ namespace Services
 		#region Methods (Public)
 		/// <summary>
 		/// Starts the server on a free port (once) and points WebRequest.DefaultWebProxy and
-		/// HttpClient.DefaultProxy at it. Returns the port.
+		/// HttpClient.DefaultProxy at it.
 		/// </summary>
-		public static int Start()
+		public static void Start()
 		{
-			lock (gate)
-			{
-				if (listener != null)
-					return port;
+			if (listener != null)
+				return;
 
-				listener = new TcpListener(IPAddress.Loopback, 0);
-				listener.Start();
-				port = ((IPEndPoint) listener.LocalEndpoint).Port;
+			listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			WebProxy proxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint) listener.LocalEndpoint).Port);
+			proxy.BypassProxyOnLocal = false;
+			oldWebProxy = WebRequest.DefaultWebProxy;
+			oldHttpProxy = System.Net.Http.HttpClient.DefaultProxy;
+			WebRequest.DefaultWebProxy = proxy;
+			System.Net.Http.HttpClient.DefaultProxy = proxy;
 
-				WebProxy proxy = new WebProxy("http://127.0.0.1:" + port);
-				proxy.BypassProxyOnLocal = false;
-				oldWebProxy = WebRequest.DefaultWebProxy;
-				oldHttpProxy = System.Net.Http.HttpClient.DefaultProxy;
-				WebRequest.DefaultWebProxy = proxy;
-				System.Net.Http.HttpClient.DefaultProxy = proxy;
-
-				Thread thread = new Thread(Accept);
-				thread.IsBackground = true;
-				thread.Start(listener);
-				return port;
-			}
+			Thread thread = new Thread(Accept);
+			thread.IsBackground = true;
+			thread.Start(listener);
 		}
 
 		/// <summary>Stops the server and gives the proxies back their earlier values.</summary>
 		public static void Stop()
 		{
-			lock (gate)
-			{
-				if (listener == null)
-					return;
-				listener.Stop();
-				listener = null;
-				WebRequest.DefaultWebProxy = oldWebProxy;
-				System.Net.Http.HttpClient.DefaultProxy = oldHttpProxy;
-			}
+			if (listener == null)
+				return;
+			listener.Stop();
+			listener = null;
+			WebRequest.DefaultWebProxy = oldWebProxy;
+			System.Net.Http.HttpClient.DefaultProxy = oldHttpProxy;
 		}
 		#endregion
 
 		#region Methods (Private)
+		// The game's calls are synchronous, so one request at a time is answered, on this thread.
 		static void Accept(object state)
 		{
 			TcpListener server = (TcpListener) state;
@@ -77,15 +67,11 @@ namespace Services
 				{
 					client = server.AcceptTcpClient();
 				}
-				catch (SocketException)
+				catch (Exception)
 				{
 					return;
 				}
-				catch (ObjectDisposedException)
-				{
-					return;
-				}
-				ThreadPool.QueueUserWorkItem(_ => Handle(client));
+				Handle(client);
 			}
 		}
 
@@ -97,63 +83,26 @@ namespace Services
 				{
 					client.ReceiveTimeout = 5000;
 					NetworkStream stream = client.GetStream();
-					string[] head = ReadHead(stream).Split("\r\n");
-					string[] line = head[0].Split(' ');
-					string host = string.Empty;
-					int length = 0;
-					bool expectContinue = false;
-					for (int i = 1; i < head.Length; i++)
-					{
-						int colon = head[i].IndexOf(':');
-						if (colon < 0)
-							continue;
-						string name = head[i].Substring(0, colon).Trim().ToLowerInvariant();
-						string value = head[i].Substring(colon + 1).Trim();
-						if (name == "host")
-							host = value;
-						else if (name == "content-length")
-							length = int.Parse(value);
-						else if (name == "expect")
-							expectContinue = value.ToLowerInvariant() == "100-continue";
-					}
-
-					// Proxy-style absolute target (http://host/path?query) or a plain path with a Host header.
-					string target = line[1];
-					int scheme = target.IndexOf("://");
-					if (scheme >= 0)
-					{
-						int slash = target.IndexOf('/', scheme + 3);
-						host = slash < 0 ? target.Substring(scheme + 3) : target.Substring(scheme + 3, slash - scheme - 3);
-						target = slash < 0 ? "/" : target.Substring(slash);
-					}
-					host = host.Split(':')[0].ToLowerInvariant();
-					int mark = target.IndexOf('?');
-					string path = mark < 0 ? target : target.Substring(0, mark);
+					// Through a proxy every request names its whole URL: GET http://host/path?query HTTP/1.1. The game only GETs.
+					Uri url = new Uri(ReadHead(stream).Split(' ')[1]);
 					Dictionary<string, string> values = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-					ReadForm(mark < 0 ? string.Empty : target.Substring(mark + 1), values);
-
-					if (length > 0)
+					foreach (string pair in url.Query.TrimStart('?').Split('&'))
 					{
-						if (expectContinue)
-							Write(stream, "HTTP/1.1 100 Continue\r\n\r\n");
-						byte[] body = new byte[length];
-						int read = 0;
-						while (read < length)
-						{
-							int n = stream.Read(body, read, length - read);
-							if (n <= 0)
-								break;
-							read += n;
-						}
-						ReadForm(Encoding.UTF8.GetString(body, 0, read), values);
+						if (pair.Length == 0)
+							continue;
+						int equals = pair.IndexOf('=');
+						string key = equals < 0 ? pair : pair.Substring(0, equals);
+						string value = equals < 0 ? string.Empty : pair.Substring(equals + 1);
+						values[Unescape(key)] = Unescape(value);
 					}
 
 					string caller = ((IPEndPoint) client.Client.RemoteEndPoint).Address.ToString();
 					string type;
-					string answer = Answer(host, path, values, caller, out type);
+					string answer = Answer(url.Host, url.AbsolutePath, values, caller, out type);
 					byte[] data = Encoding.UTF8.GetBytes(answer ?? "Not Found");
-					Write(stream, (answer == null ? "HTTP/1.1 404 Not Found" : "HTTP/1.1 200 OK") + "\r\nContent-Type: " + type
-						+ "; charset=utf-8\r\nContent-Length: " + data.Length + "\r\nConnection: close\r\n\r\n");
+					byte[] head = Encoding.ASCII.GetBytes((answer == null ? "HTTP/1.1 404 Not Found" : "HTTP/1.1 200 OK") + "\r\nContent-Type: "
+						+ type + "; charset=utf-8\r\nContent-Length: " + data.Length + "\r\nConnection: close\r\n\r\n");
+					stream.Write(head, 0, head.Length);
 					stream.Write(data, 0, data.Length);
 				}
 				catch (Exception)
@@ -163,6 +112,7 @@ namespace Services
 			}
 		}
 
+		// Reads the request's head to its blank line, so that closing the connection afterwards does not reset it.
 		static string ReadHead(NetworkStream stream)
 		{
 			StringBuilder head = new StringBuilder();
@@ -176,28 +126,9 @@ namespace Services
 			return head.ToString();
 		}
 
-		static void ReadForm(string text, Dictionary<string, string> values)
-		{
-			foreach (string pair in text.Split('&'))
-			{
-				if (pair.Length == 0)
-					continue;
-				int equals = pair.IndexOf('=');
-				string key = equals < 0 ? pair : pair.Substring(0, equals);
-				string value = equals < 0 ? string.Empty : pair.Substring(equals + 1);
-				values[Unescape(key)] = Unescape(value);
-			}
-		}
-
 		static string Unescape(string text)
 		{
 			return Uri.UnescapeDataString(text.Replace('+', ' '));
-		}
-
-		static void Write(NetworkStream stream, string text)
-		{
-			byte[] data = Encoding.ASCII.GetBytes(text);
-			stream.Write(data, 0, data.Length);
 		}
 		#endregion
 	}

@@ -10,7 +10,6 @@ using System.Net.Http;
 namespace UnityEngine
 {
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
 
 	public class AsyncOperation : YieldInstruction
 	{
@@ -31,12 +30,11 @@ namespace UnityEngine
 		public static string loadedLevelName { get; internal set; } = "";
 		public static string persistentDataPath { get; internal set; } = Path.Combine(Path.GetTempPath(), "unity-standin-data");
 		public static NetworkReachability internetReachability { get; internal set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
-		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 
 		public static void LoadLevel(string name) { pendingLevel = name; }
 		public static AsyncOperation LoadLevelAsync(string name)
 		{
-			return pendingAsync = new AsyncOperation { level = name, allowSceneActivation = true };
+			return pendingAsync = new AsyncOperation { level = name };
 		}
 		public static void Quit() { quit = true; }
 		public static void OpenURL(string url) { urls.Add(url); }
@@ -80,19 +78,17 @@ namespace UnityEngine
 	{
 		readonly byte[] data = new byte[0];
 		public string error { get; private set; }
-		public bool isDone { get { return true; } }
-		public byte[] bytes { get { return data; } }
 		public string text { get { return System.Text.Encoding.UTF8.GetString(data); } }
 
-		/// <summary>Fetches at once (so results do not depend on thread timing); https is sent as plain http.</summary>
+		/// <summary>Fetches at once (so results do not depend on thread timing) through HttpClient.DefaultProxy, which the
+		/// services stand-in points at itself; https is sent as plain http.</summary>
 		public WWW(string url)
 		{
 			string plain = url.StartsWith("https://", StringComparison.OrdinalIgnoreCase) ? "http://" + url.Substring(8) : url;
 			try
 			{
-				using (var client = new HttpClient(new HttpClientHandler { Proxy = WebRequest.DefaultWebProxy, UseProxy = WebRequest.DefaultWebProxy != null }))
+				using (var client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) })
 				{
-					client.Timeout = TimeSpan.FromSeconds(10);
 					var response = client.GetAsync(plain).GetAwaiter().GetResult();
 					data = response.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
 					if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
@@ -101,6 +97,6 @@ namespace UnityEngine
 			catch (Exception e) { error = e.InnerException?.Message ?? e.Message; }
 		}
 
-		public static string EscapeURL(string s) { return s == null ? null : WebUtility.UrlEncode(s); }
+		public static string EscapeURL(string s) { return WebUtility.UrlEncode(s); }
 	}
 }

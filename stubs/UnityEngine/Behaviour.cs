@@ -30,19 +30,13 @@ namespace UnityEngine
 		[NonSerialized] internal bool awoken, isOn, started;
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-		public Coroutine StartCoroutine(string methodName, object value)
+		public Coroutine StartCoroutine(string methodName)
 		{
-			object r = Engine.Call(this, methodName, value, value != null, true);
-			return r is IEnumerator e ? Engine.StartCoroutine(this, e, methodName) : null;
+			return Engine.Call(this, methodName, null, true) is IEnumerator e ? Engine.StartCoroutine(this, e, methodName) : null;
 		}
 		public void StopCoroutine(string methodName)
 		{
 			foreach (var c in Engine.coroutines.Where(c => c.owner == (object)this && c.methodName == methodName)) c.done = true;
-		}
-		public void StopAllCoroutines()
-		{
-			foreach (var c in Engine.coroutines.Where(c => c.owner == (object)this)) c.done = true;
 		}
 
 		public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, -1f); }
@@ -50,8 +44,6 @@ namespace UnityEngine
 		{
 			Engine.invokes.Add(new Engine.Invocation { owner = this, name = methodName, at = Time.T + time, rate = repeatRate });
 		}
-		public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.owner == this); }
 		public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.owner == this && i.name == methodName); }
-
 	}
 }

@@ -1,5 +1,5 @@
-// Stand-in for Unity's Transform, Camera and the rendering, sound and animation components and assets:
-// Transform and Camera do plain 2D-style math; the rest hold state only so the scripts run.
+// Stand-in for Unity's Transform, Camera, the rendering, sound and animation components and assets, SystemInfo and
+// Handheld: Transform and Camera do plain 2D-style math; the rest hold state only so the scripts run.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,7 +7,7 @@ using System.Linq;
 namespace UnityEngine
 {
 	#region Transform and Camera
-	public class Transform : Component, IEnumerable<Transform>
+	public class Transform : Component, System.Collections.IEnumerable
 	{
 		[NonSerialized] internal Transform parentField;
 		[NonSerialized] internal List<Transform> children = new List<Transform>();
@@ -37,16 +37,9 @@ namespace UnityEngine
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
-		public Transform Find(string name)
-		{
-			Transform t = this;
-			foreach (var part in name.Split('/')) { t = t.children.FirstOrDefault(c => c.name == part); if (t == null) return null; }
-			return t;
-		}
+		public Transform Find(string name) { return children.FirstOrDefault(c => c.name == name); }
 		public void Translate(Vector3 translation) { localPosition += translation; }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-		public IEnumerator<Transform> GetEnumerator() { return children.ToList().GetEnumerator(); }
-		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() { return GetEnumerator(); }
+		public System.Collections.IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 	}
 
 	/// <summary>An orthographic camera looking along +z; rotation is ignored.</summary>
@@ -82,26 +75,20 @@ namespace UnityEngine
 		public static Shader Find(string name) { return new Shader { name = name }; }
 	}
 
-	public class Texture : Object { public int width, height; }
+	public class Texture : Object { }
 	public class Texture2D : Texture
 	{
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public Texture2D(int width, int height) { }
 	}
 	public class Sprite : Object { public Texture2D texture; }
-	public class Font : Object
-	{
-		public Material material;
-		public Font() { }
-		public Font(string name) { this.name = name; }
-	}
+	public class Font : Object { public Material material; }
 	public class TextAsset : Object { public string text = ""; }
 
 	public class Material : Object
 	{
 		Dictionary<string, object> props = new Dictionary<string, object>();
-		public Shader shader;
-		public Material(Shader shader) { this.shader = shader; }
-		public Material(Material source) { shader = source.shader; name = source.name; props = new Dictionary<string, object>(source.props); }
+		public Material(Shader shader) { }
+		public Material(Material source) { name = source.name; props = new Dictionary<string, object>(source.props); }
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		T Get<T>(string key, T fallback) { return props.TryGetValue(key, out var v) ? (T)v : fallback; }
@@ -116,10 +103,8 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		public bool enabled = true;
 		public Material[] sharedMaterials = { new Material((Shader)null) };
 		[NonSerialized] bool instanced;
-		public Material sharedMaterial { get { return sharedMaterials.FirstOrDefault(); } set { sharedMaterials = new[] { value }; } }
 		public Material[] materials
 		{
 			get
@@ -143,36 +128,31 @@ namespace UnityEngine
 	}
 	public class LineRenderer : Renderer
 	{
-		public Vector3[] positions = new Vector3[2];
-		public bool useWorldSpace = true;
-		public void SetPosition(int index, Vector3 position) { positions[index] = position; }
+		public void SetPosition(int index, Vector3 position) { }
 	}
 	public class TextMesh : Component
 	{
 		public string text = "";
 		public Font font;
-		public Color color = Color.white;
 	}
 	public class ParticleEmitter : Component
 	{
-		public bool enabled = true;
 		public bool emit = true;
 	}
 
 	public static class Gizmos
 	{
-		public static Color color;
 		public static void DrawWireCube(Vector3 center, Vector3 size) { }
 	}
 	#endregion
 
 	#region Sound and animation (state only)
-	public class AudioClip : Object { public float length; }
+	public class AudioClip : Object { }
 
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public bool mute, loop, playOnAwake = true;
+		public bool mute, loop;
 		public float volume = 1f, pitch = 1f;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; }
@@ -188,17 +168,11 @@ namespace UnityEngine
 		public bool GetBool(string name) { return Get<bool>(name); }
 		public void SetInteger(string name, int value) { parameters[name] = value; }
 		public int GetInteger(string name) { return Get<int>(name); }
-		public void SetFloat(string name, float value) { parameters[name] = value; }
-		public float GetFloat(string name) { return Get<float>(name); }
 	}
 
 	public class Animation : Behaviour
 	{
-		public string playing;
-		public bool isPlaying { get { return playing != null; } }
-		public bool Play() { playing = ""; return true; }
-		public bool Play(string name) { playing = name; return true; }
-		public void Stop() { playing = null; }
+		public bool Play() { return true; }
 	}
 	#endregion
 
@@ -208,8 +182,8 @@ namespace UnityEngine
 		public static bool supportsImageEffects { get { return true; } }
 	}
 
-	public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
-	public enum FullScreenMovieScalingMode { None, AspectFit, AspectFill, Fill }
+	public enum FullScreenMovieControlMode { CancelOnInput }
+	public enum FullScreenMovieScalingMode { AspectFill }
 
 	public static class Handheld
 	{

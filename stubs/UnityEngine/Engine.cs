@@ -20,6 +20,7 @@ namespace UnityEngine
 		internal static List<MonoBehaviour> pendingWake;   // not null while a scene builder runs
 		static Dictionary<(Type, string), MethodInfo[]> methodCache = new Dictionary<(Type, string), MethodInfo[]>();
 		static double fixedAcc;
+		const float fixedStep = 0.02f;
 
 		internal static void Reset()
 		{
@@ -88,18 +89,17 @@ namespace UnityEngine
 			invokes.RemoveAll(i => tree.Contains(i.owner.go));
 		}
 
+		/// <summary>The first active object named like the path's last part whose parents carry the parts before it.</summary>
 		internal static GameObject Find(string path)
 		{
 			var parts = path.Split('/');
-			bool rooted = path.StartsWith("/");
-			if (rooted) parts = parts.Skip(1).ToArray();
 			foreach (var g in objects)
 			{
 				if (!g.activeInHierarchy || g.name != parts[parts.Length - 1]) continue;
 				var t = g.transform;
 				int i = parts.Length - 2;
 				for (; i >= 0; i--) { t = t.parent; if (t == null || t.name != parts[i]) break; }
-				if (i < 0 && (!rooted || t.parent == null)) return g;
+				if (i < 0) return g;
 			}
 			return null;
 		}
@@ -125,12 +125,13 @@ namespace UnityEngine
 
 		internal static bool Has(MonoBehaviour b, string name) { return Methods(b.GetType(), name).Length > 0; }
 
-		/// <summary>Calls the named method on b, with arg when it takes one; returns its result. Script exceptions are logged, as Unity does.</summary>
-		internal static object Call(MonoBehaviour b, string name, object arg = null, bool hasArg = false, bool raw = true)
+		/// <summary>Calls the named method on b, with arg when it takes one, and starts an IEnumerator it returns as a coroutine
+		/// unless raw; returns its result. Script exceptions are logged, as Unity does.</summary>
+		internal static object Call(MonoBehaviour b, string name, object arg = null, bool raw = false)
 		{
 			var ms = Methods(b.GetType(), name);
 			if (ms.Length == 0) return null;
-			MethodInfo m = hasArg
+			MethodInfo m = arg != null
 				? ms.FirstOrDefault(x => x.GetParameters().Length == 1 && Fits(x, arg)) ?? ms.FirstOrDefault(x => x.GetParameters().Length == 0)
 				: ms.FirstOrDefault(x => x.GetParameters().Length == 0) ?? ms.FirstOrDefault(x => Fits(x, null));
 			if (m == null) { Debug.LogError("Failed to call function " + name + " of class " + b.GetType().Name + ": no overload fits"); return null; }
@@ -141,25 +142,25 @@ namespace UnityEngine
 			return result;
 		}
 
-		internal static void Send(GameObject go, string name, object value, SendMessageOptions options)
+		internal static void Send(GameObject go, string name, object value, bool requireReceiver)
 		{
 			bool received = false;
 			if (go.activeInHierarchy)
 				foreach (var b in go.components.OfType<MonoBehaviour>().ToList())
-					if (!b.destroyed && Has(b, name)) { received = true; Call(b, name, value, value != null, false); }
-			if (!received && options == SendMessageOptions.RequireReceiver)
+					if (!b.destroyed && Has(b, name)) { received = true; Call(b, name, value); }
+			if (!received && requireReceiver)
 				Debug.LogError("SendMessage " + name + " has no receiver!");
 		}
 
-		static void Broadcast(string name, bool needStarted = true)
+		static void Broadcast(string name)
 		{
 			foreach (var b in behaviours.ToList())
-				if (!b.destroyed && b.isOn && (b.started || !needStarted) && b.enabled && b.go.activeInHierarchy) Call(b, name, null, false, false);
+				if (!b.destroyed && b.isOn && b.started && b.enabled && b.go.activeInHierarchy) Call(b, name);
 		}
 
 		internal static void ApplicationPause(bool paused)
 		{
-			foreach (var b in behaviours.ToList()) if (!b.destroyed && b.awoken) Call(b, "OnApplicationPause", paused, true, false);
+			foreach (var b in behaviours.ToList()) if (!b.destroyed && b.awoken) Call(b, "OnApplicationPause", paused);
 		}
 		#endregion
 
@@ -201,7 +202,6 @@ namespace UnityEngine
 			{
 				case WaitForSeconds _: return Time.T + 1e-6 >= c.resumeAt;
 				case Coroutine n: return n.done;
-				case WWW w: return w.isDone;
 				case AsyncOperation a: return a.isDone;
 				default: return true;
 			}
@@ -226,7 +226,7 @@ namespace UnityEngine
 				if (i.owner.destroyed) { invokes.Remove(i); continue; }
 				if (i.at > Time.T + 1e-6 || !invokes.Contains(i)) continue;
 				if (i.rate > 0) i.at += i.rate; else invokes.Remove(i);
-				Call(i.owner, i.name, null, false, false);
+				Call(i.owner, i.name);
 			}
 		}
 		#endregion
@@ -237,15 +237,15 @@ namespace UnityEngine
 			Time.BeginFrame(dt);
 			Input.BeginFrame();
 			foreach (var b in behaviours.ToList())
-				if (!b.started && !b.destroyed && b.isOn) { b.started = true; Call(b, "Start", null, false, false); }
+				if (!b.started && !b.destroyed && b.isOn) { b.started = true; Call(b, "Start"); }
 			fixedAcc += Time.deltaTime;
 			float dtSaved = Time.deltaTime;
-			while (fixedAcc >= Time.fixedDeltaTime - 1e-6)
+			while (fixedAcc >= fixedStep - 1e-6)
 			{
-				fixedAcc -= Time.fixedDeltaTime;
-				Time.deltaTime = Time.fixedDeltaTime;
+				fixedAcc -= fixedStep;
+				Time.deltaTime = fixedStep;
 				Broadcast("FixedUpdate");
-				Physics.Step(Time.fixedDeltaTime);
+				Physics.Step(fixedStep);
 			}
 			Time.deltaTime = dtSaved;
 			Broadcast("Update");
@@ -297,17 +297,9 @@ namespace UnityEngine
 			else obj.destroyed = true;
 		}
 
-		internal static Object Clone(Object original, Vector3? position, Quaternion rotation)
+		/// <summary>The scripts instantiate prefabs only (GameObjects).</summary>
+		internal static GameObject Clone(GameObject root, Vector3? position, Quaternion rotation)
 		{
-			var root = original is Component oc ? oc.gameObject : original as GameObject;
-			if (original is Material mat) return new Material(mat) { name = mat.name + "(Clone)" };
-			if (root == null)
-			{
-				var copy = (Object)Activator.CreateInstance(original.GetType(), true);
-				CopyFields(original, copy, new Dictionary<object, object>());
-				copy.name = original.name + "(Clone)";
-				return copy;
-			}
 			var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			var olds = Tree(root).ToList();
 			var newBehaviours = new List<MonoBehaviour>();
@@ -334,7 +326,7 @@ namespace UnityEngine
 			if (position.HasValue) top.transform.localRotation = rotation;
 			behaviours.AddRange(newBehaviours);
 			foreach (var b in newBehaviours) Wake(b);
-			return (Object)map[original];
+			return top;
 		}
 
 		static void CopyFields(object from, object to, Dictionary<object, object> map)

@@ -4,9 +4,8 @@ using System;
 
 namespace UnityEngine
 {
-	public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, Menu = 319 }
+	public enum KeyCode { None = 0, Escape = 27 }
 	public enum LocationServiceStatus { Stopped, Initializing, Running, Failed }
-	public enum TouchScreenKeyboardType { Default, ASCIICapable, NumbersAndPunctuation, URL, NumberPad, PhonePad, NamePhonePad, EmailAddress }
 
 	public struct LocationInfo
 	{
@@ -22,7 +21,6 @@ namespace UnityEngine
 		public LocationServiceStatus status { get; internal set; }
 		public LocationInfo lastData { get { return data; } }
 		public void Start() { status = hostStatus; }
-		public void Start(float desiredAccuracyInMeters, float updateDistanceInMeters) { Start(); }
 		public void Stop() { status = LocationServiceStatus.Stopped; }
 	}
 
@@ -61,7 +59,7 @@ namespace UnityEngine
 		public bool active;
 		public bool done { get; internal set; }
 
-		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType = TouchScreenKeyboardType.Default, bool autocorrection = true, bool multiline = false, bool secure = false, bool alert = false, string textPlaceholder = "")
+		public static TouchScreenKeyboard Open(string text)
 		{
 			return current = new TouchScreenKeyboard { text = text ?? "", active = true };
 		}
@@ -70,11 +68,7 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { UnityHost.Log?.Invoke(message == null ? "Null" : message.ToString()); }
-		public static void Log(object message, Object context) { Log(message); }
-		public static void LogWarning(object message) { Log("Warning: " + message); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Log("Error: " + message); }
-		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogException(Exception exception) { Log("Exception: " + exception); }
 	}
 }

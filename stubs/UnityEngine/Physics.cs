@@ -10,25 +10,21 @@ namespace UnityEngine
 	public enum RigidbodyConstraints
 	{
 		None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezePosition = 14,
-		FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezeRotation = 112, FreezeAll = 126
+		FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotation = 112, FreezeAll = 126
 	}
 
 	public class Collider : Component
 	{
 		public bool enabled = true;
 		public bool isTrigger;
-		public Vector3 center;
 		internal virtual Vector3 BoxSize { get { return Vector3.one; } }
-		public Rigidbody attachedRigidbody { get { return GetComponent<Rigidbody>(); } }
 
 		internal bool Live { get { return enabled && !destroyed && gameObject.activeInHierarchy; } }
 		internal void Box(out Vector3 min, out Vector3 max)
 		{
-			var s = transform.lossyScale;
-			var half = Vector3.Scale(BoxSize, s) / 2f;
-			half = new Vector3(Math.Abs(half.x), Math.Abs(half.y), Math.Abs(half.z));
-			var c = transform.position + Vector3.Scale(center, s);
-			min = c - half; max = c + half;
+			var s = Vector3.Scale(BoxSize, transform.lossyScale);
+			var half = new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)) / 2f;
+			min = transform.position - half; max = transform.position + half;
 		}
 	}
 	public class BoxCollider : Collider
@@ -38,8 +34,8 @@ namespace UnityEngine
 	}
 	public class CapsuleCollider : Collider
 	{
-		public float radius = 0.5f, height = 2f;
-		internal override Vector3 BoxSize { get { return new Vector3(radius * 2, Math.Max(height, radius * 2), radius * 2); } }
+		public float radius = 0.5f;
+		internal override Vector3 BoxSize { get { return new Vector3(radius * 2, Math.Max(2f, radius * 2), radius * 2); } }
 	}
 
 	public class Rigidbody : Component
@@ -53,19 +49,14 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider { get; internal set; }
-		public Vector3 point { get; internal set; }
-		public float distance { get; internal set; }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
 	}
 
 	public static class Physics
 	{
 		public const int DefaultRaycastLayers = ~4;
-		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
-		static IEnumerable<Collider> Colliders { get { return Engine.objects.SelectMany(g => g.components.OfType<Collider>()).Where(c => c.Live).ToList(); } }
+		static List<Collider> Colliders { get { return Engine.objects.SelectMany(g => g.components.OfType<Collider>()).Where(c => c.Live).ToList(); } }
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Raycast(ray, out hitInfo, distance, DefaultRaycastLayers); }
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
@@ -79,7 +70,7 @@ namespace UnityEngine
 				if (Hit(ray, min, max, out float t) && t <= distance && t < best)
 				{
 					best = t;
-					hitInfo = new RaycastHit { collider = c, distance = t, point = ray.GetPoint(t) };
+					hitInfo = new RaycastHit { collider = c };
 				}
 			}
 			return hitInfo.collider != null;
@@ -105,10 +96,10 @@ namespace UnityEngine
 
 		internal static void Step(float dt)
 		{
-			foreach (var body in Engine.objects.Select(g => g.GetComponent<Rigidbody>()).Where(b => b != null && !b.isKinematic).ToList())
+			foreach (var body in Engine.objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Rigidbody>()).Where(b => b != null && !b.isKinematic).ToList())
 			{
 				var v = body.velocity;
-				if (body.useGravity) v += gravity * dt;
+				if (body.useGravity) v.y -= 9.81f * dt;
 				v *= Mathf.Clamp01(1f - body.drag * dt);
 				var k = body.constraints;
 				if ((k & RigidbodyConstraints.FreezePositionX) != 0) v.x = 0;
@@ -117,20 +108,20 @@ namespace UnityEngine
 				body.velocity = v;
 				body.transform.position += v * dt;
 			}
-			var all = Colliders.ToList();
+			var all = Colliders;
 			var now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < all.Count; i++)
 				for (int j = i + 1; j < all.Count; j++)
 				{
 					Collider a = all[i], b = all[j];
-					if (!(a.isTrigger || b.isTrigger) || a.gameObject == b.gameObject || (a.attachedRigidbody == null && b.attachedRigidbody == null)) continue;
+					if (!(a.isTrigger || b.isTrigger) || a.gameObject == b.gameObject || (a.GetComponent<Rigidbody>() == null && b.GetComponent<Rigidbody>() == null)) continue;
 					a.Box(out var amin, out var amax);
 					b.Box(out var bmin, out var bmax);
 					if (amin.x > bmax.x || bmin.x > amax.x || amin.y > bmax.y || bmin.y > amax.y || amin.z > bmax.z || bmin.z > amax.z) continue;
 					now.Add((a, b));
 					if (touching.Contains((a, b))) continue;
-					if (a.Live && b.Live) a.gameObject.SendMessage("OnTriggerEnter", b, SendMessageOptions.DontRequireReceiver);
-					if (a.Live && b.Live) b.gameObject.SendMessage("OnTriggerEnter", a, SendMessageOptions.DontRequireReceiver);
+					if (a.Live && b.Live) Engine.Send(a.gameObject, "OnTriggerEnter", b, false);
+					if (a.Live && b.Live) Engine.Send(b.gameObject, "OnTriggerEnter", a, false);
 				}
 			touching = now;
 		}

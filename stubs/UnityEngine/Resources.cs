@@ -37,10 +37,9 @@ namespace UnityEngine
 		{
 			string ext = Path.GetExtension(file).ToLowerInvariant(), name = Path.GetFileNameWithoutExtension(file);
 			Type made;
-			if (ext == ".txt" || ext == ".xml" || ext == ".json" || ext == ".bytes") made = typeof(TextAsset);
-			else if (ext == ".png" || ext == ".jpg" || ext == ".jpeg") made = type == typeof(Sprite) ? typeof(Sprite) : typeof(Texture2D);
-			else if (ext == ".ttf" || ext == ".otf") made = typeof(Font);
-			else if (ext == ".wav" || ext == ".mp3" || ext == ".ogg") made = typeof(AudioClip);
+			if (ext == ".txt" || ext == ".xml") made = typeof(TextAsset);
+			else if (ext == ".png") made = type == typeof(Sprite) ? typeof(Sprite) : typeof(Texture2D);
+			else if (ext == ".ttf") made = typeof(Font);
 			else return null;
 			if (!type.IsAssignableFrom(made)) return null;
 			if (cache.TryGetValue((file, made), out var found)) return found;
@@ -48,8 +47,7 @@ namespace UnityEngine
 			if (made == typeof(TextAsset)) asset = new TextAsset { text = File.ReadAllText(file) };
 			else if (made == typeof(Sprite)) asset = new Sprite { texture = (Texture2D)Asset(file, typeof(Texture2D)) };
 			else if (made == typeof(Texture2D)) asset = new Texture2D(0, 0);
-			else if (made == typeof(Font)) asset = new Font { material = new Material((Shader)null) };
-			else asset = new AudioClip();
+			else asset = new Font { material = new Material((Shader)null) };
 			asset.name = name;
 			return cache[(file, made)] = asset;
 		}
@@ -77,15 +75,12 @@ namespace UnityEngine
 		public static int GetInt(string key, int defaultValue) { var v = Get(key, 'i'); return v == null ? defaultValue : int.Parse(v, CultureInfo.InvariantCulture); }
 		public static float GetFloat(string key) { return GetFloat(key, 0f); }
 		public static float GetFloat(string key, float defaultValue) { var v = Get(key, 'f'); return v == null ? defaultValue : float.Parse(v, CultureInfo.InvariantCulture); }
-		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { return Get(key, 's') ?? defaultValue; }
 		public static void SetInt(string key, int value) { Set(key, 'i', value.ToString(CultureInfo.InvariantCulture)); }
 		public static void SetFloat(string key, float value) { Set(key, 'f', value.ToString("R", CultureInfo.InvariantCulture)); }
 		public static void SetString(string key, string value) { Set(key, 's', value); }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-		public static void DeleteAll() { Values.Clear(); Save(); }
-		public static void Save()
+		static void Save()
 		{
 			Directory.CreateDirectory(Application.persistentDataPath);
 			File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));

@@ -59,7 +59,7 @@ namespace IxlaVel.Gaming.Engine
 
         private bool IsActive()
         {
-            return !IsDisabled && Layer != null && Array.IndexOf(Layer, GameEngine.CurrentLayer) >= 0;
+            return !IsDisabled && Array.IndexOf(Layer, GameEngine.CurrentLayer) >= 0;
         }
 
         /// <summary>
@@ -67,12 +67,8 @@ namespace IxlaVel.Gaming.Engine
         /// </summary>
         private bool IsHit()
         {
-            Camera cam = Camera.main;
-            if (cam == null)
-                return false;
-
             RaycastHit hit;
-            Ray ray = cam.ScreenPointToRay(Input.mousePosition);
+            Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
             return Physics.Raycast(ray, out hit, 1000) && hit.collider.gameObject == gameObject;
         }
 

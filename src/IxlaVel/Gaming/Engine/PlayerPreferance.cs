@@ -1,5 +1,4 @@
 using System;
-using System.Xml.Serialization;
 using IxlaVel.Gaming.Engine.Leaderboard;
 
 namespace IxlaVel.Gaming.Engine

@@ -42,12 +42,9 @@ namespace IxlaVel.Gaming.Plugins
         /// <summary>
         /// Converts a language from one form to another, eg: "en" TwoLetter to Name gives "English"
         /// </summary>
-        /// <returns>The language in the asked form; string.Empty when empty or unknown</returns>
+        /// <returns>The language in the asked form; string.Empty when unknown</returns>
         public static string GetLanguageInfo(string value, LanguageISO from, LanguageISO to)
         {
-            if (string.IsNullOrEmpty(value))
-                return string.Empty;
-
             foreach (CultureInfo culture in CultureInfo.GetCultures(CultureTypes.NeutralCultures))
             {
                 if (string.Equals(LanguageForm(culture, from), value, StringComparison.OrdinalIgnoreCase))
@@ -60,12 +57,9 @@ namespace IxlaVel.Gaming.Plugins
         /// <summary>
         /// Converts a country from one form to another, eg: "US" TwoLetterCode to Name gives "United States"
         /// </summary>
-        /// <returns>The country in the asked form; string.Empty when empty or unknown</returns>
+        /// <returns>The country in the asked form; string.Empty when unknown</returns>
         public static string GetCountryInfo(string value, CountryISO from, CountryISO to)
         {
-            if (string.IsNullOrEmpty(value))
-                return string.Empty;
-
             foreach (CultureInfo culture in CultureInfo.GetCultures(CultureTypes.SpecificCultures))
             {
                 RegionInfo region = new RegionInfo(culture.Name);

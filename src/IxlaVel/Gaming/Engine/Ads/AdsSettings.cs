@@ -1,5 +1,3 @@
-using System;
-
 namespace IxlaVel.Gaming.Engine.Ads
 {
     /// <summary>
