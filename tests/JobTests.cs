@@ -289,6 +289,10 @@ namespace Tests
 			TestGame.Do("alert OK!");
 			Assert.Equal("A new verification link has been sent to your e-mail.", Alert());
 
+			// Earlier visits of the screen answer no more: a failed Facebook log in says so once.
+			TestGame.Do("tap 10_FacebookLogin");
+			Assert.Equal(MultilingualManager.GetRegionalText("306", _PGS.Language).Message, Alert());
+
 			// Facebook fills the profile.
 			TestGame.Do("facebook Bea Ray bea@example.com");
 			TestGame.Do("tap 10_FacebookLogin");

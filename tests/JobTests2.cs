@@ -355,6 +355,7 @@ namespace Tests
 			Assert.Equal(100, _WebServiceManagerBase.LoginUser(email, "secret2", ref result));
 			Assert.Equal("Anne", result["Firstname"]);
 			Assert.Equal(105, _WebServiceManagerBase.RegisterDevice(email, "wordgame", "udid-1", "00:11:22:33:44:55", "127.0.0.1", "INDIA", "ENGLISH"));
+			Assert.Equal(204, _WebServiceManagerBase.RegisterDevice("no" + email, "wordgame", "udid-1", "00:11:22:33:44:55", "127.0.0.1", "INDIA", "ENGLISH"));
 
 			const string ip2details = "http://api.gameservice.example/api.php?Key=APPWEBSERVICE&Action=ip2details";
 			Assert.Equal("India", _WebServiceManagerBase.IPAddressFromURL(ip2details, "country"));
@@ -371,20 +372,28 @@ namespace Tests
 			CultureInfo culture = CultureInfo.CurrentCulture;
 			try
 			{
-				CultureInfo.CurrentCulture = new CultureInfo("en-US");
+				CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
 				CultureInfo.CurrentCulture.ClearCachedData();
 				_PGS.Language = _PGS.Country = _PGS.IPAddress = _PGS.MACAddress = string.Empty;
 				TestGame.Boot();
 				Assert.Matches("^([0-9A-F]{2}:){5}[0-9A-F]{2}$", _PGS.MACAddress);
-				Assert.Equal("ENGLISH", _PGS.Language);
+				Assert.Equal("FRENCH", _PGS.Language);
 				Assert.Equal("127.0.0.1", _PGS.IPAddress.Trim());
-				Assert.Equal("UNITED STATES", _PGS.Country);
+				Assert.Equal("FRANCE", _PGS.Country);
 			}
 			finally
 			{
 				CultureInfo.CurrentCulture = culture;
 				CultureInfo.CurrentCulture.ClearCachedData();
 			}
+
+			// A log in sends them with device_details.
+			List<string> log = new List<string>();
+			UnityHost.Log = log.Add;
+			TestGame.Do("facebook Bea Ray bea@example.com");
+			TestGame.Do("tap Profile");
+			TestGame.Do("tap 10_FacebookLogin");
+			Assert.Contains(log, line => line.StartsWith("URL: ") && line.Contains("Action=device_details") && line.Contains("&Language=FRENCH&Country=FRANCE&"));
 
 			// The location's country, through the geocode service.
 			MonoBehaviour host = GameObject.Find("PGS").GetComponent<PGS>();

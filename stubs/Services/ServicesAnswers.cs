@@ -16,6 +16,7 @@ namespace Services
 			public string UserID, EmailID, Firstname, Lastname, Passcode;
 			public DateTime Created;
 			public bool Verified;
+			public Dictionary<string, string> Device;
 		}
 
 		static readonly Dictionary<string, Account> accounts = new Dictionary<string, Account>();
@@ -136,6 +137,9 @@ namespace Services
 					account.Lastname = Value(values, "Lastname");
 					return Code("104");
 				case "device_details":
+					if (account == null)
+						return Code("204");
+					account.Device = values;
 					return Code("105");
 				case "ip2details":
 					return Json("status", "success", "country", "India", "countryCode", "IN", "query", caller);

@@ -703,7 +703,7 @@ namespace IxlaVel.Gaming.Engine
 			if(GameEngine.IsInternetConnection())
 			{
 				MyDebug.Log("Check Internet Connect " + id);
-				statusCode= _WebServiceManagerBase.RegisterDevice(_PGS.CurrentProfile.EMailID, _PGS.BundleIdentifier, _PGS.DeviceToken, _PGS.MACAddress, _PGS.IPAddress, _PGS.Country, _PGS.SysLanguage);
+				statusCode= _WebServiceManagerBase.RegisterDevice(_PGS.CurrentProfile.EMailID, _PGS.BundleIdentifier, _PGS.DeviceToken, _PGS.MACAddress, _PGS.IPAddress, _PGS.Country, _PGS.Language);
  				MyDebug.Log("Check Internet Connect " + statusCode);
 			}
 				
@@ -820,6 +820,13 @@ namespace IxlaVel.Gaming.Engine
 		void OnDisable()
 		{
 			EtceteraAndroidManager.alertButtonClickedEvent -= ResendVerification;
+		}
+		
+		void OnDestroy()
+		{
+			EtceteraAndroidManager.alertButtonClickedEvent -= AlertButtonClicked;
+			FacebookManager.sessionOpenedEvent -= FacebookLogInSuccessfull;
+			FacebookManager.loginFailedEvent -= FacebookLogInFail;
 		}
 		
 		void ResendVerification(string text)
