@@ -155,6 +155,6 @@ public class GS : MonoBehaviour
 	public static void ResetGame()
 	{
 		_PGS.PlayerProgress.SetDefaults();
-		_PGS.SavePlayerPreferences();
+		ResetScore();
 	}
 }

@@ -175,6 +175,10 @@ public class HighScore : MonoBehaviour {
 	
 	void SharedialogSucceededEvent(Dictionary<string, object> obj )
 	{
+		// Only the challenge that ChallengeFriend opened is answered here.
+		if(!isPostOn)
+			return;
+		isPostOn = false;
 		// The result needs all three platform keys to be read; anything smaller is ignored.
 		if(obj.Count < 3)
 			return;

@@ -697,9 +697,8 @@ namespace Tests
 			Assert.True(FacebookAndroid.ShareDialogShown);
 			Assert.Contains("adorable dog", (string)FacebookAndroid.LastShareDialog["description"]);
 			TestGame.Do("fbshare post");
-			Assert.Contains(EtceteraAndroid.Alerts, a => a.Message == "Message successfully posted");
+			Assert.Equal("Message successfully posted", Alert());
 			Assert.Equal(3, Progress.Coins);
-			Alert();
 
 			TestGame.Do("twitter");
 			TestGame.Do("tap ShareTwitter");
@@ -743,7 +742,7 @@ namespace Tests
 			Assert.Equal("BEAT MY SCORE 42 AND PROVE WHO IS THE BEST PET RANGER AROUND", FacebookAndroid.LastShareDialog["description"]);
 			Assert.Equal(_PGS.ApplicationURL, FacebookAndroid.LastShareDialog["link"]);
 			TestGame.Do("fbshare post");
-			Assert.Contains(EtceteraAndroid.Alerts, a => a.Message == "Message successfully posted");
+			Assert.Equal("Message successfully posted", EtceteraAndroid.Alerts.Single().Message);
 		}
 	}
 }

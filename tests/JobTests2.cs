@@ -252,7 +252,9 @@ namespace Tests
 			p = _PGS.PlayerProgress;
 			Assert.Equal(0, p.Coins);
 			Assert.True(p.IsShowAds && p.IsFirstTimeLogin);
-			Assert.Empty(p.LocalLeaderboards.MyLeaderboards);
+			Assert.Equal(boards, p.LocalLeaderboards.MyLeaderboards.Count);
+			Assert.False(p.LocalAchievements.Get("ww.obj.5").IsCompletedOnce);
+			Assert.True(p.LocalMissions.Get("ws.mission.words.50").IsLocked);
 		}
 
 		[Fact]
@@ -271,11 +273,12 @@ namespace Tests
 			Assert.Equal(board.MaxScoresToStore, board.Scores.Count);
 			Assert.Equal("120", GS.GetHighScore(board.ID)[0]);
 
-			p.LocalLeaderboards.Add("ws.time", "Fastest", 5, LeaderboardType.Time, ShortMethod.Ascending);
+			p.LocalLeaderboards.Add("ws.time", "Fastest", 2, LeaderboardType.Time, ShortMethod.Ascending);
 			p.LocalLeaderboards.Report("ws.time", "Slow", TimeSpan.FromSeconds(90));
 			p.LocalLeaderboards.Report("ws.time", "Fast", TimeSpan.FromSeconds(30));
+			p.LocalLeaderboards.Report("ws.time", "Mid", TimeSpan.FromSeconds(60));
 			Assert.True(p.LocalLeaderboards.GetScores("ws.time", out columns));
-			Assert.StartsWith("Fast\nSlow\n", columns[0]);
+			Assert.Equal("Fast\nMid\n", columns[0]);
 			p.LocalLeaderboards.ResetScores(board.ID);
 			Assert.Empty(board.Scores);
 
@@ -286,8 +289,9 @@ namespace Tests
 			Assert.Equal("play.ww.score.60", p.LocalAchievements.Get("ww.score.60").GoogleAchievementID);
 
 			// A mission completes and unlocks its sub-missions.
+			p.LocalMissions.Report("ws.mission.words.10", 4);
 			Assert.True(p.LocalMissions.Get("ws.mission.words.50").IsLocked);
-			p.LocalMissions.Report("ws.mission.words.10", 10);
+			p.LocalMissions.Report("ws.mission.words.10", 6);
 			Assert.True(p.LocalMissions.Get("ws.mission.words.10").IsCompleted);
 			Assert.False(p.LocalMissions.Get("ws.mission.words.50").IsLocked);
 			Assert.False(p.LocalMissions.Get("ws.mission.score.500").IsLocked);

@@ -54,9 +54,12 @@ namespace IxlaVel.Gaming.Engine
 			FacebookManager.shareDialogFailedEvent -= shareDialogFailedEvent;
 		}
 		
-		// General way of handling all FB Dialog dismissals
+		// General way of handling the dismissals of the FB Dialog this window opened
 		void shareDialogSucceededEvent(Dictionary<string,object> obj)
 		{
+			if(!isPostOn){
+				return;
+			}
 			if(obj.Count < 3){
 				return;
 			}

@@ -359,10 +359,11 @@ namespace IxlaVel.Gaming.Engine.Leaderboard
         /// <param name="bestTime">Time Duration</param>
         public void AddBestTime(string name, TimeSpan bestTime)
         {
-            // Kept as TimeSpan.ToString() text, which TimeSpan.Parse reads back. Only
-            // ShortBestTime runs here, not SortScore.
+            // Kept as TimeSpan.ToString() text, which TimeSpan.Parse reads back. Sorted as
+            // times, then trimmed to MaxScoresToStore as SortScore does.
             this.Scores.Add(new Score(name, bestTime.ToString()));
             this.ShortBestTime();
+            this.RemoveExtraScore(this.MaxScoresToStore);
         }
 
         /// <summary>

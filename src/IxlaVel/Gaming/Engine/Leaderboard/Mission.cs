@@ -160,8 +160,8 @@ namespace IxlaVel.Gaming.Engine.Leaderboard
                 this.IsCompleted = true;
             }
 
-            // Returned for every accepted call, whether or not this call completed the mission.
-            return new MissionReturn(this.ID);
+            // Carries the ID only once the mission is completed, so that its sub-missions unlock then.
+            return this.IsCompleted ? new MissionReturn(this.ID) : new MissionReturn();
         }
         #endregion
     }

@@ -8,7 +8,7 @@ namespace IxlaVel.Gaming.Engine.Leaderboard
     public class MissionReturn
     {
         /// <summary>
-        /// ID of the mission that took the progress. The empty result keeps it null, so it matches
+        /// ID of the mission that the progress completed. The empty result keeps it null, so it matches
         /// no MasterMission (Mission and Config.Mission default those to string.Empty).
         /// </summary>
         public String ID;
