@@ -713,6 +713,7 @@ public class PowerUps : MonoBehaviour
                     overallusePowerAchievement++;
                     glowguidPowerAchievement ++;
                     PowerupAchievements("glowguide");
+                    PowerupAchievements("overalluse");
                     PowerUpEffectInit(glowGuideEffectColor);
                     IxlaVel.Gaming.Engine._PGS.FuseAPIData.Clear();
                     IxlaVel.Gaming.Engine._PGS.FuseAPIData.Add("Use", "Guide");
@@ -734,6 +735,7 @@ public class PowerUps : MonoBehaviour
                     fishPowerAchievement ++;
                     overallusePowerAchievement++;
                     PowerupAchievements("piranha");
+                    PowerupAchievements("overalluse");
                     PowerUpEffectInit(pirahnaEffectColor);
                     IxlaVel.Gaming.Engine._PGS.FuseAPIData.Clear();
                     IxlaVel.Gaming.Engine._PGS.FuseAPIData.Add("Use", "Piranha");
@@ -755,6 +757,7 @@ public class PowerUps : MonoBehaviour
                     overallusePowerAchievement++;
                     icePowerAchievement ++;
                     PowerupAchievements("ice");
+                    PowerupAchievements("overalluse");
                     PowerUpEffectInit(freezEffectColor);
                     IxlaVel.Gaming.Engine._PGS.FuseAPIData.Clear();
                     IxlaVel.Gaming.Engine._PGS.FuseAPIData.Add("Use", "Ice");
@@ -776,6 +779,7 @@ public class PowerUps : MonoBehaviour
                     overallusePowerAchievement++;
                     timestopperPowerAchievement ++;
                     PowerupAchievements("timestopper");
+                    PowerupAchievements("overalluse");
                     PowerUpEffectInit(timerEffectColor);
                     IxlaVel.Gaming.Engine._PGS.FuseAPIData.Clear();
                     IxlaVel.Gaming.Engine._PGS.FuseAPIData.Add("Use", "Timer");
@@ -807,7 +811,6 @@ public class PowerUps : MonoBehaviour
                 // isPiranha must be set before this call, because ResetObjectPiranha and
                 // InstantiateReObject do nothing without it.
                 ResetObjectPiranha();
-                piranhaGanerate();
                 piranha.transform.position               = new Vector3(-11.55f,
                        piranha.transform.position.y, piranha.transform.position.z);
                 piranha.transform.eulerAngles            = new Vector3(0, 180, 0);
@@ -889,14 +892,14 @@ public class PowerUps : MonoBehaviour
             obj.transform.GetChild(i).renderer.materials[1].mainTexture    = Resources.Load<Texture2D>(objects.GetComponent<SpriteRenderer>().sprite.name);
         }
         obj.name = obj.transform.GetChild(0).renderer.materials[1].mainTexture.name;
-        // The key is the texture name, and Dictionary.Add throws if a copy with the same name is
-        // already recorded.
-        reInstantiateObject.Add(obj.name,obj);
+        // The copy's name is the word; the key also takes the count, so copies of one word are all kept.
+        reInstantiateObject.Add(obj.name + "_" + reInstantiateObject.Count,obj);
         if (GlobalConstant.underWaterObjectsDis.Contains(objects))
         {
             GlobalConstant.underWaterObjectsDis.Remove(objects);
             GlobalConstant.underWaterObjects.Remove(objects);
             WaterLevel.noOfObject--;
+            piranhaGanerate();
             Destroy(objects);
         }
     }
@@ -1291,6 +1294,27 @@ public class PowerUps : MonoBehaviour
                 if (GlobalConstant.PowerupAchievements.Values.Contains(powerUpName +"_"+  timestopperPowerAchievement))
                 {
                     string Achievement       = GlobalConstant.PowerupAchievements.Single(pair => pair.Value == powerUpName + "_" + timestopperPowerAchievement).Key;
+                    if (!IxlaVel.Gaming.Engine._PGS.PlayerProgress.LocalAchievements.IsAchieved(Achievement))
+                    {
+                        IxlaVel.Gaming.Engine._PGS.PlayerProgress.LocalAchievements.Report(Achievement, 100);
+                        if (GameEngine.IsInternetConnection())
+                        {
+                            GoogleLeaderBoard.ReportAchievement(IxlaVel.Gaming.Engine._PGS.PlayerProgress.LocalAchievements.Get(Achievement).GoogleAchievementID);
+                            IxlaVel.Gaming.Engine._PGS.PlayerProgress.LocalAchievements.Get(Achievement).IsPosted = true;
+                        }
+                        else
+                        {
+                            AchievementPopUp(IxlaVel.Gaming.Engine._PGS.PlayerProgress.LocalAchievements.Get(Achievement).Name, Achievement);
+                        }
+                        AchievementCoins();
+                    }
+                }
+                break;
+
+            case "overalluse":
+                if (GlobalConstant.PowerupAchievements.Values.Contains(powerUpName +"_"+  overallusePowerAchievement))
+                {
+                    string Achievement       = GlobalConstant.PowerupAchievements.Single(pair => pair.Value == powerUpName + "_" + overallusePowerAchievement).Key;
                     if (!IxlaVel.Gaming.Engine._PGS.PlayerProgress.LocalAchievements.IsAchieved(Achievement))
                     {
                         IxlaVel.Gaming.Engine._PGS.PlayerProgress.LocalAchievements.Report(Achievement, 100);

@@ -158,7 +158,7 @@ public class WaterLevel : MonoBehaviour
 								col.rigidbody.isKinematic = false;
                            
 								if (GlobalConstant.isPiranha == true) {
-										if (!PowerUps.reInstantiateObject.ContainsKey (col.collider.gameObject.name)) {
+										if (!PowerUps.reInstantiateObject.ContainsValue (col.collider.gameObject)) {
 												script.GetComponent<PowerUps> ().InstantiateReObject (col.collider.gameObject, true);
 										}
 								}

@@ -551,6 +551,7 @@ namespace Tests
 		public void J11_PowerUps()
 		{
 			StartGamePlay(700);
+			float empty = WaterLevel.ca();
 			Assert.True(TestGame.RunUntil(() => WaterLevel.noOfObject == 1, 60));
 			GameObject sunk = GlobalConstant.underWaterObjects.Single(), water = Find("Water");
 
@@ -582,27 +583,38 @@ namespace Tests
 			TestGame.Do("wait 10");
 			Assert.Equal("", GamePlay.blastObject.transform.GetChild(1).GetComponent<exSpriteFont>().text);
 
-			// Piranha: 90, clears the water and lowers it; five uses unlock its achievement (+10).
-			Assert.True(TestGame.RunUntil(() => WaterLevel.noOfObject >= 1, 60));
+			// Piranha: 90, eats what is in the water, copies of one word too, and the water's target follows each
+			// eaten object, also one that sinks while it swims; five uses unlock its achievement (+10), as the fifth
+			// paid use of any power-up unlocks ww.powers.5 (+10).
+			Assert.True(TestGame.RunUntil(() => WaterLevel.noOfObject >= 2, 60));
+			Sprite word = GlobalConstant.underWaterObjects[0].GetComponent<SpriteRenderer>().sprite;
+			GlobalConstant.underWaterObjects[1].GetComponent<SpriteRenderer>().sprite = word;
 			float level = water.transform.position.y;
 			for (int i = 1; i <= 5; i++)
 			{
+				if (i == 2)
+				{
+					Assert.True(TestGame.RunUntil(() => GamePlay.blastObject.transform.position.y < water.transform.position.y + 2, 60));
+					GamePlay.blastObject.GetComponent<SpriteRenderer>().sprite = word;
+				}
 				Use("piranha");
 				Assert.True(TestGame.RunUntil(() => !GlobalConstant.isPiranha, 10));
-				if (i == 1)
-				{
-					Assert.Equal(0, WaterLevel.noOfObject);
-					Assert.True(water.transform.position.y < level - 1);
-				}
+				Assert.Equal(0, WaterLevel.noOfObject);
+				Assert.Equal(empty, WaterLevel.ca());
+				Assert.Equal(i == 1 ? 2 : 3, PowerUps.reInstantiateObject.Count);
 			}
-			Assert.True(Progress.LocalAchievements.IsAchieved("ww.piranha.5"));
-			Assert.Equal(470 - 5 * 90 + 10, Progress.Coins);
+			Assert.True(water.transform.position.y < level - 1);
+			Assert.True(Progress.LocalAchievements.IsAchieved("ww.piranha.5") && Progress.LocalAchievements.IsAchieved("ww.powers.5"));
+			Assert.Equal(470 - 5 * 90 + 20, Progress.Coins);
+			float y = GamePlay.blastObject.transform.position.y;
+			TestGame.Do("wait 1");
+			Assert.True(GamePlay.blastObject.transform.position.y < y);
 
-			// With 30 coins the dearer ones are greyed and refused.
+			// With 40 coins the dearer ones are greyed and refused.
 			Assert.Equal(new[] { 1f, 1f, 1f, 0f }, new[] { "glowguide", "piranha", "ice", "timestopper" }.Select(Grey));
 			Use("ice");
 			Assert.False(GlobalConstant.isWaterFreez);
-			Assert.Equal(30, Progress.Coins);
+			Assert.Equal(40, Progress.Coins);
 		}
 
 		static string Text(string name)
