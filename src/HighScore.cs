@@ -144,8 +144,8 @@ public class HighScore : MonoBehaviour {
 			// text.
 			if(!string.IsNullOrEmpty(GS.GetHighScore(_PGS.PlayerProgress.LocalLeaderboards.MyLeaderboards[0].ID)[0]))
 			{
-		  		// int.Parse throws on a non-numeric score; with a score of zero no dialog is shown
-		  		// and no alert either.
+		  		// int.Parse throws on a non-numeric score; with a score of zero there is nothing to
+		  		// share either.
 		  		if(int.Parse(GS.GetHighScore(_PGS.PlayerProgress.LocalLeaderboards.MyLeaderboards[0].ID)[0]) > 0)
 		  		{
 		  			Dictionary<string,object> parameters;
@@ -160,6 +160,10 @@ public class HighScore : MonoBehaviour {
 		
 					FacebookAndroid.showFacebookShareDialog(parameters);
 					isPostOn = true;
+				}
+				else
+				{
+					EtceteraAndroid.showAlert("Nothing to share", "Play the game once", "OK");
 				}
 			}
 			else

@@ -140,7 +140,9 @@ public class PowerUps : MonoBehaviour
 
         // The play-time clock runs only during play. Pause, the store and the continue offer stop
         // it, and Resume and continuing start it again.
-        totalTime = new Stopwatch();
+        // A continue reloads the scene with the clock running, and its time goes on counting.
+        if (totalTime == null || !totalTime.IsRunning)
+            totalTime = new Stopwatch();
         if (!totalTime.IsRunning)
         {
             totalTime.Start();
@@ -164,27 +166,29 @@ public class PowerUps : MonoBehaviour
     void TotalGamePlayTime()
     {
         IxlaVel.Gaming.Engine._PGS.FuseAPIData.Clear();
-        if (totalTime.Elapsed.Minutes > 20)
+        // Whole minutes played, an hour or more included.
+        int minutes = (int)totalTime.Elapsed.TotalMinutes;
+        if (minutes > 20)
         {
             IxlaVel.Gaming.Engine._PGS.FuseAPIData.Add("Time", "20+ minutes");
         }
-        else if (totalTime.Elapsed.Minutes > 15 && totalTime.Elapsed.Minutes <= 20)
+        else if (minutes > 15 && minutes <= 20)
         {
             IxlaVel.Gaming.Engine._PGS.FuseAPIData.Add("Time", "15 to 20 minutes");
         }
-        else if (totalTime.Elapsed.Minutes > 10 && totalTime.Elapsed.Minutes <= 15)
+        else if (minutes > 10 && minutes <= 15)
         {
             IxlaVel.Gaming.Engine._PGS.FuseAPIData.Add("Time", " 10 to 15 minutes");
         }
-        else if (totalTime.Elapsed.Minutes > 5 && totalTime.Elapsed.Minutes <= 10)
+        else if (minutes > 5 && minutes <= 10)
         {
             IxlaVel.Gaming.Engine._PGS.FuseAPIData.Add("Time", "5 to 10 minutes");
         }
-        else if (totalTime.Elapsed.Minutes >= 1 && totalTime.Elapsed.Minutes <= 5)
+        else if (minutes >= 1 && minutes <= 5)
         {
             IxlaVel.Gaming.Engine._PGS.FuseAPIData.Add("Time", "1 to 5 minutes");
         }
-        MyDebug.Log(totalTime.Elapsed.Minutes + " totalTime");
+        MyDebug.Log(minutes + " totalTime");
         // FuseAPIData is shared, so it is cleared at the start of this method before the bucket is
         // added.
         FuseAPI.RegisterEvent("Play Time", IxlaVel.Gaming.Engine._PGS.FuseAPIData);
@@ -739,7 +743,7 @@ public class PowerUps : MonoBehaviour
                     PowerUpEffectInit(pirahnaEffectColor);
                     IxlaVel.Gaming.Engine._PGS.FuseAPIData.Clear();
                     IxlaVel.Gaming.Engine._PGS.FuseAPIData.Add("Use", "Piranha");
-                    FuseAPI.RegisterEvent("PowerUps", IxlaVel.Gaming.Engine._PGS.FuseAPIData);
+                    FuseAPI.RegisterEvent("PowerUps Usage", IxlaVel.Gaming.Engine._PGS.FuseAPIData);
                     return true;
                 }
                 break;
@@ -801,10 +805,10 @@ public class PowerUps : MonoBehaviour
             return;
         }
         PirahnaMoveCount                                 = 0;
-        if (isPowerInUsed() && isCoin("piranha"))
+        // The piranha runs only while fewer than 7 objects are in the water, so the count is
+        // checked before isCoin spends the coins.
+        if (isPowerInUsed() && WaterLevel.noOfObject < 7 && isCoin("piranha"))
         {
-            // The piranha runs only while fewer than 7 objects are in the water. Coins are still
-            // spent by isCoin when this check fails.
             if (WaterLevel.noOfObject < 7)
             {
                 GlobalConstant.isPiranha                = true;
@@ -990,6 +994,7 @@ public class PowerUps : MonoBehaviour
             calculateTime                               = 10f;
             CalculateRemainmimgTime("ice");
             SoundController.PlayIceEffect();
+            SoundController.MuteWaterSound();
             if (WaterLevel.noOfObject                   == 5)
             {
                 gameObject.GetComponent<SwapKeyboard>().DogAnimPause();
@@ -1001,7 +1006,6 @@ public class PowerUps : MonoBehaviour
         }
         StartCoroutine(HidePowerUps());
         SoundController.PowerUpActiveSound();
-        SoundController.MuteWaterSound();
         if (WaterLevel.noOfObject == 0)
         {
             Invoke("StopIceEffect", 0.8f);
@@ -1337,6 +1341,7 @@ public class PowerUps : MonoBehaviour
     public  static void AchievementCoins()
     {
          GlobalConstant.earnCoins                           = GlobalConstant.earnCoins + 10;
+         coins.text                                         = GlobalConstant.earnCoins.ToString();
          SaveProgressCoins();
     }
 

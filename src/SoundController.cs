@@ -299,8 +299,8 @@ public class SoundController : MonoBehaviour
 
     public static void MuteWaterSound()
     {
-        // Mutes only when sound effects are off; with IsSFX true this call does nothing.
-        if (!_PGS.PlayerProgress.IsSFX)
+        // Mutes while sound effects are on; with IsSFX false the source is muted already.
+        if (_PGS.PlayerProgress.IsSFX)
         AudioPitchWaterLevel.mute = true;
     }
 

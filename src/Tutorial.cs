@@ -155,6 +155,7 @@ public class Tutorial : MonoBehaviour {
             // On release every used tile gets its collider and normal sprite back, whatever the
             // result. The lesson's own tiles are then reset from its alphabet.
             if (Input.GetMouseButtonUp(0)) {
+                pitch = 0;
                 for (int i = 0; i < keyBoard.transform.childCount; i++) {
                     if (!keyBoard.transform.GetChild(i).collider.enabled) {
                         keyBoard.transform.GetChild(i).collider.enabled = true;
@@ -420,7 +421,7 @@ public class Tutorial : MonoBehaviour {
             iTween.ScaleTo(tutDetail.transform.parent.gameObject, iTween.Hash("x", 1f, "y", 1f, "z", 1, "easetype", iTween.EaseType.easeOutBack, "isLocal", true, "delay", 0, "time", 0.5f));
             yield return new WaitForSeconds(.5f);
             if (nextTutNo == 1) {
-                if (!ShowPowers.gameObject) {
+                if (ShowPowers.gameObject) {
                     iTween.ScaleFrom(ShowPowers.gameObject, iTween.Hash("x", 0f, "y", 0, "easetype", iTween.EaseType.easeOutBack, "time", .5));
                 }
             }

@@ -59,6 +59,13 @@ namespace Tests
 			Assert.Equal("MainMenu", Application.loadedLevelName);
 			Assert.Equal(250, Progress.Coins);
 			Assert.Single(Progress.LocalLeaderboards.MyLeaderboards);
+
+			// Progress that cannot be read is kept aside, not saved over, and the game starts afresh.
+			File.WriteAllText(Path.Combine(TestGame.DataFolder, "PlayerData_.dat"), "unreadable");
+			TestGame.Boot(TestGame.DataFolder);
+			Assert.Equal("MainMenu", Application.loadedLevelName);
+			Assert.Equal("unreadable", File.ReadAllText(Path.Combine(TestGame.DataFolder, "PlayerData__Unreadable.dat")));
+			Assert.Equal(0, Progress.Coins);
 		}
 
 		[Fact]
@@ -235,7 +242,8 @@ namespace Tests
 			Assert.True(SceneIs("MainMenu"));
 			Assert.Equal("Guest", _PGS.CurrentProfile.RegType);
 
-			// Sign up: each field is checked in turn, then the account is made and logged in.
+			// Sign up: each field is checked in turn, then the account is made and logged in (a four-letter
+			// top-level domain is an e-mail too).
 			TestGame.Do("tap Profile");
 			TestGame.Do("tap 02_Note");
 			TestGame.Do("tap 09_Submit");
@@ -249,7 +257,7 @@ namespace Tests
 			Type("RetypePasswordField", "secret2");
 			TestGame.Do("tap 09_Submit");
 			Assert.Equal(MultilingualManager.GetRegionalText("215", _PGS.Language).Message, Alert());
-			Type("EMailField", "ann@example.com");
+			Type("EMailField", "ann@example.info");
 			TestGame.Do("tap 09_Submit");
 			Assert.Equal(MultilingualManager.GetRegionalText("217", _PGS.Language).Message, Alert());
 			Type("RetypePasswordField", "secret1");
@@ -257,12 +265,12 @@ namespace Tests
 			Assert.Equal("Your profile has been created. Please check your e-mail to verify your account. | You have logged in successfully.", Alert());
 			Assert.True(SceneIs("MainMenu"));
 			Assert.Equal("LOGIN", _PGS.CurrentProfile.Status);
-			Assert.Equal("ann@example.com", _PGS.CurrentProfile.EMailID);
-			Assert.True(File.Exists(Path.Combine(TestGame.DataFolder, "PlayerData_ann+example.com.dat")));
+			Assert.Equal("ann@example.info", _PGS.CurrentProfile.EMailID);
+			Assert.True(File.Exists(Path.Combine(TestGame.DataFolder, "PlayerData_ann+example.info.dat")));
 
 			// Log in: a wrong password is refused, the right one enters.
 			TestGame.Do("tap Profile");
-			Type("EMailField", "ann@example.com");
+			Type("EMailField", "ann@example.info");
 			Type("PasswordField", "wrong1");
 			TestGame.Do("tap 06_Log In");
 			Assert.Equal("The password is wrong. Please try again.", Alert());
@@ -275,7 +283,7 @@ namespace Tests
 
 			// Forgot password.
 			TestGame.Do("tap Profile");
-			Type("EMailField", "ann@example.com");
+			Type("EMailField", "ann@example.info");
 			TestGame.Do("tap 05_ForgetPassword");
 			Assert.Equal("A new password has been sent to your e-mail.", Alert());
 
@@ -292,6 +300,12 @@ namespace Tests
 			// Earlier visits of the screen answer no more: a failed Facebook log in says so once.
 			TestGame.Do("tap 10_FacebookLogin");
 			Assert.Equal(MultilingualManager.GetRegionalText("306", _PGS.Language).Message, Alert());
+
+			// A Facebook account the service turns away (no e-mail) is answered, and the loading dialog goes.
+			FacebookAndroid.HostAccount = new FacebookAndroid.Account { Id = "10001", FirstName = "Cy", LastName = "Ng", Email = "", PictureUrl = "http://graph.facebook.example/picture.png" };
+			TestGame.Do("tap 10_FacebookLogin");
+			Assert.Equal("Please enter your e-mail address.", Alert());
+			Assert.False(EtceteraAndroid.ProgressDialogShown);
 
 			// Facebook fills the profile.
 			TestGame.Do("facebook Bea Ray bea@example.com");
@@ -485,7 +499,13 @@ namespace Tests
 			for (int i = 1; i <= 6; i++)
 				Assert.True(levels[i] > levels[i - 1], string.Join(" ", levels));
 			Assert.Equal("150", Find("ContinueCoins").GetComponent<exSpriteFont>().text);
+			// The play-time clock goes on over a continue, when the scene is loaded again.
+			TimeSpan played = PowerUps.totalTime.Elapsed;
+			GameObject water = Find("Water");
 			Continue(750);
+			Assert.True(TestGame.RunUntil(() => !water, 10));
+			UnityHost.Frame();
+			Assert.True(PowerUps.totalTime.Elapsed >= played);
 			ContinueOffer(300);
 			Continue(450);
 			ContinueOffer(450);
@@ -533,6 +553,14 @@ namespace Tests
 				TestGame.Do("wait 1");
 				Assert.True(GamePlay.blastObject.transform.position.y < y, command);
 			}
+
+			// An app pause adds the time played since the last resume to the play time, not the whole session again.
+			float resumed = Time.realtimeSinceStartup;
+			TestGame.Do("resume");
+			TestGame.Do("wait 3");
+			float played = PlayerPrefs.GetFloat("Time"), paused = Time.realtimeSinceStartup;
+			TestGame.Do("pause");
+			Assert.Equal(paused - resumed, PlayerPrefs.GetFloat("Time") - played, 1);
 		}
 
 		static float Grey(string power)
@@ -559,6 +587,7 @@ namespace Tests
 			Use("ice");
 			Assert.Equal(640, Progress.Coins);
 			Assert.True(GlobalConstant.isWaterFreez);
+			Assert.True(SoundController.AudioPitchWaterLevel.mute);
 			Assert.Equal(RigidbodyConstraints.FreezePosition | RigidbodyConstraints.FreezeRotation, sunk.rigidbody.constraints);
 			Use("timestopper");
 			Assert.Equal(640, Progress.Coins);
@@ -566,6 +595,7 @@ namespace Tests
 			Assert.True(GlobalConstant.isWaterFreez);
 			TestGame.Do("wait 1.5");
 			Assert.False(GlobalConstant.isWaterFreez);
+			Assert.False(SoundController.AudioPitchWaterLevel.mute);
 			Assert.False(sunk.rigidbody.constraints.HasFlag(RigidbodyConstraints.FreezePositionY));
 
 			// Timer: 20, the drag doubled for 10 s.
@@ -614,6 +644,7 @@ namespace Tests
 			Assert.Equal(new[] { 1f, 1f, 1f, 0f }, new[] { "glowguide", "piranha", "ice", "timestopper" }.Select(Grey));
 			Use("ice");
 			Assert.False(GlobalConstant.isWaterFreez);
+			Assert.False(SoundController.AudioPitchWaterLevel.mute);
 			Assert.Equal(40, Progress.Coins);
 		}
 

@@ -384,6 +384,14 @@ namespace Tests
 				Assert.Equal("FRENCH", _PGS.Language);
 				Assert.Equal("127.0.0.1", _PGS.IPAddress.Trim());
 				Assert.Equal("FRANCE", _PGS.Country);
+
+				// The location's country, through the geocode service (the device writes decimals with a comma).
+				MonoBehaviour host = GameObject.Find("PGS").GetComponent<PGS>();
+				UnityHost.SetLocation(LocationServiceStatus.Running, 28.61f, 77.21f, true);
+				host.StartCoroutine(RegionData.GetCountry());
+				UnityHost.Run(0.5f);
+				Assert.Equal("IN", RegionData.CountryData.CountryCode);
+				Assert.Equal("India", RegionData.CountryData.CountryName);
 			}
 			finally
 			{
@@ -399,16 +407,8 @@ namespace Tests
 			TestGame.Do("tap 10_FacebookLogin");
 			Assert.Contains(log, line => line.StartsWith("URL: ") && line.Contains("Action=device_details") && line.Contains("&Language=FRENCH&Country=FRANCE&"));
 
-			// The location's country, through the geocode service.
-			MonoBehaviour host = GameObject.Find("PGS").GetComponent<PGS>();
-			UnityHost.SetLocation(LocationServiceStatus.Running, 28.61f, 77.21f, true);
-			host.StartCoroutine(RegionData.GetCountry());
-			UnityHost.Run(0.5f);
-			Assert.Equal("IN", RegionData.CountryData.CountryCode);
-			Assert.Equal("India", RegionData.CountryData.CountryName);
-
 			UnityHost.SetLocation(LocationServiceStatus.Failed, 0, 0, true);
-			host.StartCoroutine(RegionData.GetCountry());
+			GameObject.Find("PGS").GetComponent<PGS>().StartCoroutine(RegionData.GetCountry());
 			UnityHost.Run(0.5f);
 			Assert.Equal(string.Empty, RegionData.CountryData.CountryCode);
 		}

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Text;
 using System.Text.Json;
 
@@ -71,6 +72,11 @@ namespace Services
 				return AdString();
 			if (host == "maps.googleapis.com" && path == "/maps/api/geocode/xml")
 			{
+				// latlng must be two numbers with a point for decimals, as Google reads it.
+				double degrees;
+				string[] latlng = Value(values, "latlng").Split(',');
+				if (latlng.Length != 2 || !latlng.All(d => double.TryParse(d, NumberStyles.Float, CultureInfo.InvariantCulture, out degrees)))
+					return "<?xml version=\"1.0\" encoding=\"UTF-8\"?>\n<GeocodeResponse>\n <status>INVALID_REQUEST</status>\n</GeocodeResponse>\n";
 				return "<?xml version=\"1.0\" encoding=\"UTF-8\"?>\n<GeocodeResponse>\n <status>OK</status>\n <result>\n"
 					+ "  <type>country</type>\n  <type>political</type>\n  <formatted_address>India</formatted_address>\n"
 					+ "  <address_component>\n   <long_name>India</long_name>\n   <short_name>IN</short_name>\n"
@@ -88,7 +94,7 @@ namespace Services
 			switch (Value(values, "Action"))
 			{
 				case "check_user":
-					return Code(account == null ? "204" : "207");
+					return Code(email.Trim().Length == 0 ? "202" : account == null ? "204" : "207");
 				case "registration":
 					if (account != null)
 						return Code("207");

@@ -59,6 +59,8 @@ namespace IxlaVel.Gaming.Engine
 
         public Camera Cam;
 
+        private float playTimeCounted;      //realtimeSinceStartup when play time was last counted or the app came back
+
         public static ProfileSettings PSettings;        //Show profile User/login or register form
         public static bool IsMultilingual;
         public static string BundleIdentifier;
@@ -263,10 +265,11 @@ namespace IxlaVel.Gaming.Engine
         {
             FuseAPIData.Clear();
 
-            // realtimeSinceStartup counts from app launch, not from the last pause, so each pause
-            // adds the whole session time so far again. Two pauses at 100 s and 300 s add 400 s in
-            // total, not 300 s.
-            PlayerPrefs.SetFloat("Time", PlayerPrefs.GetFloat("Time", 0) + Time.realtimeSinceStartup);
+            // A pause adds the time played since launch or the last resume; the time in the
+            // background is not counted. Pauses at 100 s and 300 s, resumed at 200 s, add 200 s.
+            if (value)
+                PlayerPrefs.SetFloat("Time", PlayerPrefs.GetFloat("Time", 0) + Time.realtimeSinceStartup - playTimeCounted);
+            playTimeCounted = Time.realtimeSinceStartup;
 
             // Hashtable.Add throws on a duplicate key, so the Clear above is needed before this
             // Add. The stored seconds are sent as hours, for example 7200 becomes "2".
@@ -505,7 +508,7 @@ namespace IxlaVel.Gaming.Engine
         /// <summary>
         /// Returns true only when stored data was found and could be read. Missing data, or data
         /// that reads as null, leaves fresh default progress. After an exception, PlayerProgress
-        /// keeps its previous value.
+        /// keeps its previous value and the unreadable file is copied under its name + "_Unreadable".
         /// </summary>
         public static bool LoadPlayerPreferences()
         {
@@ -554,6 +557,9 @@ namespace IxlaVel.Gaming.Engine
             catch (Exception ex)
             {
                 MyDebug.Log("Load Player Info Error: " + ex.Message);
+                // The unreadable file is kept aside, so the progress saved next does not take its place.
+                if (GameEngine.LoadPlayerData(CurrentProfile.EMailID.Replace("@", "+"), out xmlData))
+                    GameEngine.SavePlayerData(CurrentProfile.EMailID.Replace("@", "+") + "_Unreadable", xmlData);
                 issuc = false;
             }
 

@@ -55,7 +55,7 @@ namespace IxlaVel.Gaming.Engine
 		private Ray ray;
 		private RaycastHit hit;
 		public static Regex RGXPassword = new Regex(@"^[^\ ]{5,15}$");
-		public static Regex RGXEMail = new Regex(@"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,3})+)$");
+		public static Regex RGXEMail = new Regex(@"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,})+)$");
 		private string regType = string.Empty;
 		private string firstName;
 		private string lastName;
@@ -642,6 +642,8 @@ namespace IxlaVel.Gaming.Engine
 						EnterTheGame(firstName + " " + lastName,email);
 						break;
 					default:
+						EtceteraAndroid.hideProgressDialog();
+						EtceteraAndroid.showAlert(_PGS.MLProfileMessageBoxTitle, MultilingualManager.GetRegionalText(statusCode.ToString(), _PGS.Language).Message, "OK!");
 						break;
 				}
 			}

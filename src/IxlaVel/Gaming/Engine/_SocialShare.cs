@@ -171,7 +171,7 @@ namespace IxlaVel.Gaming.Engine
 		public void Share(string message, string link)
 		{
 			messageText = message;
-			messageLink = _PGS.ApplicationURL;				
+			messageLink = string.IsNullOrEmpty(link) ? _PGS.ApplicationURL : link;
 			messageLinkText = _PGS.ApplicationName;
 			messageIconLink = "http://cdn.example/logo.png";
 			Debug.Log(messageText);
@@ -220,7 +220,7 @@ namespace IxlaVel.Gaming.Engine
 						if(TwitterAndroid.isLoggedIn())
 						{
 							MyDebug.Log( "Share :: twitter Login" );
-							TwitterAndroid.postStatusUpdate( messageText + string.Empty + messageLink);
+							TwitterAndroid.postStatusUpdate( messageText + " " + messageLink);
 						}
 						else
 						{

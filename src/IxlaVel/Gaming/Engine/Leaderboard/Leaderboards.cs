@@ -388,13 +388,14 @@ namespace IxlaVel.Gaming.Engine.Leaderboard
             {
                 count++;
                 scoreDetail[2] = scoreDetail[2] + count + "." + '\n';
-                // Names over 9 characters are cut to their first 9 on the stored Score object
-                // itself.
-                if (s.Name.Length > 9)
+                // Names over 9 characters are shown cut to their first 9; the stored Score keeps
+                // its whole name.
+                string name = s.Name;
+                if (name.Length > 9)
                 {
-                    s.Name = s.Name.Substring(0, 9);
+                    name = name.Substring(0, 9);
                 }
-                scoreDetail[0] = scoreDetail[0] + s.Name + '\n';
+                scoreDetail[0] = scoreDetail[0] + name + '\n';
                 scoreDetail[1] = scoreDetail[1] + s.BestScore + '\n';
             }
         }

@@ -53,7 +53,7 @@ namespace IxlaVel.Gaming.Engine.Map
             longitude = Input.location.lastData.longitude;
             // Only one fix is needed, so the service is stopped before the network request.
             Input.location.Stop();
-            WWW www = new WWW("https://maps.googleapis.com/maps/api/geocode/xml?latlng=" + latitude + "," + longitude + "&sensor=true");
+            WWW www = new WWW("https://maps.googleapis.com/maps/api/geocode/xml?latlng=" + latitude.ToString(System.Globalization.CultureInfo.InvariantCulture) + "," + longitude.ToString(System.Globalization.CultureInfo.InvariantCulture) + "&sensor=true");
             yield return www;
             if (www.error != null)
             {
