@@ -392,6 +392,11 @@ namespace Tests
 				UnityHost.Run(0.5f);
 				Assert.Equal("IN", RegionData.CountryData.CountryCode);
 				Assert.Equal("India", RegionData.CountryData.CountryName);
+
+				UnityHost.SetLocation(LocationServiceStatus.Failed, 0, 0, true);
+				host.StartCoroutine(RegionData.GetCountry());
+				UnityHost.Run(0.5f);
+				Assert.Equal(string.Empty, RegionData.CountryData.CountryCode);
 			}
 			finally
 			{
@@ -406,11 +411,6 @@ namespace Tests
 			TestGame.Do("tap Profile");
 			TestGame.Do("tap 10_FacebookLogin");
 			Assert.Contains(log, line => line.StartsWith("URL: ") && line.Contains("Action=device_details") && line.Contains("&Language=FRENCH&Country=FRANCE&"));
-
-			UnityHost.SetLocation(LocationServiceStatus.Failed, 0, 0, true);
-			GameObject.Find("PGS").GetComponent<PGS>().StartCoroutine(RegionData.GetCountry());
-			UnityHost.Run(0.5f);
-			Assert.Equal(string.Empty, RegionData.CountryData.CountryCode);
 		}
 
 		[Fact]

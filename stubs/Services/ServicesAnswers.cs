@@ -73,9 +73,8 @@ namespace Services
 			if (host == "maps.googleapis.com" && path == "/maps/api/geocode/xml")
 			{
 				// latlng must be two numbers with a point for decimals, as Google reads it.
-				double degrees;
 				string[] latlng = Value(values, "latlng").Split(',');
-				if (latlng.Length != 2 || !latlng.All(d => double.TryParse(d, NumberStyles.Float, CultureInfo.InvariantCulture, out degrees)))
+				if (latlng.Length != 2 || !latlng.All(d => double.TryParse(d, NumberStyles.Float, CultureInfo.InvariantCulture, out _)))
 					return "<?xml version=\"1.0\" encoding=\"UTF-8\"?>\n<GeocodeResponse>\n <status>INVALID_REQUEST</status>\n</GeocodeResponse>\n";
 				return "<?xml version=\"1.0\" encoding=\"UTF-8\"?>\n<GeocodeResponse>\n <status>OK</status>\n <result>\n"
 					+ "  <type>country</type>\n  <type>political</type>\n  <formatted_address>India</formatted_address>\n"
