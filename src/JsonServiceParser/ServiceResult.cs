@@ -17,7 +17,7 @@ namespace JsonServiceParser
 		public static IDictionary<string, string> GetData(string url)
 		{
 			Dictionary<string, string> result = new Dictionary<string, string>();
-			WebClient client = new WebClient();
+			using WebClient client = new WebClient();
 			string data = client.DownloadString(url);
 			MyDebug.Log("ServiceResult::GetData ==> " + data);
 			

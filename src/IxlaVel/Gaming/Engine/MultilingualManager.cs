@@ -80,11 +80,11 @@ namespace IxlaVel.Gaming.Engine
                         // A failed parse sets the channel to 0 instead of keeping the material's
                         // value.
                         float.TryParse(textNode.InnerText, out r);
-                        // Values above 2 are read as 0–255 and divided by 256 (128 → 0.5); values
+                        // Values above 2 are read as 0–255 and divided by 255 (255 → 1); values
                         // in (1, 2] clamp to 1; the sign is then dropped (-0.5 → 0.5).
                         if (r > 2)
                         {
-                            r = r / 256;
+                            r = r / 255;
                         }
                         else if (r > 1)
                         {
@@ -100,7 +100,7 @@ namespace IxlaVel.Gaming.Engine
                         float.TryParse(textNode.InnerText, out g);
                         if (g > 2)
                         {
-                            g = g / 256;
+                            g = g / 255;
                         }
                         else if (g > 1)
                         {
@@ -116,7 +116,7 @@ namespace IxlaVel.Gaming.Engine
                         float.TryParse(textNode.InnerText, out b);
                         if (b > 2)
                         {
-                            b = b / 256;
+                            b = b / 255;
                         }
                         else if (b > 1)
                         {
@@ -132,7 +132,7 @@ namespace IxlaVel.Gaming.Engine
                         float.TryParse(textNode.InnerText, out a);
                         if (a > 2)
                         {
-                            a = a / 256;
+                            a = a / 255;
                         }
                         else if (a > 1)
                         {

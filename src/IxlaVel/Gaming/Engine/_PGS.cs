@@ -428,7 +428,7 @@ namespace IxlaVel.Gaming.Engine
         string GetIpAddress()
         {
             string ip = string.Empty;
-            WebClient client = new WebClient();
+            using WebClient client = new WebClient();
 
             if (GameEngine.IsInternetConnection())
             {
@@ -631,8 +631,9 @@ namespace IxlaVel.Gaming.Engine
                 else
                     CurrentProfile = new Profile();
             }
-            catch
+            catch (Exception ex)
             {
+                MyDebug.LogError("Login Info Load ERROR: " + ex.Message);
                 issuc = false;
             }
 

@@ -227,7 +227,7 @@ namespace IxlaVel.Gaming.Engine
 		public static string IPAddressFromURL(string url,string key)
 		{
 			string result = string.Empty;
-			System.Net.WebClient client = new System.Net.WebClient();
+			using System.Net.WebClient client = new System.Net.WebClient();
 			string data = client.DownloadString(url);
 			
 			IDictionary geoLocationJson = IxlaVelMiniJSON.Json.Deserialize(data) as IDictionary;
@@ -244,7 +244,7 @@ namespace IxlaVel.Gaming.Engine
 		
 		public static IDictionary GetCountryAndIPDetail()
 		{
-			System.Net.WebClient client = new System.Net.WebClient();	
+			using System.Net.WebClient client = new System.Net.WebClient();	
 			getURL = string.Format(countryAndIpDetail, "ip2details");
 			MyDebug.Log(getURL+" ==> geturl");
 			string data = client.DownloadString(getURL);
