@@ -45,8 +45,8 @@ public class PowerUps : MonoBehaviour
     public static Dictionary<string,GameObject>reInstantiateObject;
     public  exSpriteFont           coinsForContinue;
     private float                  delaytimePower = 0.3f;
-    private float                  freezTime = 1.01f;
-    private bool                   resetFreezEffect = false;
+    private float                  freezCutOff = 1.01f;
+    private bool                   isFreezEffectOn = false;
     public GameObject              gameOverContinueGlow;
 	public Color                   timerEffectColor;
 	public Color                   freezEffectColor;
@@ -198,7 +198,7 @@ public class PowerUps : MonoBehaviour
     /// <summary>
     /// ticker event calling
     /// </summary>
-    public   static   void   piranhaGanerate()
+    public   static   void   raisePiranhaEvent()
     {
         if (piranhaEvent != null)
         {
@@ -209,20 +209,20 @@ public class PowerUps : MonoBehaviour
     void Update()
     {
         // While frozen, the cutoff drops by 0.02 each frame from 1.01 toward 0, about 51 frames.
-        // Once resetFreezEffect is cleared, it climbs back by 0.025 each frame until it passes
+        // Once isFreezEffectOn is cleared, it climbs back by 0.025 each frame until it passes
         // 1.01.
-        if (GlobalConstant.isWaterFreez && resetFreezEffect)
+        if (GlobalConstant.isWaterFreez && isFreezEffectOn)
         {
-            if (freezTime > 0)
+            if (freezCutOff > 0)
             {
-                freezTime       -= 0.02f;
-                waterFreeze.transform.renderer.material.SetFloat("_CutOff", freezTime);
+                freezCutOff       -= 0.02f;
+                waterFreeze.transform.renderer.material.SetFloat("_CutOff", freezCutOff);
             }
         }
-        if (!resetFreezEffect && freezTime < 1.01f)
+        if (!isFreezEffectOn && freezCutOff < 1.01f)
         {
-            freezTime           += 0.025f;
-            waterFreeze.transform.renderer.material.SetFloat("_CutOff", freezTime);
+            freezCutOff           += 0.025f;
+            waterFreeze.transform.renderer.material.SetFloat("_CutOff", freezCutOff);
         }
         // The continue glow turns 0.3 degrees each frame, so the speed depends on frame rate.
         gameOverContinueGlow.transform.eulerAngles              = new Vector3(0, 0, gameOverContinueGlow.transform.eulerAngles.z + 0.3f);
@@ -242,7 +242,7 @@ public class PowerUps : MonoBehaviour
 		}
         else
         {
-            GlobalConstant.earnCoins                    = GlobalConstant.earnCoins + 1;
+            GlobalConstant.earnCoins                    = GlobalConstant.earnCoins + GlobalConstant.coinsCorrectAns;
         }
 		SaveProgressCoins();
 		coinsZoom();
@@ -270,7 +270,7 @@ public class PowerUps : MonoBehaviour
         if (GlobalConstant.noOfTimePlayed <= 3)
         {
             yield return new WaitForSeconds(0f);
-            coinsForContinue.text                       = (150 * GlobalConstant.noOfTimePlayed).ToString();
+            coinsForContinue.text                       = (GlobalConstant.coinsContinue * GlobalConstant.noOfTimePlayed).ToString();
             GamePlay.value--;
             if (GamePlay.value < 0)
             {
@@ -311,9 +311,9 @@ public class PowerUps : MonoBehaviour
     {
         // The cost here must match the one shown in GameOver. With noOfTimePlayed at 2 and 500
         // coins, this takes 300, leaves 200 and makes the next continue cost 450.
-        if (GlobalConstant.earnCoins >= 150 * GlobalConstant.noOfTimePlayed)
+        if (GlobalConstant.earnCoins >= GlobalConstant.coinsContinue * GlobalConstant.noOfTimePlayed)
         {
-            GlobalConstant.earnCoins                    = GlobalConstant.earnCoins - (150 * GlobalConstant.noOfTimePlayed);
+            GlobalConstant.earnCoins                    = GlobalConstant.earnCoins - (GlobalConstant.coinsContinue * GlobalConstant.noOfTimePlayed);
             coins.text                                  = GlobalConstant.earnCoins.ToString();
             // Raising the count after paying means each later continue costs 150 more.
             GlobalConstant.noOfTimePlayed++;
@@ -350,7 +350,7 @@ public class PowerUps : MonoBehaviour
     {
         WaterLevel.timeFactor                           = 4.5f;
         WaterLevel.noOfObject                           = 0;
-        piranhaGanerate();
+        raisePiranhaEvent();
         DogWaterRemoveAnimStop();
         for (int i = 0; i < GlobalConstant.underWaterObjectsDis.Count ; i++)
         {
@@ -620,19 +620,17 @@ public class PowerUps : MonoBehaviour
 
     /// <summary>
     /// Greys out each button the player cannot afford (_EffectAmount 1) and shows the rest normally
-    /// (0). The prices must stay the same as in isCoin.
+    /// (0). The prices must stay the same as in isPowerUpBought.
     /// </summary>
     public  void  CheckEnablePowerUps()
     {
-        string  powerName = string.Empty;
         SoundController.StopTimerRemaining();
         for (int i = 0; i < PowerList.Count;i++ )
         {
-            powerName                                   = PowerList[i].name;
-            switch (powerName)
+            switch (PowerList[i].name)
             {
                 case  "glowguide":
-                    if (GlobalConstant.earnCoins      >= 150)
+                    if (GlobalConstant.earnCoins      >= GlobalConstant.coinsGlowGuid)
                     {
                         PowerList[i].transform.renderer.material.SetFloat("_EffectAmount", 0);
 
@@ -644,7 +642,7 @@ public class PowerUps : MonoBehaviour
                     break;
 
                 case "piranha":
-					if (GlobalConstant.earnCoins        >= 90)
+					if (GlobalConstant.earnCoins        >= GlobalConstant.coinsPiranha)
                     {
 						PowerList[i].transform.renderer.material.SetFloat("_EffectAmount", 0);
                     }
@@ -655,7 +653,7 @@ public class PowerUps : MonoBehaviour
                     break;
 
                 case "ice":
-                    if (GlobalConstant.earnCoins        >= 60)
+                    if (GlobalConstant.earnCoins        >= GlobalConstant.coinsIce)
                     {
 						PowerList[i].transform.renderer.material.SetFloat("_EffectAmount", 0);
                     }
@@ -666,7 +664,7 @@ public class PowerUps : MonoBehaviour
                     break;
 
                 case "timestopper":
-                    if (GlobalConstant.earnCoins        >= 20)
+                    if (GlobalConstant.earnCoins        >= GlobalConstant.coinsTimeStopper)
                     {
 						PowerList[i].transform.renderer.material.SetFloat("_EffectAmount", 0);
                     }
@@ -683,7 +681,7 @@ public class PowerUps : MonoBehaviour
     /// Returns true when no power-up is active, so a new one may start. Only one power-up can run
     /// at a time.
     /// </summary>
-    bool  isPowerInUsed()
+    bool  isNoPowerInUse()
     {
         if (!GlobalConstant.isPiranha && !GlobalConstant.isWaterFreez && !GlobalConstant.isTimeStopper && !GlobalConstant.isGlow)
         {
@@ -700,14 +698,14 @@ public class PowerUps : MonoBehaviour
     /// it greys out every power-up button, saves the coins, counts the use toward achievements and
     /// starts the side glow. It returns false and changes nothing when coins are short.
     /// </summary>
-    bool  isCoin(string powerUpName)
+    bool  isPowerUpBought(string powerUpName)
     {
         switch (powerUpName)
         {
             case "glowguide":
-                if (GlobalConstant.earnCoins      >= 150)
+                if (GlobalConstant.earnCoins      >= GlobalConstant.coinsGlowGuid)
                 {
-                    GlobalConstant.earnCoins        = GlobalConstant.earnCoins - 150;
+                    GlobalConstant.earnCoins        = GlobalConstant.earnCoins - GlobalConstant.coinsGlowGuid;
                     coins.text                      = GlobalConstant.earnCoins.ToString();
                     for (int i = 0; i < PowerList.Count; i++)
                     {
@@ -727,9 +725,9 @@ public class PowerUps : MonoBehaviour
                 break;
 
             case "piranha":
-                if (GlobalConstant.earnCoins        >= 90)
+                if (GlobalConstant.earnCoins        >= GlobalConstant.coinsPiranha)
                 {
-                    GlobalConstant.earnCoins        = GlobalConstant.earnCoins - 90;
+                    GlobalConstant.earnCoins        = GlobalConstant.earnCoins - GlobalConstant.coinsPiranha;
                     coins.text                      = GlobalConstant.earnCoins.ToString();
                     for (int i = 0; i < PowerList.Count; i++)
                     {
@@ -749,9 +747,9 @@ public class PowerUps : MonoBehaviour
                 break;
 
             case "ice":
-                if (GlobalConstant.earnCoins        >= 60)
+                if (GlobalConstant.earnCoins        >= GlobalConstant.coinsIce)
                 {
-                    GlobalConstant.earnCoins        = GlobalConstant.earnCoins - 60;
+                    GlobalConstant.earnCoins        = GlobalConstant.earnCoins - GlobalConstant.coinsIce;
                     coins.text                      = GlobalConstant.earnCoins.ToString();
                     for (int i = 0; i < PowerList.Count; i++)
                     {
@@ -771,9 +769,9 @@ public class PowerUps : MonoBehaviour
                 break;
 
             case "timestopper":
-                if (GlobalConstant.earnCoins        >= 20)
+                if (GlobalConstant.earnCoins        >= GlobalConstant.coinsTimeStopper)
                 {
-                    GlobalConstant.earnCoins        = GlobalConstant.earnCoins - 20;
+                    GlobalConstant.earnCoins        = GlobalConstant.earnCoins - GlobalConstant.coinsTimeStopper;
                     coins.text                      = GlobalConstant.earnCoins.ToString();
                     for (int i = 0; i < PowerList.Count; i++)
                     {
@@ -806,8 +804,8 @@ public class PowerUps : MonoBehaviour
         }
         PirahnaMoveCount                                 = 0;
         // The piranha runs only while fewer than 7 objects are in the water, so the count is
-        // checked before isCoin spends the coins.
-        if (isPowerInUsed() && WaterLevel.noOfObject < 7 && isCoin("piranha"))
+        // checked before isPowerUpBought spends the coins.
+        if (isNoPowerInUse() && WaterLevel.noOfObject < 7 && isPowerUpBought("piranha"))
         {
             if (WaterLevel.noOfObject < 7)
             {
@@ -818,17 +816,17 @@ public class PowerUps : MonoBehaviour
                 piranha.transform.position               = new Vector3(-11.55f,
                        piranha.transform.position.y, piranha.transform.position.z);
                 piranha.transform.eulerAngles            = new Vector3(0, 180, 0);
-                iTween.MoveTo(piranha, iTween.Hash("x", 11.5f, "easetype", iTween.EaseType.linear, "isLocal", true, "time", 3.5f));
+                iTween.MoveTo(piranha, iTween.Hash("x", 11.5f, "easetype", iTween.EaseType.linear, "isLocal", true, "time", GlobalConstant.PirahnaTime));
                 GlobalConstant.isWaterLevelDecrease      = true;
                 // The fish crosses from x -11.55 to 11.5 in 3.5 seconds, and the progress timer
                 // and the first timeout use that same value.
-                calculateTime                           = 3.5f;
-                Invoke("PirahnaTimeUp", 3.5f);
+                calculateTime                           = GlobalConstant.PirahnaTime;
+                Invoke("PirahnaTimeUp", GlobalConstant.PirahnaTime);
                 Invoke("GetGameObjectAfterPirahna", 2f);
 				GamePlay.pirahnaPowerInUsed				= true;
             }
         }
-        else if (isPowerInUsed())
+        else if (isNoPowerInUse())
         {
             PowerList[1].transform.renderer.material.SetFloat("_EffectAmount", 1);
         }
@@ -903,7 +901,7 @@ public class PowerUps : MonoBehaviour
             GlobalConstant.underWaterObjectsDis.Remove(objects);
             GlobalConstant.underWaterObjects.Remove(objects);
             WaterLevel.noOfObject--;
-            piranhaGanerate();
+            raisePiranhaEvent();
             Destroy(objects);
         }
     }
@@ -923,8 +921,8 @@ public class PowerUps : MonoBehaviour
               "isLocal",true,"time",0));
             // The swim back goes from 11.5 to -11.55 over the same 3.5 seconds as the swim out,
             // which is why the next check is scheduled 3.5 seconds later.
-            iTween.MoveTo(piranha, iTween.Hash("x", -11.55f, "easetype", iTween.EaseType.linear, "isLocal", true, "time", 3.5f));
-            Invoke("PirahnaTimeUp", 3.5f);
+            iTween.MoveTo(piranha, iTween.Hash("x", -11.55f, "easetype", iTween.EaseType.linear, "isLocal", true, "time", GlobalConstant.PirahnaTime));
+            Invoke("PirahnaTimeUp", GlobalConstant.PirahnaTime);
             
         }
         else
@@ -959,7 +957,7 @@ public class PowerUps : MonoBehaviour
         {
             return;
         }
-        if (isPowerInUsed() && isCoin("ice"))
+        if (isNoPowerInUse() && isPowerUpBought("ice"))
         {
             waterFreeze.GetComponent<Water2D>().enabled = false;
             GlobalConstant.isWaterFreez                 = true;
@@ -980,7 +978,7 @@ public class PowerUps : MonoBehaviour
                 }
             }
 
-			resetFreezEffect = true;
+			isFreezEffectOn = true;
 
 			waterFreezeIce.SetActive(true);
             waterFreeze.transform.renderer.material.SetColor("_Color", new Color(0.745f, 0.922f, 1f, 0.709f));
@@ -989,9 +987,9 @@ public class PowerUps : MonoBehaviour
 				"delay",0f,"time",0.5f));
             // The ice fade starts at 9 seconds, one second before the unfreeze at 10. Its own
             // 1-second delay and 0.5-second fade end it at about 10.5 seconds.
-            Invoke("UnFreezWater", 10);
+            Invoke("UnFreezWater", GlobalConstant.WaterFreezTime);
             Invoke("ResetFreezEffect", 9);
-            calculateTime                               = 10f;
+            calculateTime                               = GlobalConstant.WaterFreezTime;
             CalculateRemainmimgTime("ice");
             SoundController.PlayIceEffect();
             SoundController.MuteWaterSound();
@@ -1000,7 +998,7 @@ public class PowerUps : MonoBehaviour
                 gameObject.GetComponent<SwapKeyboard>().DogAnimPause();
             }
         }
-        else if (isPowerInUsed())
+        else if (isNoPowerInUse())
         {
             PowerList[2].transform.renderer.material.SetFloat("_EffectAmount", 1);
         }
@@ -1025,7 +1023,7 @@ public class PowerUps : MonoBehaviour
 
     void  ResetFreezEffect()
     {
-		resetFreezEffect = false;
+		isFreezEffectOn = false;
 		waterFreezeIce.transform.renderer.material.SetColor("_Color", new Color(1f, 1f, 1f, 1f));
 		iTween.ColorTo(waterFreezeIce,iTween.Hash("a",0,"easetype",iTween.EaseType.linear,
 		                                            "delay",1,"time",0.5f));
@@ -1091,18 +1089,18 @@ public class PowerUps : MonoBehaviour
         {
             return;
         }
-        if (isPowerInUsed() && isCoin("timestopper"))
+        if (isNoPowerInUse() && isPowerUpBought("timestopper"))
         {
             // Drag is doubled for the falling object, and ResetTimeStopper halves goDrag back. A
             // drag of 1.5 becomes 3 here and 1.5 again after 10 seconds.
             goDrag                                         = GamePlay.blastObject.rigidbody.drag * 2;
             GamePlay.blastObject.rigidbody.drag            = goDrag;
-            Invoke("ResetTimeStopper", 10f);
+            Invoke("ResetTimeStopper", GlobalConstant.timeStopper);
             GlobalConstant.isTimeStopper                   = true;
-            calculateTime                                  = 10f;
+            calculateTime                                  = GlobalConstant.timeStopper;
             CalculateRemainmimgTime("timestopper");
         }
-        else if (isPowerInUsed())
+        else if (isNoPowerInUse())
         {
             PowerList[3].transform.renderer.material.SetFloat("_EffectAmount", 1);
         }
@@ -1128,13 +1126,13 @@ public class PowerUps : MonoBehaviour
         {
             return;
         }
-        if (isPowerInUsed() && isCoin("glowguide"))
+        if (isNoPowerInUse() && isPowerUpBought("glowguide"))
         {
             gameObject.GetComponent<GamePlay>().GlowAlphabet(PowerRemaining, true);
-            calculateTime                               = 10f;
+            calculateTime                               = GlobalConstant.GlowGuidTime;
             CalculateRemainmimgTime("glowguide");
         }
-        else if (isPowerInUsed())
+        else if (isNoPowerInUse())
         {
             PowerList[0].transform.renderer.material.SetFloat("_EffectAmount", 1);
         }
@@ -1340,7 +1338,7 @@ public class PowerUps : MonoBehaviour
 
     public  static void AchievementCoins()
     {
-         GlobalConstant.earnCoins                           = GlobalConstant.earnCoins + 10;
+         GlobalConstant.earnCoins                           = GlobalConstant.earnCoins + GlobalConstant.acheivementCoins;
          coins.text                                         = GlobalConstant.earnCoins.ToString();
          SaveProgressCoins();
     }

@@ -39,7 +39,7 @@ public class Tutorial : MonoBehaviour {
     float calculateTime = 10;
     float delaytimePower = 0.3f;
     string btnText = "Okay";
-    float freezTime = 1.01f;
+    float freezCutOff = 1.01f;
     Vector2[] pos = new Vector2[] { new Vector2(-2.5f, -3.8f), new Vector2(2.5f, -3.8f) };
     float[] posGameOver = new float[] { -4, 0.3f, 4.4f, -4, 0.3f, 4.4f };
     float[] waterPos = new float[] { -8.54f, -6.85f, -5.15f, -2.55f, -0.04f, 1.65f };
@@ -709,21 +709,21 @@ public class Tutorial : MonoBehaviour {
     /// up from there.
     /// </summary>
     void freez() {
-        freezTime -= 0.02f;
-        waterFreeze.transform.renderer.material.SetFloat("_CutOff", freezTime);
-        if (freezTime < 0) {
+        freezCutOff -= 0.02f;
+        waterFreeze.transform.renderer.material.SetFloat("_CutOff", freezCutOff);
+        if (freezCutOff < 0) {
             CancelInvoke("freez");
         }
     }
     void unfreez() {
-        freezTime += 0.02f;
-        waterFreeze.transform.renderer.material.SetFloat("_CutOff", freezTime);
+        freezCutOff += 0.02f;
+        waterFreeze.transform.renderer.material.SetFloat("_CutOff", freezCutOff);
         // The ice sound plays once, on the step that passes 1.01 while the overlay is still on.
         // The overlay is then turned off, so the sound does not repeat.
-        if (waterFreezeIce.activeSelf && freezTime > 1.01f) {
+        if (waterFreezeIce.activeSelf && freezCutOff > 1.01f) {
             SoundController.PlayIceEffect();
         }
-        if (freezTime > 1.01f) {
+        if (freezCutOff > 1.01f) {
             waterFreezeIce.SetActive(false);
             CancelInvoke("unfreez");
         }

@@ -32,7 +32,7 @@ namespace ZalraVio.Gaming.Engine.Ads
 		private XmlDocument xmlDoc;
 		private string[] adOptions = new string[] { };
 		private Dictionary<string, string> jSonData = new Dictionary<string, string>();
-		private int jasonCounter = 0;
+		private int entryIndex = 0;
 		
 		//Provider for Fullscreen
 		private static AdsServicesProvider mainMenuFullAd;
@@ -59,10 +59,8 @@ namespace ZalraVio.Gaming.Engine.Ads
 		private static AdsSubServices settingSubType = AdsSubServices.FullScreen;
 		private static AdsSubServices storeSubType = AdsSubServices.FullScreen;
 		
-		private static Dictionary<string,int> bq;
 		
-		
-		private static string tempAdString;
+		private static string adServiceAnswer;
 	#endregion
 		
 	#region Call_Function
@@ -212,12 +210,12 @@ namespace ZalraVio.Gaming.Engine.Ads
 				
 				if (www.error == null)
 				{
-					tempAdString = www.text;
-					MyDebug.Log("AdsManager::ReadXMLFromService => XML Ads Data: " + tempAdString);
+					adServiceAnswer = www.text;
+					MyDebug.Log("AdsManager::ReadXMLFromService => XML Ads Data: " + adServiceAnswer);
 					
 					if (ServiceReturn == AdServiceType.XMLString)
 					{
-						AdsXML = (App) GameEngine.Deserialize(typeof(App), tempAdString, SerializationType.XML);
+						AdsXML = (App) GameEngine.Deserialize(typeof(App), adServiceAnswer, SerializationType.XML);
 						
 						InitAdEngines();
 						
@@ -225,23 +223,23 @@ namespace ZalraVio.Gaming.Engine.Ads
 					}
 					else if (ServiceReturn == AdServiceType.JSonBasedXMLString)
 					{
-						tempAdString = www.text;
+						adServiceAnswer = www.text;
 						
 						xmlDoc = new XmlDocument();
-						xmlDoc.LoadXml(tempAdString);							
+						xmlDoc.LoadXml(adServiceAnswer);							
 						
 						adOptions = xmlDoc.InnerText.Split(',');
 						
-						foreach (string temp in xmlDoc.InnerText.Split(','))
+						foreach (string entry in xmlDoc.InnerText.Split(','))
 						{
-							adOptions[jasonCounter] = temp.Substring(temp.IndexOf(':') + 1);
+							adOptions[entryIndex] = entry.Substring(entry.IndexOf(':') + 1);
 
 							jSonData.Add(
-								xmlDoc.InnerText.Split(',')[jasonCounter].Split(':')[0],
-								xmlDoc.InnerText.Split(',')[jasonCounter].Split(':')[1]
+								xmlDoc.InnerText.Split(',')[entryIndex].Split(':')[0],
+								xmlDoc.InnerText.Split(',')[entryIndex].Split(':')[1]
 							);
 							
-							jasonCounter++;
+							entryIndex++;
 						}
 						
 						InitAdEngines();
@@ -266,7 +264,7 @@ namespace ZalraVio.Gaming.Engine.Ads
 				return;
 			}
 
-			if (bannerAds.ToString().ToLower().Contains("chartboost") || (tempAdString != null && tempAdString.ToLower().Contains("chartboost")))
+			if (bannerAds.ToString().ToLower().Contains("chartboost") || (adServiceAnswer != null && adServiceAnswer.ToLower().Contains("chartboost")))
 				{
 					adsUsing.IsChartboost = true;
 				}
@@ -275,7 +273,7 @@ namespace ZalraVio.Gaming.Engine.Ads
 					adsUsing.IsChartboost = false;
 				}
 
-				if (bannerAds.ToString().ToLower().Contains("admob") || (tempAdString != null && tempAdString.ToLower().Contains("admob")))
+				if (bannerAds.ToString().ToLower().Contains("admob") || (adServiceAnswer != null && adServiceAnswer.ToLower().Contains("admob")))
 				{
 					adsUsing.IsAdMob = true;
 				}
@@ -284,7 +282,7 @@ namespace ZalraVio.Gaming.Engine.Ads
 					adsUsing.IsAdMob = false;
 				}
 
-				if (bannerAds.ToString().ToLower().Contains("fuseboxx") || (tempAdString != null && tempAdString.ToLower().Contains("fuseboxx")))
+				if (bannerAds.ToString().ToLower().Contains("fuseboxx") || (adServiceAnswer != null && adServiceAnswer.ToLower().Contains("fuseboxx")))
 				{
 					adsUsing.IsFuseBoxx = true;
 				}
