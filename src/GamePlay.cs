@@ -12,16 +12,16 @@ using ZalraVio.Gaming.Engine.Ads;
 public class GamePlay : MonoBehaviour {
     /// <summary>
     /// Words drawn since the last batch; once it reaches half of Read.noOfWords it moves into
-    /// Temp2, which refills the word list when that runs dry.
+    /// refillWords, which refills the word list when that runs dry.
     /// </summary>
-    public static List<string> Temp1 = new List<string>();
-	public static List<string> Temp2 = new List<string>();
+    public static List<string> recentWords = new List<string>();
+	public static List<string> refillWords = new List<string>();
 	
 	public GameObject goObjects;
 	private float yPos = 13.8f;
 	private float xPos;
-	public static int value = 0;
-	public static Sprite sp;
+	public static int dragStepIndex = 0;
+	public static Sprite objectSprite;
 	private GameObject go;
 	public static GameObject blastObject; // blastObject 
 	public SpriteRenderer blastObjectBg; // blastObject Bg 
@@ -53,14 +53,14 @@ public class GamePlay : MonoBehaviour {
 			flgenratePos = new float[2];
 			flgenratePos[0]=-1.7f;
 			flgenratePos[1]=1.8f;
-			deviceName = "2GenPoint";
+			genPointLayout = "2GenPoint";
 		}
 		else if (Mathf.Approximately(0.67f, aspectRatio))
 		{
 			flgenratePos = new float[2];
 			flgenratePos[0]=-2.3f;
 			flgenratePos[1]=2.4f;
-			deviceName = "2GenPoint";
+			genPointLayout = "2GenPoint";
 		}
 		else if(Mathf.Approximately(0.75f, aspectRatio))
 		{
@@ -69,7 +69,7 @@ public class GamePlay : MonoBehaviour {
 			flgenratePos[0]=-3.15f;
 			flgenratePos[1]=0.3f;
 			flgenratePos[2]=3.5f;
-			deviceName = "3GenPoint";
+			genPointLayout = "3GenPoint";
 		}
 		else
 		{
@@ -77,7 +77,7 @@ public class GamePlay : MonoBehaviour {
 			
 			flgenratePos[0]=-1.7f;
 			flgenratePos[1]=1.8f;
-			deviceName = "2GenPoint";
+			genPointLayout = "2GenPoint";
 		}
 		
 		// genratePos is the pool of spawn columns still free; GetXpoint removes from it, and it is
@@ -117,8 +117,8 @@ public class GamePlay : MonoBehaviour {
 		else
 		{
 			GlobalConstant.isGanreateObjectPirahna = true;
-			string objectValue = RandomPicker();
-			sp = Resources.Load<Sprite>(objectValue);
+			string word = RandomPicker();
+			objectSprite = Resources.Load<Sprite>(word);
 			
 			GlobalConstant.isGameObjectCollideWWater = false;  // we need to identify whether object collied-w-water on the rocks
 			// An object that went under water is replaced by a new instance instead of reused; the
@@ -184,8 +184,8 @@ public class GamePlay : MonoBehaviour {
 			// number of objects already spawned.
 			GlobalConstant.objectCount++;
 			
-			blastObject.name = sp.name;
-			blastObject.GetComponent<SpriteRenderer>().sprite = sp;
+			blastObject.name = objectSprite.name;
+			blastObject.GetComponent<SpriteRenderer>().sprite = objectSprite;
 			
 			// Refill the column pool when every column was used up.
 			if(genratePos.Count == 0)
@@ -200,7 +200,7 @@ public class GamePlay : MonoBehaviour {
 			blastObject.transform.eulerAngles = new Vector3(0,0,UnityEngine.Random.Range(30f,-30f));
 			
 	//change ke boards -............
-			gameObject.GetComponent<SwapKeyboard>().SetKeyboard(objectValue);
+			gameObject.GetComponent<SwapKeyboard>().SetKeyboard(word);
 			
 			
 			
@@ -238,7 +238,7 @@ public class GamePlay : MonoBehaviour {
 	
 	private void GetXpoint()
 	{
-		switch(deviceName)
+		switch(genPointLayout)
 		{
 		case "2GenPoint":
 			
@@ -254,15 +254,15 @@ public class GamePlay : MonoBehaviour {
 					if(genratePos.Contains(GlobalConstant.underWaterObjectsDis[GlobalConstant.underWaterObjectsDis.Count-1].transform.position.x))
 						genratePos.Remove(GlobalConstant.underWaterObjectsDis[GlobalConstant.underWaterObjectsDis.Count-1].transform.position.x);
 				}
-				number = UnityEngine.Random.Range(0, genratePos.Count);
-				xPos = genratePos[number]; 
+				positionIndex = UnityEngine.Random.Range(0, genratePos.Count);
+				xPos = genratePos[positionIndex]; 
 				// The piranha flag applies to one spawn only.
 				pirahnaPowerInUsed = false;
 			}
 			else if (GlobalConstant.underWaterObjectsDis.Count%2 == 0)
 			{
-				number = UnityEngine.Random.Range(0 , genratePos.Count);
-				xPos = genratePos[number];
+				positionIndex = UnityEngine.Random.Range(0 , genratePos.Count);
+				xPos = genratePos[positionIndex];
 				
 				pirahnaPowerInUsed = false;
 			}
@@ -279,8 +279,8 @@ public class GamePlay : MonoBehaviour {
 				}
 			}
 			// If removals emptied the pool, Count is 0 and indexing genratePos[0] throws.
-			number = UnityEngine.Random.Range(0, genratePos.Count);
-			xPos = genratePos[number]; 
+			positionIndex = UnityEngine.Random.Range(0, genratePos.Count);
+			xPos = genratePos[positionIndex]; 
 			pirahnaPowerInUsed = false;
 			break;
 		}
@@ -288,22 +288,22 @@ public class GamePlay : MonoBehaviour {
 	//object fall speeds increases gradully
 	public void GOFallingValue()
 	{
-		// Steps through goIncreaseGradually in insertion order; value indexes the next threshold
+		// Steps through goIncreaseGradually in insertion order; dragStepIndex indexes the next threshold
 		// still to reach. Once all entries are used, objectDrag stays at its last value.
-		if(value < GlobalConstant.goIncreaseGradually.Count)
+		if(dragStepIndex < GlobalConstant.goIncreaseGradually.Count)
 		{
-			// Example: at objectCount 10, key 10 is reached, drag becomes 8 and value moves on; at
-			// 11 to 14 the drag stays at entry value-1, which is 8.
-			if(GlobalConstant.objectCount >= GlobalConstant.goIncreaseGradually.Keys.ElementAt(value))
+			// Example: at objectCount 10, key 10 is reached, drag becomes 8 and dragStepIndex moves on; at
+			// 11 to 14 the drag stays at entry dragStepIndex-1, which is 8.
+			if(GlobalConstant.objectCount >= GlobalConstant.goIncreaseGradually.Keys.ElementAt(dragStepIndex))
 			{
-				objectDrag = GlobalConstant.goIncreaseGradually.Values.ElementAt(value);
-				value++;
+				objectDrag = GlobalConstant.goIncreaseGradually.Values.ElementAt(dragStepIndex);
+				dragStepIndex++;
 			}
 			else
 			{
-				// Needs value of at least 1; the first entry has key 0, so the first call always
+				// Needs dragStepIndex of at least 1; the first entry has key 0, so the first call always
 				// takes the branch above.
-				objectDrag = GlobalConstant.goIncreaseGradually.Values.ElementAt(value-1);
+				objectDrag = GlobalConstant.goIncreaseGradually.Values.ElementAt(dragStepIndex-1);
 			}
 			
 		}
@@ -326,7 +326,7 @@ public class GamePlay : MonoBehaviour {
 		// Resets the text child to upright so the guide reads level even though the object is
 		// tilted.
 		blastObject.transform.GetChild(1).eulerAngles = new Vector3(0,0,0);
-		blastObject.transform.GetChild(1).GetComponent<exSpriteFont>().text = sp.name;
+		blastObject.transform.GetChild(1).GetComponent<exSpriteFont>().text = objectSprite.name;
 		
 
 		// Only a button press starts the timeout; a re-apply from GenrateObject keeps the timer
@@ -428,21 +428,21 @@ public class GamePlay : MonoBehaviour {
 				// Also removes a first5List word from the main list if it is there.
 				Read.WordsList.Remove(word);
 				
-				Temp1.Add(word);
+				recentWords.Add(word);
 				
-				if(Temp1.Count >= Read.noOfWords/2)
+				if(recentWords.Count >= Read.noOfWords/2)
 				{
-					Temp2.AddRange(Temp1);
-					Temp1.Clear();
+					refillWords.AddRange(recentWords);
+					recentWords.Clear();
 				}
 				
-				// Words still in Temp1 do not return to the list until Temp1 reaches the
+				// Words still in recentWords do not return to the list until recentWords reaches the
 				// half-count.
 				if(Read.WordsList.Count==0)
 				{
 					
-					Read.WordsList.AddRange(Temp2);
-					Temp2.Clear();
+					Read.WordsList.AddRange(refillWords);
+					refillWords.Clear();
 				}
 			}
 		}
@@ -459,13 +459,13 @@ public class GamePlay : MonoBehaviour {
 	
 	public Button SoundButton;
 	
-	string deviceName = string.Empty;
+	string genPointLayout = string.Empty;
 	public static int BgNumber;
 	
 	public static List<string> first5List;
 	
 	
-	int number;
+	int positionIndex;
 	GameObject powerRe;
 	bool isNumber = false;
 	public GameObject FirstTimeNumber;

@@ -271,10 +271,10 @@ public class PowerUps : MonoBehaviour
         {
             yield return new WaitForSeconds(0f);
             coinsForContinue.text                       = (GlobalConstant.coinsContinue * GlobalConstant.noOfTimePlayed).ToString();
-            GamePlay.value--;
-            if (GamePlay.value < 0)
+            GamePlay.dragStepIndex--;
+            if (GamePlay.dragStepIndex < 0)
             {
-                GamePlay.value                          = 0;
+                GamePlay.dragStepIndex                          = 0;
             }
             ButtonToggle("GameOverContinue");
             PopUpContinueOut(gameOverContinuePopUp);
@@ -285,7 +285,7 @@ public class PowerUps : MonoBehaviour
         }
         else
         {
-            GamePlay.value                              = 0;
+            GamePlay.dragStepIndex                              = 0;
             GlobalConstant.noOfTimePlayed               = 1;
             GameOverEnd();
         }
@@ -583,7 +583,7 @@ public class PowerUps : MonoBehaviour
     {
        gameOverPop.SetActive(false);
        GlobalConstant.score                             = 0;
-       GamePlay.value                                   = 0;
+       GamePlay.dragStepIndex                                   = 0;
        GamePlay.first5Object                            = 0;
        ResetContinue();
     }

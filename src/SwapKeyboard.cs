@@ -33,7 +33,7 @@ public class SwapKeyboard : MonoBehaviour
     public GameObject[] startingPos;
     #endregion
     private string word = "Table";
-    private int noOfWord;
+    private int letterIndex;
     /// <summary>
     /// Keyed by row and column joined as text, e.g. row 2, column 3 gives "23". Only tiles that
     /// hold a letter of the hidden word are stored here.
@@ -45,7 +45,7 @@ public class SwapKeyboard : MonoBehaviour
     /// Holds the key of every tile in the grid, in the same row+column text form. Neighbour checks
     /// test membership here, so a position outside the grid is never chosen or accepted.
     /// </summary>
-    List<string> saveIndex = new List<string>();
+    List<string> gridKeys = new List<string>();
     List<int> indexI = new List<int>();
     List<int> indexJ = new List<int>();
     string alphaChar = "abcdefghijklmnopqrstuvwxyz";
@@ -91,13 +91,13 @@ public class SwapKeyboard : MonoBehaviour
     #region for dog ideal
     float pitch;
     Vector3 dogOrignalPos;
-    int dogIdealAnim;
+    int idleFrameCount;
     #endregion
     /// <summary>
     /// Z depth given to line end points, so the swipe line sits at a fixed depth apart from the
     /// tiles.
     /// </summary>
-    float lineRendererPosY = 6.7f;
+    float lineRendererPosZ = 6.7f;
     public float scrollSpeed = 1f;
 
     void Start()
@@ -126,7 +126,7 @@ public class SwapKeyboard : MonoBehaviour
         {
             // Collects the key of every tile once, so later neighbour tests need no scan of the
             // children.
-            saveIndex.Add(keyboardButton.transform.GetChild(i).GetComponent<WordPostion>().pos.row.ToString() + string.Empty + keyboardButton.transform.GetChild(i).GetComponent<WordPostion>().pos.column.ToString());
+            gridKeys.Add(keyboardButton.transform.GetChild(i).GetComponent<WordPostion>().pos.row.ToString() + string.Empty + keyboardButton.transform.GetChild(i).GetComponent<WordPostion>().pos.column.ToString());
         }
         //dog idel animation
         SoundController.PlayDogSFX("ideal");
@@ -141,14 +141,14 @@ public class SwapKeyboard : MonoBehaviour
     public void SetKeyboard(string objectWord)
     {
         word = objectWord;
-        noOfWord = 0;
+        letterIndex = 0;
         int startRanNo = Random.Range(0, startingPos.Length);
         gameObjectInfo.Clear();
         FindAdjecent(startingPos[startRanNo].GetComponent<WordPostion>().pos.row, startingPos[startRanNo].GetComponent<WordPostion>().pos.column);
     }
 
     /// <summary>
-    /// Puts letter noOfWord of the word on tile (x, y), then gathers that tile's in-grid neighbours
+    /// Puts letter letterIndex of the word on tile (x, y), then gathers that tile's in-grid neighbours
     /// as candidates for the next letter. Each step recurses through NextPosition, so the recursion
     /// depth grows with the word length and with every restart.
     /// </summary>
@@ -156,12 +156,12 @@ public class SwapKeyboard : MonoBehaviour
     {
         // Lowercased because sprite names are lowercase letters. A character with no matching
         // sprite makes IndexOf return -1 and the array access fails.
-        string selectChar = word.Substring(noOfWord, 1).ToLower();
+        string selectChar = word.Substring(letterIndex, 1).ToLower();
         for (int i = 0; i < keyboardButton.transform.childCount; i++)
         {
             if (keyboardButton.transform.GetChild(i).GetComponent<WordPostion>().pos.row == x && keyboardButton.transform.GetChild(i).GetComponent<WordPostion>().pos.column == y)
             {
-                // A tile already used by this word is not overwritten. noOfWord still advances
+                // A tile already used by this word is not overwritten. letterIndex still advances
                 // below, but NextPosition only offers unused tiles, so this guard does not skip
                 // letters along a normal path.
                 if (!gameObjectInfo.ContainsKey(x + string.Empty + y))
@@ -179,7 +179,7 @@ public class SwapKeyboard : MonoBehaviour
         }
         // Advanced after placing, so NextPosition compares it against the length to see if the
         // whole word is on the grid.
-        noOfWord++;
+        letterIndex++;
 
         int i1 = x - 1;
         int i2 = x - 1;
@@ -210,44 +210,44 @@ public class SwapKeyboard : MonoBehaviour
         // The eight tests cover the row above, the same row and the row below, each at columns
         // y-1, y and y+1, without the centre tile. The order of the tests does not matter, because
         // the next tile is chosen at random.
-        if (saveIndex.Contains(i3 + string.Empty + j3))
+        if (gridKeys.Contains(i3 + string.Empty + j3))
         {
             indexI.Add(i3);
             indexJ.Add(j3);
         }
-        if (saveIndex.Contains(i2 + string.Empty + m1))
+        if (gridKeys.Contains(i2 + string.Empty + m1))
         {
             indexI.Add(i2);
             indexJ.Add(m1);
         }
-        if (saveIndex.Contains(i1 + string.Empty + j6))
+        if (gridKeys.Contains(i1 + string.Empty + j6))
         {
             indexI.Add(i1);
             indexJ.Add(j6);
         }
-        if (saveIndex.Contains(k1 + string.Empty + j1))
+        if (gridKeys.Contains(k1 + string.Empty + j1))
         {
             indexI.Add(k1);
             indexJ.Add(j1);
         }
 
-        if (saveIndex.Contains(k3 + string.Empty + j4))
+        if (gridKeys.Contains(k3 + string.Empty + j4))
         {
             indexI.Add(k3);
             indexJ.Add(j4);
         }
 
-        if (saveIndex.Contains(l1 + string.Empty + j2))
+        if (gridKeys.Contains(l1 + string.Empty + j2))
         {
             indexI.Add(l1);
             indexJ.Add(j2);
         }
-        if (saveIndex.Contains(l2 + string.Empty + m2))
+        if (gridKeys.Contains(l2 + string.Empty + m2))
         {
             indexI.Add(l2);
             indexJ.Add(m2);
         }
-        if (saveIndex.Contains(l3 + string.Empty + j5))
+        if (gridKeys.Contains(l3 + string.Empty + j5))
         {
             indexI.Add(l3);
             indexJ.Add(j5);
@@ -263,7 +263,7 @@ public class SwapKeyboard : MonoBehaviour
     /// </summary>
     void NextPosition()
     {
-        if (noOfWord < word.Length)
+        if (letterIndex < word.Length)
         {
             unAssignValueI.Clear();
             unAssignValueJ.Clear();
@@ -277,8 +277,8 @@ public class SwapKeyboard : MonoBehaviour
             }
             if (unAssignValueI.Count > 0)
             {
-                int num = Random.Range(0, unAssignValueI.Count);
-                FindAdjecent(unAssignValueI[num], unAssignValueJ[num]);
+                int neighbour = Random.Range(0, unAssignValueI.Count);
+                FindAdjecent(unAssignValueI[neighbour], unAssignValueJ[neighbour]);
             }
             else
             {
@@ -331,35 +331,35 @@ public class SwapKeyboard : MonoBehaviour
         int i8 = prevObject.GetComponent<WordPostion>().pos.row + 1;
         int j8 = prevObject.GetComponent<WordPostion>().pos.column - 1;
 
-        if (saveIndex.Contains(i2 + string.Empty + j2) && (i2 + string.Empty + j2) == hitObject.GetComponent<WordPostion>().pos.row + string.Empty + hitObject.GetComponent<WordPostion>().pos.column)
+        if (gridKeys.Contains(i2 + string.Empty + j2) && (i2 + string.Empty + j2) == hitObject.GetComponent<WordPostion>().pos.row + string.Empty + hitObject.GetComponent<WordPostion>().pos.column)
         {
             return true;
         }
-        else if (saveIndex.Contains(i3 + string.Empty + j3) && (i3 + string.Empty + j3) == hitObject.GetComponent<WordPostion>().pos.row + string.Empty + hitObject.GetComponent<WordPostion>().pos.column)
+        else if (gridKeys.Contains(i3 + string.Empty + j3) && (i3 + string.Empty + j3) == hitObject.GetComponent<WordPostion>().pos.row + string.Empty + hitObject.GetComponent<WordPostion>().pos.column)
         {
             return true;
         }
-        else if (saveIndex.Contains(i1 + string.Empty + j1) && (i1 + string.Empty + j1) == hitObject.GetComponent<WordPostion>().pos.row + string.Empty + hitObject.GetComponent<WordPostion>().pos.column)
+        else if (gridKeys.Contains(i1 + string.Empty + j1) && (i1 + string.Empty + j1) == hitObject.GetComponent<WordPostion>().pos.row + string.Empty + hitObject.GetComponent<WordPostion>().pos.column)
         {
             return true;
         }
-        else if (saveIndex.Contains(i4 + string.Empty + j4) && (i4 + string.Empty + j4) == hitObject.GetComponent<WordPostion>().pos.row + string.Empty + hitObject.GetComponent<WordPostion>().pos.column)
+        else if (gridKeys.Contains(i4 + string.Empty + j4) && (i4 + string.Empty + j4) == hitObject.GetComponent<WordPostion>().pos.row + string.Empty + hitObject.GetComponent<WordPostion>().pos.column)
         {
             return true;
         }
-        else if (saveIndex.Contains(i5 + string.Empty + j5) && (i5 + string.Empty + j5) == hitObject.GetComponent<WordPostion>().pos.row + string.Empty + hitObject.GetComponent<WordPostion>().pos.column)
+        else if (gridKeys.Contains(i5 + string.Empty + j5) && (i5 + string.Empty + j5) == hitObject.GetComponent<WordPostion>().pos.row + string.Empty + hitObject.GetComponent<WordPostion>().pos.column)
         {
             return true;
         }
-        else if (saveIndex.Contains(i6 + string.Empty + j6) && (i6 + string.Empty + j6) == hitObject.GetComponent<WordPostion>().pos.row + string.Empty + hitObject.GetComponent<WordPostion>().pos.column)
+        else if (gridKeys.Contains(i6 + string.Empty + j6) && (i6 + string.Empty + j6) == hitObject.GetComponent<WordPostion>().pos.row + string.Empty + hitObject.GetComponent<WordPostion>().pos.column)
         {
             return true;
         }
-        else if (saveIndex.Contains(i8 + string.Empty + j8) && (i8 + string.Empty + j8) == hitObject.GetComponent<WordPostion>().pos.row + string.Empty + hitObject.GetComponent<WordPostion>().pos.column)
+        else if (gridKeys.Contains(i8 + string.Empty + j8) && (i8 + string.Empty + j8) == hitObject.GetComponent<WordPostion>().pos.row + string.Empty + hitObject.GetComponent<WordPostion>().pos.column)
         {
             return true;
         }
-        else if (saveIndex.Contains(i7 + string.Empty + j7) && (i7 + string.Empty + j7) == hitObject.GetComponent<WordPostion>().pos.row + string.Empty + hitObject.GetComponent<WordPostion>().pos.column)
+        else if (gridKeys.Contains(i7 + string.Empty + j7) && (i7 + string.Empty + j7) == hitObject.GetComponent<WordPostion>().pos.row + string.Empty + hitObject.GetComponent<WordPostion>().pos.column)
         {
             return true;
         }
@@ -402,10 +402,10 @@ public class SwapKeyboard : MonoBehaviour
         // frame.
         if (dogAnim.gameObject.GetComponent<SpriteRenderer>().sprite.name == "Dog sitting0006")
         {
-            dogIdealAnim++;
-            if (dogIdealAnim == 5)
+            idleFrameCount++;
+            if (idleFrameCount == 5)
             {
-                dogIdealAnim = 0;
+                idleFrameCount = 0;
                 if (!GlobalConstant.isWrongWord && !GlobalConstant.isCorrectWord)
                 {
                     DogEyeBlink.SetActive(true);
@@ -467,7 +467,7 @@ public class SwapKeyboard : MonoBehaviour
                         {
                             // Stretches the previous tile's line to this tile, which joins the
                             // swipe path tile to tile.
-                            letterObject[letterObject.Count - 2].GetComponent<LineRenderer>().SetPosition(1, new Vector3(hit.collider.transform.position.x, hit.collider.transform.position.y, lineRendererPosY));
+                            letterObject[letterObject.Count - 2].GetComponent<LineRenderer>().SetPosition(1, new Vector3(hit.collider.transform.position.x, hit.collider.transform.position.y, lineRendererPosZ));
                         }
                     }
                     // Backtracking: hovering the second-to-last tile removes the last one. The
@@ -614,12 +614,12 @@ public class SwapKeyboard : MonoBehaviour
 
         // The texture is loaded by the sprite's name, so a texture with that exact name must exist
         // in a Resources folder.
-        matBlastAnimObject[1].mainTexture = Resources.Load<Texture2D>(GamePlay.sp.name);
+        matBlastAnimObject[1].mainTexture = Resources.Load<Texture2D>(GamePlay.objectSprite.name);
 
-        GameObject bobst = Instantiate(BlastAnimObject, GamePlay.blastObject.transform.position, Quaternion.identity) as GameObject;
+        GameObject blastAnim = Instantiate(BlastAnimObject, GamePlay.blastObject.transform.position, Quaternion.identity) as GameObject;
 
         SoundController.StopSwipingLetter();
-        Destroy(bobst, 1.2f);
+        Destroy(blastAnim, 1.2f);
 			StartCoroutine(Sparkle());
 
         Invoke("BlastSound", 0.1f);
@@ -639,7 +639,7 @@ public class SwapKeyboard : MonoBehaviour
         // stretched line is left behind.
         for (int i = 0; i < letterObject.Count; i++)
         {
-            letterObject[i].GetComponent<LineRenderer>().SetPosition(1, new Vector3(letterObject[i].transform.position.x, letterObject[i].transform.position.y, lineRendererPosY));
+            letterObject[i].GetComponent<LineRenderer>().SetPosition(1, new Vector3(letterObject[i].transform.position.x, letterObject[i].transform.position.y, lineRendererPosZ));
         }
         Destroy(bubble);
         Letter.Clear();
@@ -699,7 +699,7 @@ public class SwapKeyboard : MonoBehaviour
         typeWord.text = string.Empty;
         foreach (GameObject item in letterObject)
         {
-            item.GetComponent<LineRenderer>().SetPosition(1, new Vector3(item.transform.position.x, item.transform.position.y, lineRendererPosY));
+            item.GetComponent<LineRenderer>().SetPosition(1, new Vector3(item.transform.position.x, item.transform.position.y, lineRendererPosZ));
             item.GetComponent<SpriteRenderer>().sprite = nrmlAlphabet[System.Array.IndexOf(nrmlAphbetNames, item.GetComponent<SpriteRenderer>().sprite.name)]; 
          }
         Destroy(bubble);

@@ -53,7 +53,7 @@ public class Tutorial : MonoBehaviour {
 
     public TutorialInfo[] tutorial;
     GameObject go;
-    bool isStart = false, isCheck = false;
+    bool isStart = false, alternateSpawn = false;
     int nextTutNo = 0;
     bool isAnswerGiven = false;
     public static string afterTutorialSceneName;
@@ -271,8 +271,7 @@ public class Tutorial : MonoBehaviour {
     /// </summary>
     void GetTutorial() {
         CancelInvoke("waitForInterection");
-        string tempMethodName = "Tutorial" + nextTutNo;
-        Invoke(tempMethodName, 0f);
+        Invoke("Tutorial" + nextTutNo, 0f);
     }
     /// <summary>
     /// The popup is placed off screen at x -20, then slides to x 0 in 0.3 s even while paused.
@@ -467,12 +466,12 @@ public class Tutorial : MonoBehaviour {
     void Tutorial0() {
         tutDetail.text = tutorial[nextTutNo].text[0] + "\n" + tutorial[nextTutNo].text[1];
         go = Instantiate(blastObject) as GameObject;
-        // isCheck is flipped every time a lesson spawns. Only Tutorial4 reads it, to decide where
+        // alternateSpawn is flipped every time a lesson spawns. Only Tutorial4 reads it, to decide where
         // to place the object.
-        if (!isCheck) {
-            isCheck = true;
+        if (!alternateSpawn) {
+            alternateSpawn = true;
         } else {
-            isCheck = false;
+            alternateSpawn = false;
         }
         go.transform.position = new Vector3(-1, go.transform.position.y, go.transform.position.z);
         for (int i = 0; i < go.transform.childCount; i++) {
@@ -517,10 +516,10 @@ public class Tutorial : MonoBehaviour {
     void Tutorial1() {
         tutDetail.text = tutorial[nextTutNo].text[0] + "\n" + tutorial[nextTutNo].text[1];
         go = Instantiate(blastObject) as GameObject;
-        if (!isCheck) {
-            isCheck = true;
+        if (!alternateSpawn) {
+            alternateSpawn = true;
         } else {
-            isCheck = false;
+            alternateSpawn = false;
         }
         go.transform.position = new Vector3(-1, go.transform.position.y, go.transform.position.z);
         for (int i = 0; i < go.transform.childCount; i++) {
@@ -607,10 +606,10 @@ public class Tutorial : MonoBehaviour {
     void Tutorial2() {
         tutDetail.text = tutorial[nextTutNo].text[0] + "\n" + tutorial[nextTutNo].text[1];
         go = Instantiate(blastObject) as GameObject;
-        if (!isCheck) {
-            isCheck = true;
+        if (!alternateSpawn) {
+            alternateSpawn = true;
         } else {
-            isCheck = false;
+            alternateSpawn = false;
         }
         go.transform.position = new Vector3(-1, go.transform.position.y, go.transform.position.z);
         for (int i = 0; i < go.transform.childCount; i++) {
@@ -790,10 +789,10 @@ public class Tutorial : MonoBehaviour {
         piranha.transform.position = new Vector3(-11.55f, piranha.transform.position.y, piranha.transform.position.z);
         // A 180 degree turn about y makes the fish face the way it swims.
         piranha.transform.eulerAngles = new Vector3(0, 180f, 0);
-        iTween.MoveTo(piranha, iTween.Hash("x", 11.5f, "easetype", iTween.EaseType.linear, "isLocal", true, "time", 3.5f));
+        iTween.MoveTo(piranha, iTween.Hash("x", 11.5f, "easetype", iTween.EaseType.linear, "isLocal", true, "time", GlobalConstant.PirahnaTime));
         StartCoroutine(HidePowerUps());
-        iTween.MoveTo(waterFreeze, iTween.Hash("y", -10.25f, "easetype", iTween.EaseType.linear, "time", 3.5f));
-        Invoke("stopAnim", 3.5f);
+        iTween.MoveTo(waterFreeze, iTween.Hash("y", -10.25f, "easetype", iTween.EaseType.linear, "time", GlobalConstant.PirahnaTime));
+        Invoke("stopAnim", GlobalConstant.PirahnaTime);
         StopCoroutine("Tutorial3HandAnimation");
         iTween.Stop(hand);
         hand.SetActive(false);
@@ -805,17 +804,17 @@ public class Tutorial : MonoBehaviour {
 
     #region Tutorial4
     /// <summary>
-    /// Guide lesson. On every other spawn, tracked by isCheck, the object is centred at x 0. On the
+    /// Guide lesson. On every other spawn, tracked by alternateSpawn, the object is centred at x 0. On the
     /// other spawns it keeps its prefab position.
     /// </summary>
     void Tutorial4() {
         tutDetail.text = tutorial[nextTutNo].text[0] + "\n" + tutorial[nextTutNo].text[1];
         go = Instantiate(blastObject) as GameObject;
-        if (!isCheck) {
-            isCheck = true;
+        if (!alternateSpawn) {
+            alternateSpawn = true;
             go.transform.position = new Vector3(0, go.transform.position.y, go.transform.position.z);
         } else {
-            isCheck = false;
+            alternateSpawn = false;
         }
         for (int i = 0; i < go.transform.childCount; i++) {
             if (go.transform.GetChild(i).gameObject.name.Contains("Plane")) {

@@ -12,12 +12,12 @@ public class WaterLevel : MonoBehaviour
 		bool isCollode;
 		float increaseTimeFactor;
 		static float remainingWaterDis;
-		float calWaterLevel;
+		float targetWaterLevel;
 		public Animator dog;
 		public Animator dogTail;
 		public GameObject dogEyeBlink;
 		public Sprite dogOops;
-		public float waterActualLenth=17f;
+		public float waterActualLenth=GlobalConstant.waterActualLenth;
 		float startWaterPosY=2.5f;
 		bool isSwimmingAnimA;
 		bool isSwimmingAnimB;
@@ -69,7 +69,7 @@ public class WaterLevel : MonoBehaviour
 				// The water rises at the falling object's vertical speed until it reaches the
 				// target, and never while frozen.
 				if (noOfObject < 7) { 
-						if (Water.transform.position.y < calWaterLevel && GlobalConstant.isWaterFreez == false) {
+						if (Water.transform.position.y < targetWaterLevel && GlobalConstant.isWaterFreez == false) {
 								if (GamePlay.blastObject) {
 										ObjectVelocity = Mathf.Abs (GamePlay.blastObject.rigidbody.velocity.y);
 										Water.transform.position = new Vector3 (Water.transform.position.x, Water.transform.position.y + ObjectVelocity * Time.deltaTime, Water.transform.position.z);
@@ -83,7 +83,7 @@ public class WaterLevel : MonoBehaviour
 				if(GlobalConstant.isWaterLevelDecrease==true && GlobalConstant.isGameOver==false)
 						{
 						Water.transform.position = new Vector3 (Water.transform.position.x, Water.transform.position.y - timeFactor * Time.deltaTime , Water.transform.position.z);
-						if(Water.transform.position.y <= calWaterLevel)
+						if(Water.transform.position.y <= targetWaterLevel)
 						{
 								GlobalConstant.isWaterLevelDecrease=false;
 						}
@@ -111,10 +111,10 @@ public class WaterLevel : MonoBehaviour
 				}
 				// Target is the start minus the unfilled part. For example, 40% of 17 gives 2.5 -
 				// 10.2 = -7.7.
-				calWaterLevel = startWaterPosY - (waterActualLenth - waterActualLenth * GlobalConstant.WaterLevel [GlobalConstant.mode, noOfObject]/100);
+				targetWaterLevel = startWaterPosY - (waterActualLenth - waterActualLenth * GlobalConstant.WaterLevel [GlobalConstant.mode, noOfObject]/100);
 				SoundController.reseIcreasetWaterPitch (); 
-				remainingWaterDis = startWaterPosY - calWaterLevel;              
-				return calWaterLevel;
+				remainingWaterDis = startWaterPosY - targetWaterLevel;              
+				return targetWaterLevel;
 		}
 
 		void OnTriggerEnter (Collider col)
@@ -208,7 +208,7 @@ public class WaterLevel : MonoBehaviour
 				SoundController.PlayDogSFX ("swimmingB");
 				dog.SetInteger("noOfObject",6);
 		}
-		 public static float ca()
+		 public static float RemainingWaterDistance()
 			{
 				return remainingWaterDis;
 			}

@@ -579,7 +579,7 @@ namespace Tests
 		public void J11_PowerUps()
 		{
 			StartGamePlay(700);
-			float empty = WaterLevel.ca();
+			float empty = WaterLevel.RemainingWaterDistance();
 			Assert.True(TestGame.RunUntil(() => WaterLevel.noOfObject == 1, 60));
 			GameObject sunk = GlobalConstant.underWaterObjects.Single(), water = Find("Water");
 
@@ -630,7 +630,7 @@ namespace Tests
 				Use("piranha");
 				Assert.True(TestGame.RunUntil(() => !GlobalConstant.isPiranha, 10));
 				Assert.Equal(0, WaterLevel.noOfObject);
-				Assert.Equal(empty, WaterLevel.ca());
+				Assert.Equal(empty, WaterLevel.RemainingWaterDistance());
 				Assert.Equal(i == 1 ? 2 : 3, PowerUps.reInstantiateObject.Count);
 			}
 			Assert.True(water.transform.position.y < level - 1);
