@@ -8,7 +8,7 @@ public static class Encryption
 	#region AES Encryption
 
 	private static readonly string saltKey = "SALT_PLACEHOLDER";
-	private static readonly string viKey="IV_PLACEHOLDER16";
+	private static readonly string ivKey="IV_PLACEHOLDER16";
 	 
 		
 	public static string Encrypt(string plainText,string passwordHash)
@@ -23,7 +23,7 @@ public static class Encryption
 			Padding = PaddingMode.Zeros
 		};
 		
-		ICryptoTransform encryptor = symmetricKey.CreateEncryptor(keyBytes, Encoding.ASCII.GetBytes(viKey));
+		ICryptoTransform encryptor = symmetricKey.CreateEncryptor(keyBytes, Encoding.ASCII.GetBytes(ivKey));
 		
 		using (MemoryStream memoryStream = new MemoryStream())
 		{
@@ -47,7 +47,7 @@ public static class Encryption
         byte[] keyBytes = new Rfc2898DeriveBytes(passwordHash, Encoding.ASCII.GetBytes(saltKey)).GetBytes(256 / 8);
         var symmetricKey = new RijndaelManaged() { Mode = CipherMode.CBC, Padding = PaddingMode.None };
 
-        var decryptor = symmetricKey.CreateDecryptor(keyBytes, Encoding.ASCII.GetBytes(viKey));
+        var decryptor = symmetricKey.CreateDecryptor(keyBytes, Encoding.ASCII.GetBytes(ivKey));
         var memoryStream = new MemoryStream(cipherTextBytes);
         var cryptoStream = new CryptoStream(memoryStream, decryptor, CryptoStreamMode.Read);
         byte[] plainTextBytes = new byte[cipherTextBytes.Length];

@@ -16,7 +16,7 @@ public class GS : MonoBehaviour
 		"Hell of a ride!\nYou made Cops taste the dirt."
 	};
 	
-	private static string[] highscore;
+	private static string[] scoreColumns;
 	private string leaderboard;
 	private string shareText;
 	
@@ -117,24 +117,24 @@ public class GS : MonoBehaviour
 	public static string[] GetHighScore(string leaderboard)
 	{
 		string[] highScore=new string[]{string.Empty,string.Empty};
-		highscore=new string[]{string.Empty,string.Empty};
+		scoreColumns=new string[]{string.Empty,string.Empty};
 		
-		_PGS.PlayerProgress.LocalLeaderboards.GetScores(leaderboard, out highscore);
-		if (highscore.Length>1)
+		_PGS.PlayerProgress.LocalLeaderboards.GetScores(leaderboard, out scoreColumns);
+		if (scoreColumns.Length>1)
 		{
 			
-			highScore[0] = highscore[1].Split(new Char[]{'\n'})[0];
+			highScore[0] = scoreColumns[1].Split(new Char[]{'\n'})[0];
 		}
 		return highScore;
 	}
 	
 	public static void DisplayHighScore(TextMesh playerName,TextMesh score,string leaderboard)
 	{
-		highscore = new string[]{string.Empty,string.Empty};
+		scoreColumns = new string[]{string.Empty,string.Empty};
 		
-		_PGS.PlayerProgress.LocalLeaderboards.GetScores(leaderboard, out highscore);
-		playerName.text = highscore[0];
-		score.text = highscore[1];
+		_PGS.PlayerProgress.LocalLeaderboards.GetScores(leaderboard, out scoreColumns);
+		playerName.text = scoreColumns[0];
+		score.text = scoreColumns[1];
 	}
 	
 	public static void ResetScore()

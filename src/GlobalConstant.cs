@@ -73,14 +73,11 @@ public class GlobalConstant : MonoBehaviour {
 	
 	public static int coinsShare = 3;
 
-	/// <summary>
-	/// Rows two and three use coinsWeekly, which is 40, as their third step.
-	/// </summary>
 	public static readonly int[,] WaterLevel = new int[,]
 									{
 		{25,35,45,55,70,85,95},
-		{10,25,coinsWeekly,55,70,85,100},
-		{10,25,coinsWeekly,55,70,85,100}
+		{10,25,40,55,70,85,100},
+		{10,25,40,55,70,85,100}
 	};
 	
 	/// <summary>

@@ -116,8 +116,7 @@ public class LoadXML : MonoBehaviour {
 		{
 			TextAsset gm_Configuration = Resources.Load("Config/gameconfiguration", typeof(TextAsset)) as TextAsset;
 			currentConfigurations = gm_Configuration.text;
-			Configurations configurations = new Configurations();
-			configurations = GameEngine.Deserialize(typeof(IxlaVel.Gaming.Engine.Config.Configurations), currentConfigurations, SerializationType.XML) as IxlaVel.Gaming.Engine.Config.Configurations;
+			Configurations configurations = GameEngine.Deserialize(typeof(IxlaVel.Gaming.Engine.Config.Configurations), currentConfigurations, SerializationType.XML) as IxlaVel.Gaming.Engine.Config.Configurations;
 			
 			if (configurations!=null)
 			{

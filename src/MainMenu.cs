@@ -20,10 +20,6 @@ public class MainMenu : MonoBehaviour
 	
 	public exSpriteFont highScore, highScoreName, highScoreNumber;
 	
-	static Dictionary<string,int> bh;
-	
-	static Dictionary<string,int> bi;
-	
 	public static bool isHide = false;
 	
 	float scaleInOutTime = 0.2f,inoutTime = 0.3f,inoutWaitTime = 0.05f;
@@ -221,19 +217,19 @@ public class MainMenu : MonoBehaviour
 	{
 		PopUpIn(data.ExtraGameObject);
 		
-		string[] temp;
+		string[] scoreColumns;
 		
-		// temp is read at indices 0 to 2, so GetScores must fill at least three entries.
-		_PGS.PlayerProgress.LocalLeaderboards.GetScores(_PGS.PlayerProgress.LocalLeaderboards.MyLeaderboards[0].ID,out temp);
+		// scoreColumns is read at indices 0 to 2, so GetScores must fill at least three entries.
+		_PGS.PlayerProgress.LocalLeaderboards.GetScores(_PGS.PlayerProgress.LocalLeaderboards.MyLeaderboards[0].ID,out scoreColumns);
 		
 		highScore.text = string.Empty;
-		highScore.text = temp[1];
+		highScore.text = scoreColumns[1];
 		
 		highScoreName.text = string.Empty;
-		highScoreName.text = temp[0];
+		highScoreName.text = scoreColumns[0];
 		
 		highScoreNumber.text = string.Empty;
-		highScoreNumber.text = temp[2];
+		highScoreNumber.text = scoreColumns[2];
 		
 		ButtonToggle("HighScore");
 		

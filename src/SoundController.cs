@@ -56,8 +56,6 @@ public class SoundController : MonoBehaviour
     public AudioSource Powers;
     public static AudioSource sPowers;
     
-	static Dictionary<string, int> bp;
-
     /// <summary>
     /// Copies inspector references into statics so the static play methods can reach them; every
     /// static method depends on this Awake having run.

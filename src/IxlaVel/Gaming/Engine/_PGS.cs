@@ -107,7 +107,6 @@ namespace IxlaVel.Gaming.Engine
         //Private Var
         int videoLoad = 0;
         int count = 0;
-        static Dictionary<string, int> bs;
         //========================
 
         void Awake()
@@ -142,18 +141,18 @@ namespace IxlaVel.Gaming.Engine
             EtceteraAndroid.cancelNotification(PlayerPrefs.GetInt("notify72h", 0));
             EtceteraAndroid.cancelNotification(PlayerPrefs.GetInt("notify7day", 0));
 
-            int i;
+            int notificationId;
             // The delays are in seconds: 86400 is 24 hours, 259200 is 72 hours and 604800 is 7
             // days. Each returned id is saved so it can be cancelled on a later launch or when a
             // notification arrives.
-            i = EtceteraAndroid.scheduleNotification(86400, ApplicationName, "You have not collected your daily stars. Play Word Shooter and collect the super-cute stars!", string.Empty, string.Empty, -1);
-            PlayerPrefs.SetInt("notify24h", i);
+            notificationId = EtceteraAndroid.scheduleNotification(86400, ApplicationName, "You have not collected your daily stars. Play Word Shooter and collect the super-cute stars!", string.Empty, string.Empty, -1);
+            PlayerPrefs.SetInt("notify24h", notificationId);
 
-            i = EtceteraAndroid.scheduleNotification(259200, ApplicationName, "Hogie is in deep trouble! Play Word Shooter and help him.", string.Empty, string.Empty, -1);
-            PlayerPrefs.SetInt("notify72h", i);
+            notificationId = EtceteraAndroid.scheduleNotification(259200, ApplicationName, "Hogie is in deep trouble! Play Word Shooter and help him.", string.Empty, string.Empty, -1);
+            PlayerPrefs.SetInt("notify72h", notificationId);
 
-            i = EtceteraAndroid.scheduleNotification(604800, ApplicationName, "It’s been a week, and Hogie is desperately looking for your help! Save him!", string.Empty, string.Empty, -1);
-            PlayerPrefs.SetInt("notify7day", i);
+            notificationId = EtceteraAndroid.scheduleNotification(604800, ApplicationName, "It’s been a week, and Hogie is desperately looking for your help! Save him!", string.Empty, string.Empty, -1);
+            PlayerPrefs.SetInt("notify7day", notificationId);
         }
 
         void Start()
@@ -273,7 +272,7 @@ namespace IxlaVel.Gaming.Engine
 
             // Hashtable.Add throws on a duplicate key, so the Clear above is needed before this
             // Add. The stored seconds are sent as hours, for example 7200 becomes "2".
-            FuseAPIData.Add(MACAddress.ToString(), (PlayerPrefs.GetFloat("Time") / 3600f).ToString());
+            FuseAPIData.Add(MACAddress, (PlayerPrefs.GetFloat("Time") / 3600f).ToString());
             FuseAPI.RegisterEvent("Average GamePlay Hours", FuseAPIData);
         }
 
@@ -484,8 +483,7 @@ namespace IxlaVel.Gaming.Engine
 
             try
             {
-                string xmlData = string.Empty;
-                xmlData = GameEngine.Serialize(typeof(PlayerPreferance), PlayerProgress, SerializationType.XML);
+                string xmlData = GameEngine.Serialize(typeof(PlayerPreferance), PlayerProgress, SerializationType.XML);
                 MyDebug.Log("XML data::\n" + xmlData);
 
                 if (IsEncrypt)
@@ -532,13 +530,13 @@ namespace IxlaVel.Gaming.Engine
 
                 if (isPlayerDataFound)
                 {
-                    PlayerPreferance tempPrefabs = (PlayerPreferance)GameEngine.Deserialize(typeof(PlayerPreferance), xmlData, SerializationType.XML);
+                    PlayerPreferance loadedProgress = (PlayerPreferance)GameEngine.Deserialize(typeof(PlayerPreferance), xmlData, SerializationType.XML);
 
-                    MyDebug.Log("Load Player Data tempPrefabs : " + tempPrefabs);
+                    MyDebug.Log("Load Player Data loadedProgress : " + loadedProgress);
 
-                    if (tempPrefabs != null)
+                    if (loadedProgress != null)
                     {
-                        PlayerProgress = tempPrefabs;
+                        PlayerProgress = loadedProgress;
                         xmlData = string.Empty;
                         issuc = true;
                     }
@@ -578,8 +576,7 @@ namespace IxlaVel.Gaming.Engine
 
             try
             {
-                string xmlData = string.Empty;
-                xmlData = GameEngine.Serialize(typeof(Profile), CurrentProfile, SerializationType.XML);
+                string xmlData = GameEngine.Serialize(typeof(Profile), CurrentProfile, SerializationType.XML);
 
                 if (IsEncrypt)
                     xmlData = Encryption.Encrypt(xmlData, SecurityKey);

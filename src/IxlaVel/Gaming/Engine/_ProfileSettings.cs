@@ -72,7 +72,6 @@ namespace IxlaVel.Gaming.Engine
 		public GameObject Badge;
 		
 		//references
-		private static Dictionary<string, int> bv;
 
         public static event Action CloseButtonCall;
 		#endregion
