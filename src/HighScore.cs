@@ -29,10 +29,10 @@ public class HighScore : MonoBehaviour {
 	
 	
 	
-	Dictionary<string, GameObject> achievment;
+	Dictionary<string, GameObject> achievementIcons;
 	
 	public GameObject objectAch, powerUpAch, scoreAch;
-	string[] str;
+	string[] nameParts;
 	
 	public bool isAchievmentTab = false, isHighscoreTab = false;
 	
@@ -81,27 +81,27 @@ public class HighScore : MonoBehaviour {
 		
 		NotificationCentre.AddObserver (this, "HighScoreTab");
 		NotificationCentre.AddObserver (this, "AchievementTab");
-		achievment = new Dictionary<string, GameObject>();
+		achievementIcons = new Dictionary<string, GameObject>();
 		FriendListIDS = new List<string>();
 			
 		// Each child's name before its first underscore must equal an achievement name;
 		// Dictionary.Add throws on a duplicate prefix across the three groups.
 		for(int i = 0 ; i < objectAch.transform.childCount ; i++)
 		{
-			str = objectAch.transform.GetChild(i).gameObject.name.Split('_');
-			achievment.Add(str[0], objectAch.transform.GetChild(i).gameObject);
+			nameParts = objectAch.transform.GetChild(i).gameObject.name.Split('_');
+			achievementIcons.Add(nameParts[0], objectAch.transform.GetChild(i).gameObject);
 		}
 		
 		for(int i = 0 ; i < powerUpAch.transform.childCount ; i++)
 		{
-			str = powerUpAch.transform.GetChild(i).gameObject.name.Split('_');
-			achievment.Add(str[0], powerUpAch.transform.GetChild(i).gameObject);
+			nameParts = powerUpAch.transform.GetChild(i).gameObject.name.Split('_');
+			achievementIcons.Add(nameParts[0], powerUpAch.transform.GetChild(i).gameObject);
 		}
 		
 		for(int i = 0 ; i < scoreAch.transform.childCount ; i++)
 		{
-			str = scoreAch.transform.GetChild(i).gameObject.name.Split('_');
-			achievment.Add(str[0], scoreAch.transform.GetChild(i).gameObject);
+			nameParts = scoreAch.transform.GetChild(i).gameObject.name.Split('_');
+			achievementIcons.Add(nameParts[0], scoreAch.transform.GetChild(i).gameObject);
 		}
 		
 	}
@@ -254,14 +254,14 @@ public class HighScore : MonoBehaviour {
 	//check the amachievement wheather it is unlocked or not
 	void CheckAchievement()
 	{
-		// Indexing throws if an achievement has no matching child in the achievment map.
+		// Indexing throws if an achievement has no matching child in the achievementIcons map.
 		foreach(Achievement A in _PGS.PlayerProgress.LocalAchievements.MyAchivement)
 		{
 			if(A.IsCompletedOnce == true)
 			{
 				// An _EffectAmount of 0 drops the locked effect for completed achievements; ones
 				// not completed keep their material as it is.
-				achievment[A.Name].renderer.material.SetFloat("_EffectAmount", 0);
+				achievementIcons[A.Name].renderer.material.SetFloat("_EffectAmount", 0);
 			}
 		}
 		

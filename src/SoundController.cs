@@ -346,7 +346,7 @@ public class SoundController : MonoBehaviour
         }
     }
 
-    public static void reseIcreasetWaterPitch() 
+    public static void ResetIncreaseWaterPitch() 
     { 
     }
 

@@ -112,7 +112,7 @@ public class WaterLevel : MonoBehaviour
 				// Target is the start minus the unfilled part. For example, 40% of 17 gives 2.5 -
 				// 10.2 = -7.7.
 				targetWaterLevel = startWaterPosY - (waterActualLenth - waterActualLenth * GlobalConstant.WaterLevel [GlobalConstant.mode, noOfObject]/100);
-				SoundController.reseIcreasetWaterPitch (); 
+				SoundController.ResetIncreaseWaterPitch (); 
 				remainingWaterDis = startWaterPosY - targetWaterLevel;              
 				return targetWaterLevel;
 		}

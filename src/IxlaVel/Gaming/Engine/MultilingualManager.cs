@@ -12,8 +12,8 @@ namespace IxlaVel.Gaming.Engine
 
         }
 
-        private static Font lFont = new Font();
-        private static Material lFontMatrial;
+        private static Font regionalFont = new Font();
+        private static Material regionalFontMaterial;
 
         public static LanguageData GetRegionalText(string xmlTag)
         {
@@ -41,19 +41,19 @@ namespace IxlaVel.Gaming.Engine
 
             // The font is requested for the asked-for language even when the content fell back to
             // English.
-            GetRegionalFont(out lFont, out lFontMatrial, language);
+            GetRegionalFont(out regionalFont, out regionalFontMaterial, language);
 
-            MyDebug.Log(lFontMatrial.color);
+            MyDebug.Log(regionalFontMaterial.color);
             // Each Forecolor channel missing from the entry keeps the font material's current
             // colour.
-            r = lFontMatrial.color.r;
-            g = lFontMatrial.color.g;
-            b = lFontMatrial.color.b;
-            a = lFontMatrial.color.a;
+            r = regionalFontMaterial.color.r;
+            g = regionalFontMaterial.color.g;
+            b = regionalFontMaterial.color.b;
+            a = regionalFontMaterial.color.a;
 
             if (LanguageResource != null)
             {
-                localXML.LoadXml(LanguageResource.text.ToString());
+                localXML.LoadXml(LanguageResource.text);
 
                 // The first Data whose Code child equals the tag wins; a tag containing an
                 // apostrophe breaks the XPath.
@@ -63,8 +63,8 @@ namespace IxlaVel.Gaming.Engine
                 {
                     returnData = new LanguageData();
                     returnData.Code = xmlTag;
-                    returnData.LanguageFont = lFont;
-                    returnData.FontMaterial = lFontMatrial;
+                    returnData.LanguageFont = regionalFont;
+                    returnData.FontMaterial = regionalFontMaterial;
                     XmlNode textNode = ln.SelectSingleNode("Text");
 
                     if (textNode != null)

@@ -98,8 +98,7 @@ public abstract class _BGSoundController : MonoBehaviour {
 					break;
 				default:
 					if (backgroundMusics.Length <= 0) return;
-					int tempClipNo = Random.Range(0, backgroundMusics.Length);
-					AudioPlayBG(tempClipNo);
+					AudioPlayBG(Random.Range(0, backgroundMusics.Length));
 					break;
 			}
 		}

@@ -150,10 +150,10 @@ namespace IxlaVel.Gaming.Engine
 
         private void DrawRect()
         {
-            StartCoroutine(DrawRect1());
+            StartCoroutine(DrawRectRoutine());
         }
 
-        protected virtual IEnumerator DrawRect1()
+        protected virtual IEnumerator DrawRectRoutine()
         {
             // Items drawn while the parent's X scale is 0.8 or less are skipped entirely.
             if (transform.parent.localScale.x <= 0.8)

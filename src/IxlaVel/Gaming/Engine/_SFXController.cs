@@ -54,7 +54,7 @@ namespace IxlaVel.Gaming.Engine {
 			}
 		}
 	
-		public static void StopBGMusic()
+		public static void StopSFX()
 		{
 		isStoped = true;
 		}

@@ -26,7 +26,7 @@ namespace IxlaVel.Gaming.Engine
 		public GameObject FBTint, TweetTint;
 		
 		public BoxCollider FBBut, TweetBut;
-		Camera guiCam;
+		Camera shareCam;
 
 		#region Unity Methods
 		void Awake()
@@ -131,7 +131,7 @@ namespace IxlaVel.Gaming.Engine
 			TweetBut.enabled = true;
 			FBBut.enabled = true;
 			
-			guiCam = GameObject.FindWithTag("Sharecam").camera;
+			shareCam = GameObject.FindWithTag("Sharecam").camera;
 						
 			MyDebug.Log("Facebook init");
 		
@@ -147,7 +147,7 @@ namespace IxlaVel.Gaming.Engine
 		{
 		if(IsShareOn )
 			{
-				Ray ray = guiCam.ScreenPointToRay(Input.mousePosition);
+				Ray ray = shareCam.ScreenPointToRay(Input.mousePosition);
 				RaycastHit hit;
 				if (Input.GetMouseButtonUp(0) && Physics.Raycast (ray, out hit, 1000, 1 << 30))
 				{

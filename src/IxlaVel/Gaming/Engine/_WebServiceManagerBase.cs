@@ -48,7 +48,6 @@ namespace IxlaVel.Gaming.Engine
 			}
 			userExists				= serviceBaseURL + "?Key=" + ServiceKey + "&Action={0}&EmailID={1}";
 			userVerification		= serviceBaseURL + "?Key=" + ServiceKey + "&Action={0}&EmailID={1}";
-		    userVerification		= serviceBaseURL + "?Key=" + ServiceKey + "&Action={0}&EmailID={1}";
 			resendVerificationLink	= serviceBaseURL + "?Key=" + ServiceKey + "&Action={0}&EmailID={1}";
 			
 			userLogin				= serviceBaseURL + "?Key=" + ServiceKey + "&Action={0}&EmailID={1}&Passcode={2}";

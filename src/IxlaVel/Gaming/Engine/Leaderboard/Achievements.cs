@@ -33,19 +33,19 @@ namespace IxlaVel.Gaming.Engine.Leaderboard
         /// <returns>Returns status based on result of operation.</returns>
         public bool IsContains(string id)
         {
-            bool flag = false;
+            bool found = false;
 
             foreach (Achievement item in this.MyAchivement)
             {
                 // Exact, case-sensitive ID match.
                 if (item.ID == id)
                 {
-                    flag = true;
+                    found = true;
                     break;
                 }
             }
 
-            return flag;
+            return found;
         }
 
         /// <summary>

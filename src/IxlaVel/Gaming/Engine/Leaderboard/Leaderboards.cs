@@ -129,7 +129,7 @@ namespace IxlaVel.Gaming.Engine.Leaderboard
         /// <param name="socreDetail">Score data according to index (easy loop) eg: 1 -> 0 = playername, 1 = score, 2 = index</param>
         public bool GetScores(string leaderboardID, out string[] socreDetail)
         {
-            bool flag = false;
+            bool found = false;
             // On a missing ID the caller still gets three empty strings, never null, along with
             // false.
             socreDetail = new string[] { String.Empty, String.Empty, String.Empty };
@@ -139,15 +139,15 @@ namespace IxlaVel.Gaming.Engine.Leaderboard
                 this.lBoard = Get(leaderboardID);
                 // GetBestScore replaces the array with the board's three text columns.
                 this.lBoard.GetBestScore(out socreDetail);
-                flag = true;
+                found = true;
             }
             else
             {
                 MyDebug.LogError("Leaderboards::GetScores => leaderboard: " + leaderboardID + " does not exsits..");
-                flag = false;
+                found = false;
             }
 
-            return flag;
+            return found;
         }
 
         /// <summary>
@@ -213,17 +213,17 @@ namespace IxlaVel.Gaming.Engine.Leaderboard
         /// <returns>Returns boolean type value, either true or false</returns>
         bool IsContains(string leaderboardID)
         {
-            bool flag = false;
-            foreach (Leaderboard lBoard in this.MyLeaderboards)
+            bool found = false;
+            foreach (Leaderboard board in this.MyLeaderboards)
             {
-                if (lBoard.ID == leaderboardID)
+                if (board.ID == leaderboardID)
                 {
-                    flag = true;
+                    found = true;
                     break;
                 }
             }
 
-            return flag;
+            return found;
         }
         #endregion
 

@@ -41,19 +41,19 @@ namespace IxlaVel.Gaming.Engine.Leaderboard
         /// <returns>Returns status based on result of operation.</returns>
         public bool IsContains(string id)
         {
-            bool flag = false;
+            bool found = false;
 
             foreach (Mission item in this.MyMission)
             {
                 // Exact, case-sensitive ID match.
                 if (item.ID == id)
                 {
-                    flag = true;
+                    found = true;
                     break;
                 }
             }
 
-            return flag;
+            return found;
         }
         
         /// <summary>
@@ -141,27 +141,27 @@ namespace IxlaVel.Gaming.Engine.Leaderboard
             Mission m = this.Get(id);
             // Progress is an increment added to the stored value and capped at the target.
             // Example: Progress 3, report 4, target 5 gives 5.
-            float newScore = m.Progress + progress;
-            newScore = Mathf.Clamp(newScore, 0, m.TargetValue);
-            MissionReturn arData = m.Achived(newScore);
+            float newProgress = m.Progress + progress;
+            newProgress = Mathf.Clamp(newProgress, 0, m.TargetValue);
+            MissionReturn missionReturn = m.Achived(newProgress);
             // The list of unlocked missions returned here is not used by Report.
-            UnlockSubMission(arData);
+            UnlockSubMission(missionReturn);
 
         }
 
         /// <summary>
         /// Unlock submission of master mission if achived, You can get all unlocked missions in list to notify player
         /// </summary>
-        /// <param name="arData">Mission Return Instance</param>
+        /// <param name="missionReturn">Mission Return Instance</param>
         /// <returns>Unlocked missions list.</returns>
-        public List<UnloackMission> UnlockSubMission(MissionReturn arData)
+        public List<UnloackMission> UnlockSubMission(MissionReturn missionReturn)
         {
             List<UnloackMission> returnData = new List<UnloackMission>();
             foreach (Mission mission in this.MyMission)
             {
                 // Children are the missions whose MasterMission equals the ID carried back from
                 // Achived.
-                if (mission.MasterMission == arData.ID)
+                if (mission.MasterMission == missionReturn.ID)
                 {
                     mission.IsLocked = false;
                     returnData.Add(new UnloackMission(mission.ID, mission.Name));
