@@ -1,4 +1,4 @@
-// One test per job J15–J29 of shared/JOBS.md: each runs the job through the game's own classes as the
+// One test a job of shared/JOBS.md for the engine and services (ads, reminders, boards, languages, encryption, accounts, sound, menus): each runs the job through the game's own classes as the
 // example host joins them (its scenes, the stand-ins, frames and input).
 using System;
 using System.Collections;
@@ -19,7 +19,7 @@ using static Example.SceneKit;
 
 namespace Tests
 {
-	public class JobTests2
+	public class EngineJobTests
 	{
 		#region Helpers
 		/// <summary>A new launch of the game on the same data folder; the device (plug-in stand-ins) keeps its state.</summary>

@@ -1,4 +1,5 @@
-// One test a job of shared/JOBS.md (J1-J14), each run through the example host's scenes and the stand-ins.
+// One test a job of shared/JOBS.md for the screens and play (start, menu, store, profile, words,
+// water, power-ups, tutorial, sharing), each run through the example host's scenes and the stand-ins.
 using System;
 using System.IO;
 using System.Linq;
@@ -8,7 +9,7 @@ using Xunit;
 
 namespace Tests
 {
-	public class JobTests
+	public class ScreenJobTests
 	{
 		#region Helpers
 		static PlayerPreferance Progress { get { return _PGS.PlayerProgress; } }
