@@ -215,13 +215,13 @@ public class PowerUps : MonoBehaviour
         {
             if (freezCutOff > 0)
             {
-                freezCutOff       -= 0.02f;
+                freezCutOff     -= 0.02f;
                 waterFreeze.transform.renderer.material.SetFloat("_CutOff", freezCutOff);
             }
         }
         if (!isFreezEffectOn && freezCutOff < 1.01f)
         {
-            freezCutOff           += 0.025f;
+            freezCutOff         += 0.025f;
             waterFreeze.transform.renderer.material.SetFloat("_CutOff", freezCutOff);
         }
         // The continue glow turns 0.3 degrees each frame, so the speed depends on frame rate.
@@ -274,7 +274,7 @@ public class PowerUps : MonoBehaviour
             GamePlay.dragStepIndex--;
             if (GamePlay.dragStepIndex < 0)
             {
-                GamePlay.dragStepIndex                          = 0;
+                GamePlay.dragStepIndex                  = 0;
             }
             ButtonToggle("GameOverContinue");
             PopUpContinueOut(gameOverContinuePopUp);
@@ -285,7 +285,7 @@ public class PowerUps : MonoBehaviour
         }
         else
         {
-            GamePlay.dragStepIndex                              = 0;
+            GamePlay.dragStepIndex                      = 0;
             GlobalConstant.noOfTimePlayed               = 1;
             GameOverEnd();
         }
@@ -583,7 +583,7 @@ public class PowerUps : MonoBehaviour
     {
        gameOverPop.SetActive(false);
        GlobalConstant.score                             = 0;
-       GamePlay.dragStepIndex                                   = 0;
+       GamePlay.dragStepIndex                           = 0;
        GamePlay.first5Object                            = 0;
        ResetContinue();
     }
@@ -834,12 +834,12 @@ public class PowerUps : MonoBehaviour
         SoundController.PowerUpActiveSound();
     }
 
-    float    find                                       = 0;
+    float    objectXAfterPirahna                        = 0;
     void  GetGameObjectAfterPirahna()
     {
         if (GamePlay.blastObject)
         {
-            find                                        = GamePlay.blastObject.transform.position.x;
+            objectXAfterPirahna                         = GamePlay.blastObject.transform.position.x;
         }
     }
 

@@ -28,17 +28,17 @@ namespace Example
 			GameObject store = Tap("Store", null, 0, -3.5f, 3, 3, "Store", "store", "Base", "Store");
 			GameObject share = Tap("Share", null, 0, -3.5f, 3, 3, "Share", "share", "Base", "Share");
 			GameObject help = Tap("Help", null, 0, -3.5f, 3, 3, "Help", "help", "Base", "Help");
-			List<GameObject> four = new List<GameObject> { highScore, store, share, help };
-			foreach (GameObject button in four)
+			List<GameObject> menuButtons = new List<GameObject> { highScore, store, share, help };
+			foreach (GameObject button in menuButtons)
 				button.transform.localPosition = new Vector3(0, -3.5f, 0.5f);
 			GameObject sound = Tap("Sound", null, -4.5f, 8.5f, 3, 3, "Sound", "sound", "Base", "Sound");
 			GameObject more = Tap("MoreGames", null, 4.5f, 8.5f, 3, 3, "MoreGames", "moregames", "Base", "More Games");
 			GameObject profile = Tap("Profile", null, 4.5f, -9, 3, 3, "Profile", "profile", "Base", "Profile");
 
 			Button barButton = bar.GetComponent<Button>();
-			barButton.ExtraGameObjects = four;
+			barButton.ExtraGameObjects = menuButtons;
 			barButton.ExtraGameObject = barText.gameObject;
-			menu.buttonData = four;
+			menu.buttonData = menuButtons;
 			menu.menuTex = barText.gameObject;
 			menu.SoundButton = sound.GetComponent<Button>();
 			menu.Buttons = new[] { play, bar, highScore, store, share, help, sound, more, profile };
