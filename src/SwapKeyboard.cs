@@ -277,8 +277,8 @@ public class SwapKeyboard : MonoBehaviour
             }
             if (unAssignValueI.Count > 0)
             {
-                int neighbour = Random.Range(0, unAssignValueI.Count);
-                FindAdjecent(unAssignValueI[neighbour], unAssignValueJ[neighbour]);
+                int neighbourIndex = Random.Range(0, unAssignValueI.Count);
+                FindAdjecent(unAssignValueI[neighbourIndex], unAssignValueJ[neighbourIndex]);
             }
             else
             {
