@@ -1293,30 +1293,12 @@ public class PowerUps : MonoBehaviour
                 break;
 
             case "timestopper":
-                if (GlobalConstant.PowerupAchievements.Values.Contains(powerUpName +"_"+  timestopperPowerAchievement))
-                {
-                    string Achievement       = GlobalConstant.PowerupAchievements.Single(pair => pair.Value == powerUpName + "_" + timestopperPowerAchievement).Key;
-                    if (!IxlaVel.Gaming.Engine._PGS.PlayerProgress.LocalAchievements.IsAchieved(Achievement))
-                    {
-                        IxlaVel.Gaming.Engine._PGS.PlayerProgress.LocalAchievements.Report(Achievement, 100);
-                        if (GameEngine.IsInternetConnection())
-                        {
-                            GoogleLeaderBoard.ReportAchievement(IxlaVel.Gaming.Engine._PGS.PlayerProgress.LocalAchievements.Get(Achievement).GoogleAchievementID);
-                            IxlaVel.Gaming.Engine._PGS.PlayerProgress.LocalAchievements.Get(Achievement).IsPosted = true;
-                        }
-                        else
-                        {
-                            AchievementPopUp(IxlaVel.Gaming.Engine._PGS.PlayerProgress.LocalAchievements.Get(Achievement).Name, Achievement);
-                        }
-                        AchievementCoins();
-                    }
-                }
-                break;
-
             case "overalluse":
-                if (GlobalConstant.PowerupAchievements.Values.Contains(powerUpName +"_"+  overallusePowerAchievement))
+                // The overall count counts every paid use, whatever the power-up.
+                int useCount = powerUpName == "timestopper" ? timestopperPowerAchievement : overallusePowerAchievement;
+                if (GlobalConstant.PowerupAchievements.Values.Contains(powerUpName +"_"+  useCount))
                 {
-                    string Achievement       = GlobalConstant.PowerupAchievements.Single(pair => pair.Value == powerUpName + "_" + overallusePowerAchievement).Key;
+                    string Achievement       = GlobalConstant.PowerupAchievements.Single(pair => pair.Value == powerUpName + "_" + useCount).Key;
                     if (!IxlaVel.Gaming.Engine._PGS.PlayerProgress.LocalAchievements.IsAchieved(Achievement))
                     {
                         IxlaVel.Gaming.Engine._PGS.PlayerProgress.LocalAchievements.Report(Achievement, 100);
