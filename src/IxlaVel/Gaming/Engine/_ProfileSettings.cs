@@ -71,8 +71,6 @@ namespace IxlaVel.Gaming.Engine
 		
 		public GameObject Badge;
 		
-		//references
-
         public static event Action CloseButtonCall;
 		#endregion
 		

@@ -59,7 +59,6 @@ namespace ZalraVio.Gaming.Engine.Ads
 		private static AdsSubServices settingSubType = AdsSubServices.FullScreen;
 		private static AdsSubServices storeSubType = AdsSubServices.FullScreen;
 		
-		
 		private static string adServiceAnswer;
 	#endregion
 		
